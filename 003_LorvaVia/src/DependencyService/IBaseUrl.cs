@@ -1,0 +1,10 @@
+namespace LorvaVia.DependencyService
+{
+    /// <summary>
+    /// Platform service returning the base URL for the current platform.
+    /// </summary>
+    public interface IBaseUrl
+    {
+        string Get();
+    }
+}

@@ -1,0 +1,17 @@
+namespace LorvaVia.Model.Responses
+{
+    public class Vysledek
+    {
+        public int kod { get; set; }
+        public string text { get; set; }
+
+        /// <summary>
+        /// -1 marks that no result was sent.
+        /// </summary>
+        public Vysledek()
+        {
+            this.kod = -1;
+            this.text = string.Empty;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace LorvaVia.Resources.Styles
+{
+    public partial class Colors : ResourceDictionary
+    {
+        public Colors()
+        {
+            // Loads the colors declared in Colors.xaml; without it the dictionary stays empty.
+            InitializeComponent();
+        }
+
+    }
+}

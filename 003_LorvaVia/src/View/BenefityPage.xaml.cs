@@ -1,0 +1,100 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.Maui.Controls;
+using LorvaVia.Model;
+using LorvaVia.Model.Responses;
+using LorvaVia.View.Base;
+using LorvaVia.WebService;
+
+#nullable enable
+namespace LorvaVia.View;
+public partial class BenefityPage : LoadingPage
+{
+  private List<FormularPageModel> benefityList = new List<FormularPageModel>();
+  private List<FormularPageModel> serazeneBenefityList = new List<FormularPageModel>();
+
+  public BenefityPage()
+  {
+    this.InitializeComponent();
+    // LoadData is not awaited; it hides this overlay once the list is bound.
+    this.ShowLoadingOverlay();
+    this.LoadData();
+  }
+
+  private void addSpecialBenefityPages()
+  {
+    this.benefityList.Add(new FormularPageModel()
+    {
+      Name = "Přehled příspěvků na prevenci",
+      Url = "https://www.insurer.example/prispevky-na-prevenci"
+    });
+    this.benefityList.Add(new FormularPageModel()
+    {
+      Name = "Slevy v BeneFit Klubu",
+      Url = "https://www.insurer.example/benefit-klub"
+    });
+  }
+
+  private async Task LoadData()
+  {
+    WebService.WebService ws = new WebService.WebService();
+    // A null tokens object also compares unequal to the empty string and takes this branch.
+    if (App.Users.tokens?.accessToken != string.Empty)
+    {
+      FormulareList formulareList = await ws.WsFormulare(App.Users.Current.userId, true);
+      if (formulareList.Demands != null)
+        this.benefityList.AddRange((IEnumerable<FormularPageModel>) formulareList.Demands);
+      if (formulareList.Requests != null)
+        this.benefityList.AddRange((IEnumerable<FormularPageModel>) formulareList.Requests);
+      // The special pages are appended after the server forms, so a server form with the same name
+      // is the one the lookup below finds first.
+      this.addSpecialBenefityPages();
+    }
+    else
+      this.addSpecialBenefityPages();
+    if (App.Users.tokens?.accessToken != string.Empty)
+    {
+      foreach (string formItem in new List<string>()
+      {
+        "Žádost o příspěvek z fondu prevence",
+        "Žádost o příspěvek z programu Rodina vojáka",
+        "Přehled příspěvků na prevenci",
+        "Přihláška do BeneFit Klubu",
+        "Slevy v BeneFit Klubu",
+        "Žádost o opětovné zaslání karty BeneFit Klubu"
+      })
+      {
+        // Only entries whose name exactly matches one in this list are shown, in this list's
+        // order; the first match wins and names with no match are skipped.
+        FormularPageModel formItem2 = this.benefityList.FirstOrDefault<FormularPageModel>((Func<FormularPageModel, bool>) (element => element.Name == formItem));
+        if (formItem2 != null)
+        {
+          if (formItem2.Name.Equals("Žádost o opětovné zaslání karty BeneFit Klubu"))
+          {
+            if (!App.BenefitMember)
+              this.benefityList.Add(new FormularPageModel()
+              {
+                Name = "Přihláška do BeneFit Klubu",
+                Url = "https://www.insurer.example/prihlaska-od-benefit-klubu"
+              });
+          }
+          this.serazeneBenefityList.Add(formItem2);
+        }
+      }
+      this.RequestsList.ItemsSource = (IEnumerable) this.serazeneBenefityList;
+    }
+    else
+      this.RequestsList.ItemsSource = (IEnumerable) this.benefityList;
+    this.HideLoadingOverlay();
+  }
+
+  private async void Benefity_Tapped(object sender, EventArgs e)
+  {
+    // The tapped Frame inherits the item from the CollectionView template as its BindingContext.
+    FormularPageModel formItem = (sender as Frame).BindingContext as FormularPageModel;
+    await this.Navigation.PushAsync((Page) new FormularPage(formItem));
+  }
+}

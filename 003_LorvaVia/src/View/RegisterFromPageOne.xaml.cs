@@ -1,0 +1,16 @@
+using LorvaVia.Enum;
+using LorvaVia.Helper;
+using LorvaVia.NewModel.Interface;
+using UrlContants = LorvaVia.Helper.UrlContants;
+
+namespace LorvaVia.View;
+
+public partial class RegisterFromPageOne : ContentPage
+{
+    public RegisterFromPageOne()
+    {
+        // Named fields such as txtGivenName stay null until this runs.
+        InitializeComponent();
+
+    }
+}

@@ -1,0 +1,125 @@
+using Android.Content;
+using Android.OS;
+using AndroidX.Core.Content;
+using CommunityToolkit.Maui.Core.Extensions;
+using System.Windows.Input;
+using LorvaVia.Helpers;
+using LorvaVia.Model;
+using LorvaVia.Model.Responses;
+using LorvaVia.View.Base;
+using LorvaVia.ViewModel;
+using LorvaVia.WebService;
+
+namespace LorvaVia.View;
+
+public partial class SchrankaPage : LoadingPage
+{
+	/// <summary>
+	/// The command parameter is cast to SchrankaZadostDetailModel, so the binding must pass that
+	/// type or the cast throws InvalidCastException.
+	/// </summary>
+	public ICommand OpenFileCommand => new Command(q => OpenFile((SchrankaZadostDetailModel)q));
+    public ICommand ShareFileCommand => new Command(q => ShareFile((SchrankaZadostDetailModel)q));
+    private List<SchrankaZadostModel> zadostiList = new List<SchrankaZadostModel>();
+    public SchrankaPage()
+	{
+		InitializeComponent();
+        // The page is its own binding context, so the XAML binds to OpenFileCommand and
+        // ShareFileCommand on this page.
+        this.BindingContext = this;
+        this.Title = LorvaVia.Properties.Resources.Inbox;
+        this.ShowLoadingOverlay();
+        // LoadData is started but not awaited, so the constructor returns while the loading
+        // overlay is still shown. LoadData hides the overlay when it finishes.
+        LoadData();
+    }
+
+    private async Task LoadData()
+    {
+        WebService.WebService webService = new WebService.WebService();
+        if (App.Users.tokens?.accessToken != string.Empty)
+        {
+            var response = await webService.WsSchrankaSeznam(App.Users.Current.userId, true);
+            if (response.Requests != null)
+            {
+                zadostiList.AddRange(response.Requests);
+                // Details are fetched one request at a time, one call per request in the list.
+                foreach(var zadost in zadostiList)
+                {
+                    var detail = await webService.WsSchrankaDetail(zadost.idSchranka, App.Users.Current.userId, true);
+                    zadost.Detail = detail.RequestsDetails;
+                }
+            }
+        }
+        // The list is bound only after every detail has been filled in.
+        RequestsList.ItemsSource = zadostiList;
+        this.HideLoadingOverlay();
+    }
+
+    private async void OpenFile(SchrankaZadostDetailModel q)
+    {
+        try
+        {
+            ShowLoadingOverlay();
+            WebService.WebService webService = new WebService.WebService();
+            var document = await webService.WsSchrankaDokument(q.idDocument, App.Users.Current.userId, true);
+            // The cache file is named by document id, for example id 42 gives "42.pdf". Opening
+            // the same document again overwrites that file.
+            string fileName = q.idDocument + ".pdf";
+            string localFilePath = Path.Combine(FileSystem.CacheDirectory, fileName);
+            // document.Data must be Base64. If it is null, Convert.FromBase64String throws
+            // ArgumentNullException, which is caught below.
+            File.WriteAllBytes(localFilePath, Convert.FromBase64String(document.Data));
+            Open(localFilePath);
+            HideLoadingOverlay();
+        }
+        catch (ArgumentNullException ex) 
+        {
+            HideLoadingOverlay();
+            await DisplayAlert(LorvaVia.Properties.Resources.Error, LorvaVia.Properties.Resources.ErrorActionTimeout, LorvaVia.Properties.Resources.OK);
+        }
+    }
+
+    private async void ShareFile(SchrankaZadostDetailModel q)
+    {
+        try
+        {
+            WebService.WebService webService = new WebService.WebService();
+            var document = await webService.WsSchrankaDokument(q.idDocument, App.Users.Current.userId, true);
+            // Spaces in the message become underscores, for example "Lab result" with id 7 gives
+            // "Lab_result_7.pdf".
+            string fileName = string.Format("{0}_{1}.pdf", q.Message.Replace(' ', '_'), q.idDocument);
+            string localFilePath = Path.Combine(FileSystem.CacheDirectory, fileName);
+            File.WriteAllBytes(localFilePath, Convert.FromBase64String(document.Data));
+            await Share.RequestAsync(new ShareFileRequest
+            {
+                Title = fileName,
+                File = new ShareFile(localFilePath)
+            });
+        }
+        catch (ArgumentNullException ex)
+        {
+            await DisplayAlert(LorvaVia.Properties.Resources.Error, LorvaVia.Properties.Resources.ErrorSharingTimeout, LorvaVia.Properties.Resources.OK);
+        }
+    }
+
+    public void Open(string path)
+    {
+        Java.IO.File file = new Java.IO.File(path);
+        // The authority is the package name plus ".fileprovider". It must match a FileProvider
+        // declared for this app whose paths cover the cache directory.
+        Android.Net.Uri fileUri = FileProvider.GetUriForFile(Android.App.Application.Context, Android.App.Application.Context.PackageName + ".fileprovider", file);
+        Intent intent = new Intent(Intent.ActionView);
+        // NewTask is needed because the activity is started from the application context, not from
+        // an activity.
+        intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearWhenTaskReset);
+        // The extension comes from the path, so ".pdf" maps to the PDF MIME type.
+        string extension = Android.Webkit.MimeTypeMap.GetFileExtensionFromUrl(path);
+        string mimeType = Android.Webkit.MimeTypeMap.Singleton.GetMimeTypeFromExtension(extension.ToLower());
+        // Without this grant, the viewer app cannot read the content URI.
+        intent.AddFlags(ActivityFlags.GrantReadUriPermission);
+            intent.SetDataAndType(fileUri, mimeType);
+        Android.App.Application.Context.StartActivity(intent);
+    }
+
+}

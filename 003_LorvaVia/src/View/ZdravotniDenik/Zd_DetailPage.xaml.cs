@@ -1,0 +1,360 @@
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Graphics;
+using Microsoft.AppCenter.Crashes;
+
+using LorvaVia.Services;
+using LorvaVia.Properties;
+using LorvaVia.Extensions;
+using LorvaVia.Model.DBModel;
+using LorvaVia.View.Base;
+
+namespace LorvaVia.View.ZdravotniDenik;
+
+public partial class Zd_DetailPage : BasePage
+{
+    #region * Vars
+
+    private string _guid;
+
+    #endregion
+
+    #region * Konstruktor
+
+    public Zd_DetailPage(string guid = null)
+    {
+        _guid = guid;
+
+        InitializeComponent();
+        InitializeBasePage();
+        OnViewAppear();
+    }
+    private void UnfocusedLabels()
+    {
+        // Focus is cleared before save or back so the entry fields lose focus before the page
+        // leaves.
+        if (zdName.IsFocused) zdName.Unfocus();
+        if (zdPoznamka.IsFocused) zdPoznamka.Unfocus();
+    }
+
+    #endregion
+
+    #region * OnCreate
+
+    public override void Localize()
+    {
+        Title = Properties.Resources.HealthDiary;
+
+        datePicker.Format = "dd.MM.yyyy";
+        timePicker.Format = "HH:mm";
+    }
+    public override void DefaultValues()
+    {
+        zdName.Text = "";
+        zdPoznamka.Text = "";
+        datePicker.Date = DateTime.Now;
+        // A new entry defaults to the current hour with zero minutes.
+        timePicker.Time = new TimeSpan(DateTime.Now.Hour, 0, 0);
+    }
+
+    private void OnViewAppear()
+    {
+        // Find with a null key is expected to return null here, which shows the page in "new
+        // entry" mode without state buttons or delete.
+        DenikUdalost item = App.DB.ConnMain.Find<DenikUdalost>(_guid);
+
+        if (item != null)
+        {
+            zdName.Text = item.Nazev;
+            zdPoznamka.Text = item.Poznamka;
+            datePicker.Date = item.Datum.LocalDateTime; 
+            timePicker.Time = item.Datum.LocalDateTime.TimeOfDay;
+
+            CheckExpiration();
+
+            partChangeState.IsVisible = true;
+            btnDelete.IsVisible = true;
+
+            // Each state offers the other two states as choices. The button text is later mapped
+            // back to a state in EventChangeState.
+            switch (item.Stav)
+            {
+                case (int)Const.EUdalostStav.Aktualni:
+                    {
+                        rbChangeState_One.Content = Const.TitleEUdalostStav[Const.EUdalostStav.Absolvovane];
+                        rbChangeState_Two.Content = Const.TitleEUdalostStav[Const.EUdalostStav.Odmitnute];
+                        break;
+                    }
+                case (int)Const.EUdalostStav.Absolvovane:
+                    {
+                        rbChangeState_One.Content = Const.TitleEUdalostStav[Const.EUdalostStav.Aktualni];
+                        rbChangeState_Two.Content = Const.TitleEUdalostStav[Const.EUdalostStav.Odmitnute];
+                        break;
+                    }
+                case (int)Const.EUdalostStav.Odmitnute:
+                    {
+                        rbChangeState_One.Content = Const.TitleEUdalostStav[Const.EUdalostStav.Aktualni];
+                        rbChangeState_Two.Content = Const.TitleEUdalostStav[Const.EUdalostStav.Absolvovane];
+                        break;
+                    }
+            }
+        }
+        else
+        {
+            partChangeState.IsVisible = false;
+            btnDelete.IsVisible = false;
+        }
+    }
+    private void CheckExpiration()
+    {
+        // Past days turn both pickers red. On today's date, only a time that has already passed
+        // turns the time picker red. Dates from today onward that are not past stay black.
+        if (datePicker.Date.Date.CompareTo(DateTime.Now.Date) < 0)
+        {
+            datePicker.TextColor = Color.FromArgb(Properties.Resources.RedColor);
+            timePicker.TextColor = Color.FromArgb(Properties.Resources.RedColor);
+        }
+        else if (datePicker.Date.Date.CompareTo(DateTime.Now.Date) == 0 && timePicker.Time.CompareTo(DateTime.Now.TimeOfDay) < 0)
+        {
+            datePicker.TextColor = Color.FromArgb("#000000");
+            timePicker.TextColor = Color.FromArgb(Properties.Resources.RedColor);
+        }
+        else
+        {
+            datePicker.TextColor = Color.FromArgb("#000000");
+            timePicker.TextColor = Color.FromArgb("#000000");
+        }
+    }
+
+    #endregion
+
+    #region * Events
+
+    private void DatePicker_ChangeDate(object sender, DateChangedEventArgs e)
+    {
+        CheckExpiration();
+    }
+    private void TimePicker_ChangeDate(object sender, CustomRenderers.TimeChangedEventArgs e)
+    {
+        CheckExpiration();
+    }
+
+    private async void Btn_Clicked(object sender, EventArgs e)
+    {
+        UnfocusedLabels();
+
+        if (sender == saveBtn)
+        {
+            // EventChangeState is async void and is not awaited, so its database updates and
+            // calendar calls can still be running while the code below finds, updates and saves
+            // the same row.
+            EventChangeState();
+
+            DenikUdalost denikItem;
+
+            if (_guid == null)
+            {
+                denikItem = new DenikUdalost();
+            }
+            else
+            {
+                denikItem = App.DB.ConnMain.Find<DenikUdalost>(_guid);
+            }
+
+            denikItem = UpdateItem(denikItem);
+
+            if ("calExpEvent".IsSettingsTrue())
+            {
+                denikItem.EventID = AddAppointment(denikItem);
+            }
+
+            if (_guid == null)
+            {
+                App.DB.ConnMain.Insert(denikItem);
+            }
+            else
+            {
+                App.DB.ConnMain.Update(denikItem);
+            }
+        }
+        // Delete runs only for an entry that already exists. Failures while removing the row are
+        // reported to App Center instead of stopping the page from closing.
+        if (sender == btnDelete && !string.IsNullOrEmpty(_guid))
+        {
+            DenikUdalost denikItem = App.DB.ConnMain.Find<DenikUdalost>(_guid);
+
+            if ("calExpEvent".IsSettingsTrue())
+            {
+                await DeleteAppointment(denikItem);
+            }
+
+            try
+            {
+                App.DB.ConnMain.Delete(denikItem);
+            }
+            catch (Exception ex)
+            {
+                Crashes.TrackError(ex);
+            }
+        }
+
+        // The page closes only when it was shown modally.
+        if (Navigation.ModalStack.Count > 0) await Navigation.PopModalAsync();
+    }
+
+    private async void EventChangeState()
+    {
+        try
+        {
+            if (!rbChangeState_One.IsChecked && !rbChangeState_Two.IsChecked) return;
+
+            // The chosen state is found by matching the radio button's text against the title
+            // table. If no title matches, FirstOrDefault yields the enum's default value.
+            Const.EUdalostStav item = rbChangeState_One.IsChecked
+                ? Const.TitleEUdalostStav.FirstOrDefault(x => x.Value.Equals(rbChangeState_One.Content)).Key
+                : Const.TitleEUdalostStav.FirstOrDefault(x => x.Value.Equals(rbChangeState_Two.Content)).Key;
+
+            // This lookup returns null for a new entry (_guid is null). The state buttons are
+            // hidden in that case, so the empty-selection return above normally exits first.
+            DenikUdalost denikItem = App.DB.ConnMain.Find<DenikUdalost>(_guid);
+
+            // ****** dle zvoleneho stavu se zmeni stav a aktualizuje se udalost ******
+            // Pokud je novy stav Aktualni, pak se aktualizuje udalost a pripadne se vytvori udalost v kalendari
+            // Pokud je novy stav Absolvováno, pak se odstrani udalost a zmeni stav udalosti
+            // Pokud je novy stav Odmitnuto, pak se odstrani udalost a zmeni stav udalosti
+            // ***********************************************************************
+
+            // Aktualni
+            if (item.Equals(Const.EUdalostStav.Aktualni))
+            {
+                denikItem = UpdateItem(denikItem);
+                denikItem.Stav = (int)Const.EUdalostStav.Aktualni;
+                App.DB.ConnMain.Update(denikItem);
+
+                if ("calExpEvent".IsSettingsTrue())
+                {
+                    denikItem.EventID = AddAppointment(denikItem);
+                }
+
+                // The second Update stores the EventID set just above.
+                App.DB.ConnMain.Update(denikItem);
+            }
+            // Absolvováno
+            if (item.Equals(Const.EUdalostStav.Absolvovane))
+            {
+                if ("calExpEvent".IsSettingsTrue())
+                {
+                    await DeleteAppointment(denikItem);
+                }
+
+                // A finished or refused entry drops its calendar marker, so setting it back to
+                // Aktualni can hand it to the calendar again.
+                denikItem.EventID = null;
+                denikItem = UpdateItem(denikItem);
+                denikItem.Stav = (int)Const.EUdalostStav.Absolvovane;
+                App.DB.ConnMain.Update(denikItem);
+            }
+            // Odmítnuto
+            if (item.Equals(Const.EUdalostStav.Odmitnute))
+            {
+                if ("calExpEvent".IsSettingsTrue())
+                {
+                    await DeleteAppointment(denikItem);
+                }
+
+                denikItem.EventID = null;
+                denikItem = UpdateItem(denikItem);
+                denikItem.Stav = (int)Const.EUdalostStav.Odmitnute;
+                App.DB.ConnMain.Update(denikItem);
+            }
+        }
+        catch (Exception)
+        {
+            await DisplayAlert(Properties.Resources.Error, Properties.Resources.ErrorLoading, Properties.Resources.OK);
+        }
+    }
+
+    #endregion
+
+    protected override bool OnBackButtonPressed()
+    {
+        UnfocusedLabels();
+
+        return base.OnBackButtonPressed();
+    }
+
+    private DenikUdalost UpdateItem(DenikUdalost item)
+    {
+        item.Nazev = zdName.Text;
+        item.Poznamka = zdPoznamka.Text;
+
+        // A stored Stav of -1 is treated as "not yet set" and becomes Aktualni. Any other value is
+        // kept.
+        item.Stav = item.Stav == -1 ? (int)Const.EUdalostStav.Aktualni : item.Stav;
+
+        // The offset is the local zone's offset for the picked date, not for today. For example, a
+        // summer date picked in winter gets the summer offset. Seconds come from the time picker,
+        // which is set to whole hours by default.
+        item.Datum = new DateTimeOffset(datePicker.Date.Year, datePicker.Date.Month, datePicker.Date.Day,
+                                         timePicker.Time.Hours, timePicker.Time.Minutes, timePicker.Time.Seconds,
+                                         TimeZoneInfo.Local.GetUtcOffset(datePicker.Date));
+
+        return item;
+    }
+
+    #region * AddAppointment
+    public string AddAppointment(DenikUdalost udalost)
+    {
+        // Once EventID holds the fixed marker, the insert screen is not opened again, so saving an
+        // entry a second time does not hand it to the calendar twice. The marker is the only value
+        // this method ever returns.
+        if (udalost.EventID == "Android EventId") return "Android EventId";
+
+        Android.Content.Intent intent = new Android.Content.Intent(Android.Content.Intent.ActionInsert);
+
+        DateTime dateTmp = udalost.Datum.LocalDateTime;
+
+        Java.Util.Calendar calFrom = Java.Util.Calendar.GetInstance(Java.Util.TimeZone.Default);
+        // Java months count from zero, so a .NET month of 3 (March) becomes 2.
+        calFrom.Set(dateTmp.Year, dateTmp.Month - 1, dateTmp.Day, dateTmp.Hour, dateTmp.Minute);
+        long startDate = calFrom.TimeInMillis;
+
+        // Start and end are set to the same minute, so the calendar entry has zero length.
+        Java.Util.Calendar calTo = Java.Util.Calendar.GetInstance(Java.Util.TimeZone.Default);
+        calTo.Set(dateTmp.Year, dateTmp.Month - 1, dateTmp.Day, dateTmp.Hour, dateTmp.Minute);
+        long endDate = calTo.TimeInMillis;
+
+        intent.PutExtra(global::Android.Provider.CalendarContract.Events.InterfaceConsts.Title, udalost.Nazev);
+        intent.PutExtra(global::Android.Provider.CalendarContract.Events.InterfaceConsts.Description, udalost.Poznamka);
+        intent.PutExtra(global::Android.Provider.CalendarContract.EventsColumns.Dtstart, startDate);
+        intent.PutExtra(global::Android.Provider.CalendarContract.EventsColumns.Dtend, endDate);
+        intent.PutExtra("beginTime", startDate);
+        intent.PutExtra("endTime", endDate);
+        // The time-zone extras are labelled UTC, but the millisecond values above come from the
+        // device's default zone.
+        intent.PutExtra("eventTimezone", "UTC");
+        intent.PutExtra("eventEndTimezone", "UTC");
+        intent.SetData(global::Android.Provider.CalendarContract.Events.ContentUri);
+
+        intent.AddFlags(Android.Content.ActivityFlags.NewTask);
+        try
+        {
+            // The calendar screen opens only if some app can handle the insert intent. Any
+            // exception while starting it is swallowed, yet the marker is still returned.
+            if (intent.ResolveActivity((Android.App.Application.Context).PackageManager) != null)
+            {
+                (Android.App.Application.Context).StartActivity(intent);
+            }
+        }
+        catch (Exception)
+        {
+        }
+
+        return $"Android EventId";
+    }
+    #endregion
+
+    public Task DeleteAppointment(DenikUdalost udalost)
+    {
+        return Task.CompletedTask;
+    }
+}

@@ -1,0 +1,9 @@
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Controls.Xaml;
+namespace LorvaVia.ViewResources
+{
+    [XamlFilePath("ViewResources\\MainStyles.xaml")]
+    public partial class MainStyles : ResourceDictionary
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using Microsoft.Maui.Controls;
+
+namespace LorvaVia.ViewResources
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MainStyles : ResourceDictionary
+    {
+        /// <summary>
+        /// Must be instantiated before pages that reference these styles are built.
+        /// </summary>
+        public MainStyles()
+        {
+            // Loads the compiled XAML; without it the dictionary stays empty.
+            InitializeComponent();
+        }
+    }
+}

@@ -18,7 +18,6 @@ using LorvaVia.View;
 using LorvaVia.WebService;
 using LorvaVia.Properties;
 using LorvaVia.Extensions;
-using Android.OS;
 using AppResources = LorvaVia.Properties.Resources;
 
 
@@ -53,7 +52,8 @@ public partial class App
         Inbox,
         TimeAvailability,
         FindBranchOffice,
-        LinkToWebPage
+        LinkToWebPage,
+        Blank
     }
 
     public static bool BenefitMember = false;
@@ -89,6 +89,7 @@ public partial class App
     {
         WebService.WebService webService = new WebService.WebService();
         zakladniUdajeModel = await webService.WsZakladniUdaje(Users.Current.userId, true);
+        BenefitMember = zakladniUdajeModel.BenefitMember;
     }
 
     public App()
@@ -236,14 +237,14 @@ public partial class App
     }
 
     /// <summary>
-    /// Overwrites calExpEvent with true only when the key already exists. A missing key stays
-    /// missing.
+    /// Sets calExpEvent to true only when the key is missing, so calendar export starts switched
+    /// on and a value the user chose in Settings is kept.
     /// </summary>
     private void InitDefaultValues()
     {
         Dispatcher.Dispatch(() =>
         {
-            if (Preferences.ContainsKey("calExpEvent"))
+            if (!Preferences.ContainsKey("calExpEvent"))
             {
                 Preferences.Set("calExpEvent", true);
             }
@@ -343,7 +344,7 @@ public partial class App
                         {
                             try
                             {
-                                OpenStoreReviewPage();
+                                Microsoft.Maui.Controls.DependencyService.Get<DependencyService.IRateApp>().OpenStoreReviewPage();
                             }
                             catch (Exception exception)
                             {
@@ -827,54 +828,6 @@ public partial class App
     }
 
 
-    /// <summary>
-    /// Tries the market: scheme, which opens the store app, and falls back to the web page when no
-    /// activity handles it.
-    /// </summary>
-    public void OpenStoreReviewPage()
-    {
-        try 
-        {
-            var intent = GetRateIntent("market://details?id=cz.obvefen.LorvaVia");
-            global::Android.App.Application.Context.StartActivity(intent);
-        }
-        catch (Exception ex1)
-        {
-            try
-            {
-                var intent = GetRateIntent("https://play.google.com/store/apps/details?id=cz.obvefen.LorvaVia");
-                global::Android.App.Application.Context.StartActivity(intent);
-            }
-            catch (Exception ex)
-            {
-                Console.WriteLine(ex.Message);
-                throw;
-            }
-        }
-    }
-    /// <summary>
-    /// Builds a VIEW intent for the given link. Because it is started from the application context
-    /// rather than an activity, NewTask must be among the flags.
-    /// </summary>
-    private global::Android.Content.Intent GetRateIntent(string url)
-    {
-        var intent = new global::Android.Content.Intent(global::Android.Content.Intent.ActionView, global::Android.Net.Uri.Parse(url));
-        intent.AddFlags(global::Android.Content.ActivityFlags.NoHistory);
-        intent.AddFlags(global::Android.Content.ActivityFlags.MultipleTask);
-        // The NewDocument flag is chosen only from API level 21 on; older levels get
-        // ClearWhenTaskReset.
-        if ((int)global::Android.OS.Build.VERSION.SdkInt >= 21)
-        {
-            intent.AddFlags(global::Android.Content.ActivityFlags.NewDocument);
-        }
-        else
-        {
-            intent.AddFlags(global::Android.Content.ActivityFlags.ClearWhenTaskReset);
-        }
-        intent.SetFlags(global::Android.Content.ActivityFlags.ClearTop);
-        intent.SetFlags(global::Android.Content.ActivityFlags.NewTask);
-        return intent;
-    }
 
 
     #endregion

@@ -1,8 +1,10 @@
 using CommunityToolkit.Maui;
-using Microsoft.Maui.Controls.Compatibility.Hosting;
 using Microsoft.Maui.Controls.Hosting;
 using Microsoft.Maui.Hosting;
 using SkiaSharp.Views.Maui.Controls.Hosting;
+#if ANDROID
+using Microsoft.Maui.Controls.Compatibility.Hosting;
+#endif
 
 namespace LorvaVia;
 

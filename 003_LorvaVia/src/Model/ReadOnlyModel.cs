@@ -28,11 +28,12 @@ public class ReadOnlyModel : BaseModel, IReadOnlyModel
         IsEnabled = !disabled;
     }
 
-    public ReadOnlyModel(string title, string detail, bool disabled = false)
+    public ReadOnlyModel(string title, string detail, bool disabled = false, bool isCopyable = true)
     {
         Title = title;
         Detail = detail;
         IsEnabled = !disabled;
+        IsCopyable = isCopyable;
     }
 
     public ReadOnlyModel(string title, string detail, bool disabled, int identificator)
@@ -64,6 +65,7 @@ public class ReadOnlyModel : BaseModel, IReadOnlyModel
     /// </summary>
     public new bool IsEnabled { get; set; }
     public int ID { get; set; }
+    public bool IsCopyable { get; set; } = true;
     public string GetIconSource => IconSource;
     /// <summary>
     /// HasIcon is true for an empty icon string as well; only null counts as no icon.

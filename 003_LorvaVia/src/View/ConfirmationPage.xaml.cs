@@ -6,7 +6,6 @@ using LorvaVia.Properties;
 using LorvaVia.Utils;
 using LorvaVia.View.Base;
 using LorvaVia.WebService;
-using Utils;
 
 namespace LorvaVia.View;
 

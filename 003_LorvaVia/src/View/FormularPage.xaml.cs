@@ -75,12 +75,10 @@ public partial class FormularPage : LoadingPage
         using (var document = SKDocument.CreatePdf(filePath))
         using (SKPaint paint = new SKPaint
         {
-            TextSize = 64.0f,
             IsAntialias = true,
             Color = new SKColor(0xFF9CAFB7),
             IsStroke = true,
-            StrokeWidth = 3,
-            TextAlign = SKTextAlign.Center
+            StrokeWidth = 3
         })
         {
             var width = bitmap.Width;

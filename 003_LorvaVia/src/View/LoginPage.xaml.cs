@@ -1,7 +1,6 @@
 using CommunityToolkit.Maui.Views;
 using DevExpress.Maui.Controls;
 using DevExpress.Maui.Editors;
-using FaulandCc.Maui.GesturePatternView;
 using Plugin.Fingerprint;
 using Plugin.Fingerprint.Abstractions;
 using LorvaVia.Model.Responses;

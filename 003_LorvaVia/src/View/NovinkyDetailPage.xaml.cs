@@ -1,7 +1,6 @@
 using System.Timers;
 using Microsoft.Maui.Controls;
 using Newtonsoft.Json;
-using LorvaVia.Util;
 using Timer = System.Timers.Timer;
 using LorvaVia.View.Base;
 

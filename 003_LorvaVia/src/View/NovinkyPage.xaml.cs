@@ -73,7 +73,7 @@ namespace LorvaVia.View
         private List<Novinka> FillList()
         {
             var client = new WebService.WebService();
-            var feed = client.LoadData<RssFeed>(WebService.WebService.RequestType.GET, "https://www.insurer.example/feed.rss", "").Result;
+            var feed = client.LoadData<RssFeed>(WebService.WebService.RequestType.GET, "https://www.insurer.example/feed.rss", "", null).Result;
 
             List<Novinka> noviny = new List<Novinka>();
 

@@ -65,7 +65,7 @@ public partial class RegisterDeviceWithToken : ContentPage
                 var deviceUID = await App.GetDeviceUIDAsync();
                 var result = await ws.WsRegisterDeviceWithCode(pairCode, devicename, deviceUID);
 
-                if (result.resultCode == Model.Enum.ServiceResultCode.Success)
+                if (result.resultCode == Model.Responses.ErrorCode.Ok)
                 {
                     // A success code with no token is still shown as a failed pairing.
                     if (!string.IsNullOrEmpty(result.data))

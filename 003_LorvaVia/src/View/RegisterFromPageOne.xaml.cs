@@ -1,7 +1,3 @@
-using LorvaVia.Enum;
-using LorvaVia.Helper;
-using LorvaVia.NewModel.Interface;
-using UrlContants = LorvaVia.Helper.UrlContants;
 
 namespace LorvaVia.View;
 

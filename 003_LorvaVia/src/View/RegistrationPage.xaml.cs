@@ -50,10 +50,10 @@ public partial class RegistrationPage : LoadingPage
 
                 string deviceUID = await App.GetDeviceUIDAsync();
 
-                WsAuthorizationResponse authorizationResult = await webService.WsAuthorization(txtUserName.Text, txtDeviceName.Text, deviceUID);
+                Model.Responses.ResponseVysledek authorizationResult = await webService.WsAuthorization(txtUserName.Text, txtDeviceName.Text, deviceUID);
                 // Any result code other than no-error shows nothing and falls through to hiding
                 // the overlay.
-                if (authorizationResult.resultCode == WebService.WebService.ENUM_rescodes.reserr_NoErr)
+                if (authorizationResult.resultCode == Model.Responses.ErrorCode.Ok)
                 {
                     // The unlock options are cleared so gesture, fingerprint, PIN or face settings
                     // from an earlier authorization no longer apply to this one.

@@ -1,13 +1,8 @@
-using Android.Content;
-using Android.OS;
-using AndroidX.Core.Content;
 using CommunityToolkit.Maui.Core.Extensions;
 using System.Windows.Input;
-using LorvaVia.Helpers;
 using LorvaVia.Model;
 using LorvaVia.Model.Responses;
 using LorvaVia.View.Base;
-using LorvaVia.ViewModel;
 using LorvaVia.WebService;
 
 namespace LorvaVia.View;
@@ -32,6 +27,13 @@ public partial class SchrankaPage : LoadingPage
         // LoadData is started but not awaited, so the constructor returns while the loading
         // overlay is still shown. LoadData hides the overlay when it finishes.
         LoadData();
+    }
+
+    /// <summary>
+    /// The list is loaded once, in the constructor; coming back to the page keeps it.
+    /// </summary>
+    private void ContentView_NavigatedTo(object sender, NavigatedToEventArgs e)
+    {
     }
 
     private async Task LoadData()
@@ -70,7 +72,7 @@ public partial class SchrankaPage : LoadingPage
             // document.Data must be Base64. If it is null, Convert.FromBase64String throws
             // ArgumentNullException, which is caught below.
             File.WriteAllBytes(localFilePath, Convert.FromBase64String(document.Data));
-            Open(localFilePath);
+            Microsoft.Maui.Controls.DependencyService.Get<DependencyService.IOpenFile>().Open(localFilePath);
             HideLoadingOverlay();
         }
         catch (ArgumentNullException ex) 
@@ -101,25 +103,6 @@ public partial class SchrankaPage : LoadingPage
         {
             await DisplayAlert(LorvaVia.Properties.Resources.Error, LorvaVia.Properties.Resources.ErrorSharingTimeout, LorvaVia.Properties.Resources.OK);
         }
-    }
-
-    public void Open(string path)
-    {
-        Java.IO.File file = new Java.IO.File(path);
-        // The authority is the package name plus ".fileprovider". It must match a FileProvider
-        // declared for this app whose paths cover the cache directory.
-        Android.Net.Uri fileUri = FileProvider.GetUriForFile(Android.App.Application.Context, Android.App.Application.Context.PackageName + ".fileprovider", file);
-        Intent intent = new Intent(Intent.ActionView);
-        // NewTask is needed because the activity is started from the application context, not from
-        // an activity.
-        intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearWhenTaskReset);
-        // The extension comes from the path, so ".pdf" maps to the PDF MIME type.
-        string extension = Android.Webkit.MimeTypeMap.GetFileExtensionFromUrl(path);
-        string mimeType = Android.Webkit.MimeTypeMap.Singleton.GetMimeTypeFromExtension(extension.ToLower());
-        // Without this grant, the viewer app cannot read the content URI.
-        intent.AddFlags(ActivityFlags.GrantReadUriPermission);
-            intent.SetDataAndType(fileUri, mimeType);
-        Android.App.Application.Context.StartActivity(intent);
     }
 
 }

@@ -4,17 +4,46 @@ using Microsoft.Maui.Controls.Xaml;
 using LorvaVia.View.Base;
 using LorvaVia.View.CustomElements;
 using LorvaVia.ViewResources;
+using LorvaVia.Model.Responses;
 
 namespace LorvaVia.View;
 
 public partial class ZakladniUdajePage : LoadingPage
 {
+    private ZakladniUdajePage ZakladniUdaje;
+    private InfoItemView InsuranceNumberLabel;
+    private AdressView MainAdress;
+    private AdressView SecondaryAdress;
+    private InfoItemBoolView DeptView;
+
     /// <summary>
     /// Builds the whole page in code instead of loading XAML.
     /// </summary>
     public ZakladniUdajePage()
     {
         InitializeComponent();
+        LoadData();
+    }
+
+    /// <summary>
+    /// Shows the basic data loaded at sign-in and asks the service whether the person has a debt;
+    /// the debt row appears once that answer has come.
+    /// </summary>
+    private async void LoadData()
+    {
+        var model = App.zakladniUdajeModel;
+        MainAdress.Adress = model.Adress;
+        SecondaryAdress.Adress = model.DeliveryAdress;
+        BindingContext = new { Model = model, Dept = (DluhModel)null, ListHeightRequest = model.LegalRepresentatives.Count * 40 };
+
+        ShowLoadingOverlay();
+        var dept = await new WebService.WebService().WsDluh(App.Users.Current.userId, false);
+        HideLoadingOverlay();
+        if (dept.resultCode == ErrorCode.Ok)
+        {
+            BindingContext = new { Model = model, Dept = dept, ListHeightRequest = model.LegalRepresentatives.Count * 40 };
+            DeptView.IsVisible = true;
+        }
     }
 
     /// <summary>
@@ -154,5 +183,39 @@ public partial class ZakladniUdajePage : LoadingPage
         DeptView = deptView;
 
         Content = new ScrollView { Content = content };
+    }
+
+    private sealed partial class hp
+    {
+        internal ZakladniUdajePage root;
+
+        internal object LoadDataTemplate()
+        {
+            var label = new Label
+            {
+                Margin = new Thickness(5.0, 0.0),
+                FontFamily = "PoppinsSemiBold",
+                FontSize = 15.0,
+                VerticalOptions = LayoutOptions.Center,
+            };
+            // "." binds the row item itself, so each item's string form is shown.
+            label.SetBinding(Label.TextProperty, ".");
+            // Dynamic, so the colour follows theme switches while rows are visible.
+            label.SetDynamicResource(Label.TextColorProperty, "GrayInfoSubText");
+
+            var grid = new Grid
+            {
+                RowDefinitions =
+                {
+                    new RowDefinition { Height = GridLength.Star },
+                },
+            };
+            grid.Children.Add(label);
+
+            return new ViewCell
+            {
+                View = grid,
+            };
+        }
     }
 }

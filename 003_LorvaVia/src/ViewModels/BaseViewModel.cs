@@ -1,14 +1,13 @@
 using CommunityToolkit.Mvvm.Input;
 using Plugin.Fingerprint;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using LorvaVia.Model;
-using LorvaVia.Model.Requests;
 using LorvaVia.Model.Responses;
 using LorvaVia.Properties;
-using LorvaVia.Properties.Const;
+using static LorvaVia.Properties.Const;
 using LorvaVia.View.Security;
 using LorvaVia.WebService;
-using static ZXing.Net.Maui.Controls.CameraBarcodeReaderView;
 
 namespace LorvaVia.ViewModels
 {
@@ -168,7 +167,7 @@ namespace LorvaVia.ViewModels
             }
         }
 
-        protected virtual void OnPropertyChanged(string propertyName)
+        protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));            
         }

@@ -1,8 +1,5 @@
 using LorvaVia.Extensions;
-using LorvaVia.Helpers;
 using LorvaVia.Model;
-using LorvaVia.Pages;
-using LorvaVia.Plugin.DeviceInfos;
 
 namespace LorvaVia.ViewModels;
 

@@ -1,10 +1,6 @@
 using System.Runtime.CompilerServices;
 using CommunityToolkit.Mvvm.Input;
-using LorvaVia.Controls;
 using LorvaVia.Extensions;
-using LorvaVia.Helpers;
-using LorvaVia.Pages;
-using LorvaVia.Plugin.DeviceInfos;
 using LorvaVia.Properties;
 using LorvaVia.WebService;
 

@@ -1,14 +1,8 @@
 using CommunityToolkit.Mvvm.Input;
-using FaulandCc.Maui.GesturePattern.Control;
 using Newtonsoft.Json;
 using Plugin.DeviceInfo;
-using LorvaVia.Constants;
 using LorvaVia.Extensions;
-using LorvaVia.Helpers;
 using LorvaVia.Model;
-using LorvaVia.Model.Security;
-using LorvaVia.Pages;
-using LorvaVia.Plugin.DeviceInfos;
 using LorvaVia.Services;
 using LorvaVia.WebService;
 

@@ -1,10 +1,8 @@
 using System.Runtime.CompilerServices;
 using CommunityToolkit.Mvvm.Input;
-using FaulandCc.Maui.GesturePattern.Control;
 using Plugin.Fingerprint;
 using Plugin.Fingerprint.Abstractions;
 using LorvaVia.Extensions;
-using LorvaVia.Pages;
 
 namespace LorvaVia.ViewModels;
 

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using Microsoft.AppCenter.Crashes;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Xamarin.Android.Net;
 using LorvaVia.DependencyService;
 using LorvaVia.Model;
 using LorvaVia.Model.DtoModel;
@@ -44,11 +43,6 @@ namespace LorvaVia.WebService
             return await LoadData<T>(RequestType.GET, url, token, null);
         }
 
-        public AndroidClientHandler GetHttpClientHandler()
-        {
-            return new AndroidClientHandler();
-        }
-
         /// <summary>
         /// Sends a request to the web service and processes the response
         /// </summary>
@@ -81,7 +75,7 @@ namespace LorvaVia.WebService
                 }
                 else
                 {
-                    AndroidClientHandler androidClientHandler = GetHttpClientHandler();
+                    HttpClientHandler androidClientHandler = Microsoft.Maui.Controls.DependencyService.Get<IHttpClient>().GetHttpClientHandler();
 
                     androidClientHandler.ServerCertificateCustomValidationCallback = (message, cert, chain, errors) => {
                         // The server certificate is accepted only if its public key, written as

@@ -40,6 +40,10 @@ namespace LorvaVia.Model.Base
         /// </summary>
         public virtual DateTime GetDatum => DateTime.MinValue;
         public virtual decimal GetCastka => decimal.Zero;
+        /// <summary>
+        /// True where the record names a procedure or a medicine (GetPopisZaznamu).
+        /// </summary>
+        public virtual bool IsNameOfProcedure => false;
 
         /// <summary>
         /// Items are enabled by default, unlike the other read-only models, whose IsEnabled

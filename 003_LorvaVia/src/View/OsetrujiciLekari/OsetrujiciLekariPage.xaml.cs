@@ -6,6 +6,8 @@ using LorvaVia.Model;
 using LorvaVia.Model.DBModel;
 using LorvaVia.Model.DtoModel;
 using LorvaVia.View.Base;
+using SQLiteNetExtensions.Extensions;
+using Ordinace = LorvaVia.Model.DBModel.Ordinace;
 
 namespace LorvaVia.View.OsetrujiciLekari;
 

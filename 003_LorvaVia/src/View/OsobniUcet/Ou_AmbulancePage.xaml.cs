@@ -1,5 +1,4 @@
 using LorvaVia.Model.DtoModel;
-using LorvaVia.View.Filtr;
 using LorvaVia.View.OsobniUcet;
 using LorvaVia.ViewModels.OsobniUcet;
 

@@ -16,7 +16,7 @@ public partial class Ou_HospitalizacePage : ContentPage
     public Ou_HospitalizacePage()
     {
         InitializeComponent();
-        Title = Resources.Hospitalization;
+        Title = Properties.Resources.Hospitalization;
 
         // Facility names offered in the filter are sorted and deduplicated; this throws if the
         // collection is null, since it runs outside any try.
@@ -44,7 +44,7 @@ public partial class Ou_HospitalizacePage : ContentPage
         }
         catch (Exception)
         {
-            DisplayAlert(Resources.Error, Resources.ErrorLoading, Resources.OK);
+            DisplayAlert(Properties.Resources.Error, Properties.Resources.ErrorLoading, Properties.Resources.OK);
             return;
         }
     }
@@ -56,7 +56,7 @@ public partial class Ou_HospitalizacePage : ContentPage
 
         Hospitalizace item = e.Item as Hospitalizace;
         // The selection is cleared only after the detail page has been pushed.
-        await Navigation.PushAsync(new DetailPage(Resources.Hospitalization, CreateHospitalizaceList(item), false));
+        await Navigation.PushAsync(new DetailPage(Properties.Resources.Hospitalization, CreateHospitalizaceList(item), false));
 
         ((ListView)sender).SelectedItem = null;
     }
@@ -70,13 +70,13 @@ public partial class Ou_HospitalizacePage : ContentPage
 
         return
         [
-            new ReadOnlyModel(Resources.FacilityName, hospitalizace.nazevZarizeni, false),
-            new ReadOnlyModel(Resources.ExpertiseTitle, hospitalizace.nazevOdbornosti, false),
-            new ReadOnlyModel(Resources.WorkplaceExpertise, hospitalizace.odbornostPracoviste, false),
-            new ReadOnlyModel(Resources.DateFrom, hospitalizace.peceOd.ToString("dd.MM.yyyy"), false),
-            new ReadOnlyModel(Resources.DateTo, hospitalizace.peceDo.ToString("dd.MM.yyyy"), false),
-            new ReadOnlyModel(Resources.Amount, hospitalizace.castka.ToCzCurrency(), false),
-            new ReadOnlyModel(Resources.Icz, hospitalizace.icz, false)
+            new ReadOnlyModel(Properties.Resources.FacilityName, hospitalizace.nazevZarizeni, false),
+            new ReadOnlyModel(Properties.Resources.ExpertiseTitle, hospitalizace.nazevOdbornosti, false),
+            new ReadOnlyModel(Properties.Resources.WorkplaceExpertise, hospitalizace.odbornostPracoviste, false),
+            new ReadOnlyModel(Properties.Resources.DateFrom, hospitalizace.peceOd.ToString("dd.MM.yyyy"), false),
+            new ReadOnlyModel(Properties.Resources.DateTo, hospitalizace.peceDo.ToString("dd.MM.yyyy"), false),
+            new ReadOnlyModel(Properties.Resources.Amount, hospitalizace.castka.ToCzCurrency(), false),
+            new ReadOnlyModel(Properties.Resources.Icz, hospitalizace.icz, false)
         ];
     }
 

@@ -1,6 +1,5 @@
 using CommunityToolkit.Maui.Core;
 using DevExpress.Maui.DataGrid;
-using LorvaVia.Manager;
 using LorvaVia.Model.DtoModel;
 using LorvaVia.Model;
 using LorvaVia.Properties;

@@ -45,7 +45,7 @@ public partial class Ou_SouhrnListPage
                 _readOnlyModels.Add(new ReadOnlyModel(false)
                 {
                     Title = this.isLekarna ? item.NazevLP : item.Vykon,
-                    Detail = $"{item.PeceDatum.ToShortDateString()} - {item.Castka} {Resources.Currency}"
+                    Detail = $"{item.PeceDatum.ToShortDateString()} - {item.Castka} {Properties.Resources.Currency}"
                 });
             }
             // Raised once, after every row is built, so the list view reloads only when the page

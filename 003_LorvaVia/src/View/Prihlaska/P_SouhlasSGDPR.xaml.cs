@@ -5,10 +5,7 @@ using System;
 using System.Threading.Tasks;
 using LorvaVia.Model.Base;
 using LorvaVia.Model.DtoModel;
-using LorvaVia.Utilities;
 using LorvaVia.View.Base;
-using LorvaVia.View.Popup;
-using LorvaVia.ViewModel;
 using LorvaVia.WebService;
 
 using static LorvaVia.WebService.WebService;

@@ -41,23 +41,23 @@ public partial class P_ZakonnyZastupce : BasePage
         // are under 18.
         if (prihlaska.BirthDate != null && CalculateAge(prihlaska.BirthDate.Value, DateTime.Now) < 18)
         {
-            lblTitle.Text = Common.MakeRequiredLabelString(Resources.LegalRepresentative);
-            lblInsuranceNumber.Text = Common.MakeRequiredLabelString(Resources.InsuranceNumber + " (" + Resources.PersonalIdentificationNumber + ")");
-            lblFirstName.Text = Common.MakeRequiredLabelString(Resources.FirstName);
-            lblLastName.Text = Common.MakeRequiredLabelString(Resources.LastName);
-            lblBirthDate.Text = Common.MakeRequiredLabelString(Resources.BirthDate);
+            lblTitle.Text = Common.MakeRequiredLabelString(Properties.Resources.LegalRepresentative);
+            lblInsuranceNumber.Text = Common.MakeRequiredLabelString(Properties.Resources.InsuranceNumber + " (" + Properties.Resources.PersonalIdentificationNumber + ")");
+            lblFirstName.Text = Common.MakeRequiredLabelString(Properties.Resources.FirstName);
+            lblLastName.Text = Common.MakeRequiredLabelString(Properties.Resources.LastName);
+            lblBirthDate.Text = Common.MakeRequiredLabelString(Properties.Resources.BirthDate);
         }
         else
         {
-            lblTitle.Text = Resources.LegalRepresentative;
-            lblInsuranceNumber.Text = Resources.InsuranceNumber + " (" + Resources.PersonalIdentificationNumber + ")";
-            lblFirstName.Text = Resources.FirstName;
-            lblLastName.Text = Resources.LastName;
-            lblBirthDate.Text = Resources.BirthDate;
+            lblTitle.Text = Properties.Resources.LegalRepresentative;
+            lblInsuranceNumber.Text = Properties.Resources.InsuranceNumber + " (" + Properties.Resources.PersonalIdentificationNumber + ")";
+            lblFirstName.Text = Properties.Resources.FirstName;
+            lblLastName.Text = Properties.Resources.LastName;
+            lblBirthDate.Text = Properties.Resources.BirthDate;
         }
 
-        btnNext.Text = Resources.Next;
-        btnPrev.Text = Resources.Back;
+        btnNext.Text = Properties.Resources.Next;
+        btnPrev.Text = Properties.Resources.Back;
     }
 
     public int CalculateAge(DateTime birthDate, DateTime now)
@@ -100,7 +100,7 @@ public partial class P_ZakonnyZastupce : BasePage
         // this page.
         InitZakonnyZastupce();
 
-        prihlaska.BirthDateLeagalRepresentative = e.NewDate;
+        prihlaska.BirthDateLeagalRepresentative = e.NewDate ?? default;
         // The date is kept both as a DateTime for the picker and as a string for the application.
         prihlaska.zakonnyZastupce.datumNarozeni = e.NewDate.ToPrihlaskaString();
 
@@ -145,22 +145,22 @@ public partial class P_ZakonnyZastupce : BasePage
         StringBuilder sb = new StringBuilder();
         if (string.IsNullOrEmpty(txtFirstName.Text))
         {
-            sb.AppendLine(string.Format(Resources.InvalidFieldFormat, Common.MakeNonRequiredLabelString(lblFirstName.Text)));
+            sb.AppendLine(string.Format(Properties.Resources.InvalidFieldFormat, Common.MakeNonRequiredLabelString(lblFirstName.Text)));
         }
 
         if (string.IsNullOrEmpty(txtLastName.Text))
         {
-            sb.AppendLine(string.Format(Resources.InvalidFieldFormat, Common.MakeNonRequiredLabelString(lblLastName.Text)));
+            sb.AppendLine(string.Format(Properties.Resources.InvalidFieldFormat, Common.MakeNonRequiredLabelString(lblLastName.Text)));
         }
 
         if (string.IsNullOrEmpty(txtInsuranceNumber.Text))
         {
-            sb.AppendLine(string.Format(Resources.InvalidFieldFormat, Common.MakeNonRequiredLabelString(lblInsuranceNumber.Text)));
+            sb.AppendLine(string.Format(Properties.Resources.InvalidFieldFormat, Common.MakeNonRequiredLabelString(lblInsuranceNumber.Text)));
         }
 
         if (!string.IsNullOrEmpty(sb.ToString()))
         {
-            await DisplayAlert(Resources.Error, sb.ToString(), Resources.OK);
+            await DisplayAlert(Properties.Resources.Error, sb.ToString(), Properties.Resources.OK);
             return false;
         }
 

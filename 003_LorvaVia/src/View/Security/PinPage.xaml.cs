@@ -17,7 +17,7 @@ public partial class PinPage
 
     public override void Localize()
     {
-        btnChange.Text = AppSettings.GetValueForKey("setPin") ? Resources.Change : Resources.Confirm;
+        btnChange.Text = AppSettings.GetValueForKey("setPin") ? Properties.Resources.Change : Properties.Resources.Confirm;
     }
 
     private async void btnChange_Pressed(object sender, EventArgs e)
@@ -41,19 +41,19 @@ public partial class PinPage
         {
             if (!Common.IsPinOk(txtNewPin.Text))
             {
-                message.AppendLine(string.IsNullOrEmpty(txtNewPin.Text) ? string.Format(Resources.InvalidFieldFormat, Resources.PinNew) : string.Format(Resources.InvalidPinFormat, Resources.PinNew));
+                message.AppendLine(string.IsNullOrEmpty(txtNewPin.Text) ? string.Format(Properties.Resources.InvalidFieldFormat, Properties.Resources.PinNew) : string.Format(Properties.Resources.InvalidPinFormat, Properties.Resources.PinNew));
             }
             else
             {
                 if (txtNewPin.Text != null && !txtNewPin.Text.Equals(txtRepeatPin.Text))
                 {
-                    message.AppendLine(Resources.PinNeedSame);
+                    message.AppendLine(Properties.Resources.PinNeedSame);
                 }
             }
 
             if (message.Length > 0)
             {
-                await DisplayAlert(Resources.Error, message.ToString(), Resources.OK);
+                await DisplayAlert(Properties.Resources.Error, message.ToString(), Properties.Resources.OK);
             }
         }
 

@@ -1,9 +1,5 @@
 using System.Runtime.CompilerServices;
-using LorvaVia.Controls;
-using LorvaVia.Helpers;
 using LorvaVia.Model;
-using LorvaVia.Pages.OsobniUcet;
-using LorvaVia.ViewResources.Views;
 
 namespace LorvaVia.ViewModels.OsobniUcet;
 /// <summary>

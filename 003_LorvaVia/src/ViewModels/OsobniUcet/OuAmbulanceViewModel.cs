@@ -5,16 +5,11 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using SkiaSharp.Views.Maui;
 using SkiaSharp;
-using LorvaVia.Constants;
-using LorvaVia.Controls;
 using LorvaVia.Extensions;
-using LorvaVia.Helpers;
 using LorvaVia.Model;
 using LorvaVia.Model.DtoModel;
 using LorvaVia.Model.DtoModel.Reklamace;
-using LorvaVia.Pages.OsobniUcet;
 using LorvaVia.WebService;
-using LorvaVia.ViewResources.Views;
 
 namespace LorvaVia.ViewModels.OsobniUcet;
 public class OuAmbulanceViewModel : OsobniUcetViewModel
@@ -162,7 +157,7 @@ public class OuAmbulanceViewModel : OsobniUcetViewModel
       var formularReult = await ws.WsReklamace(reklamaceJson);
 
       // Returns null on any result code other than Ok.
-      if (formularReult.resultCode == ResultCode.Ok)
+      if (formularReult.resultCode == Model.Responses.ErrorCode.Ok)
       {
         return formularReult.ReklamacniFormularUrl;
       }

@@ -1,14 +1,20 @@
+#if ANDROID
 using Android.Views;
 using AndroidX.Core.View;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Platform;
+#endif
 
 namespace LorvaVia.Platforms.Android.Extension;
 
+/// <summary>
+/// Called from shared pages; a phone with no soft keyboard hides nothing.
+/// </summary>
 public static class KeyboardExtension
 {
     public static void HideKeyboard()
     {
+#if ANDROID
         if (Platform.CurrentActivity.CurrentFocus != null)
         {
             Platform.CurrentActivity
@@ -16,5 +22,6 @@ public static class KeyboardExtension
 
             Platform.CurrentActivity.CurrentFocus.ClearFocus();
         }
+#endif
     }
 }

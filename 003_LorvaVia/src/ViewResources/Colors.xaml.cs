@@ -1,4 +1,4 @@
-namespace LorvaVia.Resources.Styles
+namespace LorvaVia.ViewResources
 {
     public partial class Colors : ResourceDictionary
     {

@@ -1,0 +1,21 @@
+namespace LorvaVia.View.Effects
+{
+    /// <summary>
+    /// One touch stage reported by the platform touch effect.
+    /// </summary>
+    public class TouchActionEventArgs : EventArgs
+    {
+        public TouchActionEventArgs(long id, TouchActionType type, Point location, bool isInContact)
+        {
+            Id = id;
+            Type = type;
+            Location = location;
+            IsInContact = isInContact;
+        }
+
+        public long Id { get; }
+        public TouchActionType Type { get; }
+        public Point Location { get; }
+        public bool IsInContact { get; }
+    }
+}

@@ -1,9 +1,0 @@
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Xaml;
-namespace LorvaVia.ViewResources
-{
-    [XamlFilePath("ViewResources\\MainStyles.xaml")]
-    public partial class MainStyles : ResourceDictionary
-    {
-    }
-}

@@ -1,0 +1,15 @@
+// Stand-in for SkiaSharp.Views.Maui.SKPaintSurfaceEventArgs (NuGet SkiaSharp.Views.Maui.Core): the
+// surface to paint and its size.
+namespace SkiaSharp.Views.Maui;
+
+public class SKPaintSurfaceEventArgs : EventArgs
+{
+    public SKPaintSurfaceEventArgs(SKSurface surface, SKImageInfo info)
+    {
+        Surface = surface;
+        Info = info;
+    }
+
+    public SKSurface Surface { get; }
+    public SKImageInfo Info { get; }
+}

@@ -1,0 +1,53 @@
+// The stand-in phone (host of the app): the only file that names the app. It starts the app as a
+// phone does (MauiProgram.CreateMauiApp) and supplies the phone's own platform services.
+using LorvaVia.DependencyService;
+using LorvaVia.Model.DBModel;
+
+namespace PhoneHost;
+
+static class AppServices
+{
+    public static MauiApp CreateMauiApp() => LorvaVia.MauiProgram.CreateMauiApp();
+
+    public static void Install()
+    {
+        Microsoft.Maui.Controls.DependencyService.Register<ICalendar, PhoneCalendar>();
+        Microsoft.Maui.Controls.DependencyService.Register<IOpenFile, PhoneFileViewer>();
+        Microsoft.Maui.Controls.DependencyService.Register<IRateApp, PhoneStore>();
+        Microsoft.Maui.Controls.DependencyService.Register<IHttpClient, PhoneHttp>();
+    }
+}
+
+/// <summary>The calendar app: records the events it is handed.</summary>
+public sealed class PhoneCalendar : ICalendar
+{
+    public string AddAppointment(DenikUdalost udalost)
+    {
+        Phone.Current.Note($"calendar add: {udalost.Nazev} {udalost.Datum:yyyy-MM-dd HH:mm} {udalost.Poznamka}".TrimEnd());
+        return "Phone EventId";
+    }
+
+    public Task DeleteAppointment(DenikUdalost udalost)
+    {
+        Phone.Current.Note($"calendar delete: {udalost.Nazev} {udalost.Datum:yyyy-MM-dd HH:mm}");
+        return Task.CompletedTask;
+    }
+}
+
+/// <summary>The file viewer: records the files it is asked to open.</summary>
+public sealed class PhoneFileViewer : IOpenFile
+{
+    public void Open(string filePath) => Phone.Current.Note("open file: " + filePath);
+}
+
+/// <summary>The store: records that the rating page was asked for.</summary>
+public sealed class PhoneStore : IRateApp
+{
+    public void OpenStoreReviewPage() => Phone.Current.Note("store review page");
+}
+
+/// <summary>The network: every request goes to the stand-in server (LORVAVIA_SERVER), path and query kept.</summary>
+public sealed class PhoneHttp : IHttpClient
+{
+    public HttpClientHandler GetHttpClientHandler() => new PhoneHttpHandler(Phone.Current);
+}

@@ -9,6 +9,9 @@ static class AppServices
 {
     public static MauiApp CreateMauiApp() => LorvaVia.MauiProgram.CreateMauiApp();
 
+    /// <summary>Popups open over the page (the stand-in CommunityToolkit popup lists them).</summary>
+    public static IEnumerable<Element> Popups() => CommunityToolkit.Maui.Views.Popup.OpenPopups;
+
     public static void Install()
     {
         Microsoft.Maui.Controls.DependencyService.Register<ICalendar, PhoneCalendar>();

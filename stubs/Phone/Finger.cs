@@ -21,6 +21,9 @@ sealed class Finger(Window window)
 
     readonly Dictionary<(ItemsView, object), View> realized = new();
 
+    /// <summary>An open popup over the page (the stand-in toolkit's), which takes the touches.</summary>
+    static Element Overlay => AppServices.Popups().LastOrDefault();
+
     public Page CurrentPage => Innermost(window.Navigation.ModalStack.LastOrDefault() ?? window.Page);
     FlyoutPage Flyout => window.Navigation.ModalStack.Count == 0 ? Find<FlyoutPage>(window.Page) : null;
 
@@ -40,6 +43,7 @@ sealed class Finger(Window window)
         var page = CurrentPage;
         var flyout = Flyout;
         var texts = Spots(page).Select(s => s.Text).ToList();
+        if (Overlay is { } popup) texts.AddRange(Spots(popup).Select(s => s.Text).Prepend("-- popup --"));
         var menu = flyout == null ? [] : Spots(flyout.Flyout).Where(s => s.Element is not Page).Select(s => s.Text).ToList();
         return new ScreenShot(page?.GetType().Name, page?.Title, texts, menu);
     }
@@ -104,10 +108,11 @@ sealed class Finger(Window window)
     /// <summary>The visible element named so (x:Name) or showing this text; the menu is searched last.</summary>
     Element Target(string what)
     {
-        var spots = Spots(CurrentPage).ToList();
-        if (Flyout is { } f) spots.AddRange(Spots(f.Flyout));
+        var top = Overlay ?? CurrentPage;
+        var spots = Spots(top).ToList();
+        if (Overlay == null && Flyout is { } f) spots.AddRange(Spots(f.Flyout));
         bool Shows(Spot s, StringComparison c) => s.Text != null && (s.Text.Equals(what, c) || s.Text.Trim('[', ']').Equals(what, c));
-        return Named(CurrentPage, what) ?? Named(Flyout?.Flyout, what)
+        return Named(top, what) ?? (Overlay == null ? Named(Flyout?.Flyout, what) : null)
             ?? spots.FirstOrDefault(s => s.Element.StyleId == what)?.Element
             ?? spots.FirstOrDefault(s => Shows(s, StringComparison.Ordinal))?.Element
             ?? spots.FirstOrDefault(s => Shows(s, StringComparison.OrdinalIgnoreCase))?.Element
@@ -115,7 +120,7 @@ sealed class Finger(Window window)
             ?? throw new InvalidOperationException($"nothing named or showing \"{what}\" on the screen");
     }
 
-    static Element Named(Page page, string name)
+    static Element Named(Element page, string name)
     {
         try
         {
@@ -130,7 +135,7 @@ sealed class Finger(Window window)
     public string Tap(string what)
     {
         var target = Target(what);
-        for (var e = target; e != null && e is not Page; e = e.Parent)
+        for (var e = target; e != null && e is not Page && e != Overlay?.Parent; e = e.Parent)
         {
             if (e is VisualElement { IsEnabled: false }) return $"\"{what}\" is not enabled";
             switch (e)
@@ -171,6 +176,9 @@ sealed class Finger(Window window)
             case InputView input: input.Text = text; break;
             case DatePicker d: d.Date = DateTime.Parse(text, CultureInfo.GetCultureInfo("cs-CZ")); break;
             case TimePicker t: t.Time = TimeSpan.Parse(text, CultureInfo.InvariantCulture); break;
+            case var v when v.GetType().GetMethod("EnterPattern", [typeof(int[])]) is { } enter:
+                enter.Invoke(v, [text.Split(',').Select(int.Parse).ToArray()]);
+                return $"drew {text} on {name}";
             default:
                 var p = target.GetType().GetProperty("Text", typeof(string));
                 if (p?.CanWrite != true) return $"\"{name}\" takes no text";

@@ -123,9 +123,12 @@ public sealed class Screen
     {
         if (element is VisualElement v && v.Handler == null)
         {
-            var h = new NullViewHandler();
+            // A handler the app registers itself (its stand-ins') is used; MAUI's own need a real screen.
+            IElementHandler h = null;
+            try { h = Context.Handlers.GetHandler(v.GetType()); } catch (Exception) { }
+            if (h == null || h.GetType().Assembly.GetName().Name.StartsWith("Microsoft.Maui")) h = new NullViewHandler();
             h.SetMauiContext(Context);
-            v.Handler = h;
+            v.Handler = (IViewHandler)h;
         }
         foreach (var child in ((IElementController)element).LogicalChildren.ToList())
             Draw(child);

@@ -219,11 +219,11 @@ sealed class Finger(Window window)
     }
 
     /// <summary>The back button: a modal page closes, a flyout closes, a navigation stack pops.</summary>
-    public async Task<string> Back()
+    public string Back()
     {
         if (window.Navigation.ModalStack.LastOrDefault() is { } modal)
         {
-            if (!modal.SendBackButtonPressed()) await window.Navigation.PopModalAsync();
+            if (!modal.SendBackButtonPressed()) _ = window.Navigation.PopModalAsync();
             return "back";
         }
         if (Flyout is { IsPresented: true } f) { f.IsPresented = false; return "back"; }

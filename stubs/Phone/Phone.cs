@@ -6,7 +6,6 @@ namespace PhoneHost;
 
 public sealed class Phone : IDisposable
 {
-    static bool dispatcherSet;
     readonly List<string> output = new();
     Finger finger;
     string lastPrinted;
@@ -60,7 +59,7 @@ public sealed class Phone : IDisposable
 
     void Boot()
     {
-        if (!dispatcherSet) dispatcherSet = DispatcherProvider.SetCurrent(PhoneDispatcherProvider.Instance) || true;
+        DispatcherProvider.SetCurrent(PhoneDispatcherProvider.Instance);
         Device = new PhoneDevice(DataFolder, Settings);
         Device.Install(Loop);
         AppServices.Install();
@@ -85,7 +84,10 @@ public sealed class Phone : IDisposable
         Print(line);
     }
 
-    public void WaitIdle() => Loop.WaitIdle();
+    public void WaitIdle()
+    {
+        if (!Loop.WaitIdle()) Say("! the app is still busy after 30 s");
+    }
 
     /// <summary>Runs code on the phone's UI thread (where the app's objects live).</summary>
     public T Run<T>(Func<T> work) => Loop.Invoke(work);
@@ -117,7 +119,7 @@ public sealed class Phone : IDisposable
     public string Tap(string what) => Touch(() => finger.Tap(what));
     public string Type(string name, string text) => Touch(() => finger.Type(name, text));
     public string Pick(string name, string choice) => Touch(() => finger.Pick(name, choice));
-    public string Back() => Touch(() => finger.Back().GetAwaiter().GetResult());
+    public string Back() => Touch(() => finger.Back());
 
     /// <summary>Answers the dialog on top with one of its buttons (a prompt also takes the typed text).</summary>
     public string Answer(string button)

@@ -59,6 +59,9 @@ public sealed class PhoneDevice : IPreferences, ISecureStorage, IConnectivity, I
         Set(typeof(Geocoding), "SetCurrent", this);
         typeof(MainThread).GetMethod("SetCustomImplementation", BindingFlags.Static | BindingFlags.NonPublic)!
             .Invoke(null, [(Func<bool>)(() => loop.IsUiThread), (Action<Action>)loop.Post]);
+        // The phone's network reaches only the stand-in server: a plain HttpClient of the app (the
+        // store's version check) goes to it as a proxy, which refuses to tunnel.
+        HttpClient.DefaultProxy = new System.Net.WebProxy(Setting("LORVAVIA_SERVER", "http://127.0.0.1:5080"));
     }
 
     // Preferences and SecureStorage: one JSON file ("s:" marks secure keys, a shared name prefixes keys).

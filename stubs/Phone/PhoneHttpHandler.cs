@@ -2,8 +2,16 @@
 // named by LORVAVIA_SERVER, keeping path and query; the phone counts it as work in flight.
 namespace PhoneHost;
 
-public sealed class PhoneHttpHandler(Phone phone) : HttpClientHandler
+public sealed class PhoneHttpHandler : HttpClientHandler
 {
+    readonly Phone phone;
+
+    public PhoneHttpHandler(Phone phone)
+    {
+        this.phone = phone;
+        UseProxy = false;
+    }
+
     protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
     {
         var server = new Uri(phone.Settings.GetValueOrDefault("LORVAVIA_SERVER") ?? "http://127.0.0.1:5080");

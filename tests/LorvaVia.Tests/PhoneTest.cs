@@ -1,5 +1,7 @@
+using LorvaVia.Server;
 using PhoneHost;
 using Xunit;
+using Res = LorvaVia.Properties.Resources;
 
 // The app keeps static state (App.Users, App.DB, ...), so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -12,14 +14,25 @@ namespace LorvaVia.Tests;
 /// </summary>
 public abstract class PhoneTest : IDisposable
 {
+    /// <summary>The stand-in insurer server, started once on a free loopback port.</summary>
+    static readonly Lazy<string> ServerUrl = new(() => InsurerServer.StartAsync().GetAwaiter().GetResult().Urls.First());
+
     protected readonly string DataFolder = Directory.CreateTempSubdirectory("lorvavia-test-").FullName;
     protected Phone Phone;
 
-    protected Phone StartPhone(IDictionary<string, string> settings = null)
+    protected Phone StartPhone()
     {
         Phone?.Stop();
-        Phone = Phone.Start(DataFolder, settings);
+        Phone = Phone.Start(DataFolder, new Dictionary<string, string> { ["LORVAVIA_SERVER"] = ServerUrl.Value });
         return Phone;
+    }
+
+    /// <summary>Starts the phone and answers the start-up dialogs of a first start.</summary>
+    protected void StartPastDialogs()
+    {
+        StartPhone();
+        Answer(Res.SOSDialogTitle, Res.Later);
+        Answer($"{AppInfo.VersionString}.{AppInfo.BuildString}", Res.OK);
     }
 
     /// <summary>Answers the dialog on top, which must have the given title.</summary>

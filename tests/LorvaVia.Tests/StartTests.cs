@@ -37,9 +37,7 @@ public class StartTests : PhoneTest
     [Fact]
     public void LockedTileOpensTheLoginPageWhileSignedOut()
     {
-        StartPhone();
-        Answer(Res.SOSDialogTitle, Res.Later);
-        Answer($"{AppInfo.VersionString}.{AppInfo.BuildString}", Res.OK);
+        StartPastDialogs();
 
         Phone.Tap("btnOsobniUcet");
 
@@ -47,5 +45,29 @@ public class StartTests : PhoneTest
         Assert.Equal(Res.Login, Phone.Screen.Title);
         Phone.Back();
         Assert.Equal(nameof(View.FavoritePage), Phone.Screen.Page);
+    }
+
+    [Fact]
+    public void CalendarExportSwitchedOffStaysOffAfterRestart()
+    {
+        StartPastDialogs();
+        Phone.Tap(Res.Setting);
+        Assert.Contains("swtExportToCalendar: on", Phone.Screen.Texts);
+        Phone.Tap("swtExportToCalendar");
+
+        StartPhone();
+        Answer(Res.SOSDialogTitle, Res.Later);
+        Phone.Tap(Res.Setting);
+        Assert.Contains("swtExportToCalendar: off", Phone.Screen.Texts);
+    }
+
+    [Fact]
+    public void NewsListsTheInsurersFeed()
+    {
+        StartPastDialogs();
+        Phone.Tap(Res.News);
+        Assert.Equal(nameof(View.NovinkyPage), Phone.Screen.Page);
+        Assert.Contains("Nový příspěvek na očkování", Phone.Screen.Texts);
+        Assert.Contains(Phone.Requests, r => r == "http: GET /feed.rss");
     }
 }

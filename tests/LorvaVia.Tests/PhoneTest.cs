@@ -35,6 +35,29 @@ public abstract class PhoneTest : IDisposable
         Answer($"{AppInfo.VersionString}.{AppInfo.BuildString}", Res.OK);
     }
 
+    /// <summary>
+    /// Starts a fresh phone, pairs it with a seed code, sets PIN 1234 and signs in; ends on the
+    /// home screen of the signed-in person.
+    /// </summary>
+    protected void SignIn(string pairCode = "123456")
+    {
+        StartPastDialogs();
+        Phone.Tap(Res.Login);
+        Phone.Tap("btnLogin");
+        Phone.Type("numCodeTE", pairCode);
+        Phone.Tap("pairBtn");
+        Answer(Res.Success, Res.OK);
+        Phone.Tap(Res.Pin);
+        Phone.Type("txtNewPin", "1234");
+        Phone.Type("txtRepeatPin", "1234");
+        Phone.Tap("btnChange");
+        Answer(Res.Success, Res.OK);
+        Phone.Tap(Res.Login);
+        Phone.Type("txtPin", "1234");
+        Phone.Tap("btnLogin");
+        Assert.Equal(nameof(View.FavoritePage), Phone.Screen.Page);
+    }
+
     /// <summary>Answers the dialog on top, which must have the given title.</summary>
     protected void Answer(string title, string button)
     {

@@ -43,10 +43,10 @@ public sealed class PhoneFileViewer : IOpenFile
     public void Open(string filePath) => Phone.Current.Note("open file: " + filePath);
 }
 
-/// <summary>The store: records that the rating page was asked for.</summary>
+/// <summary>The store: records that the app's rating page was asked for, with its address.</summary>
 public sealed class PhoneStore : IRateApp
 {
-    public void OpenStoreReviewPage() => Phone.Current.Note("store review page");
+    public void OpenStoreReviewPage() => Phone.Current.Note("store review page: market://details?id=cz.obvefen.LorvaVia");
 }
 
 /// <summary>The network: every request goes to the stand-in server (LORVAVIA_SERVER), path and query kept.</summary>

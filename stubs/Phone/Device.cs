@@ -36,7 +36,10 @@ public sealed class PhoneDevice : IPreferences, ISecureStorage, IConnectivity, I
 
     string Setting(string name, string fallback = null) => settings.TryGetValue(name, out var v) && !string.IsNullOrEmpty(v) ? v : fallback;
 
-    public void Note(string request) { lock (Requests) Requests.Add(request); }
+    /// <summary>Where the phone prints each request as it is noted.</summary>
+    public Action<string> Print = _ => { };
+
+    public void Note(string request) { lock (Requests) Requests.Add(request); Print(request); }
 
     /// <summary>Installs this device as the Essentials defaults (their setters are internal).</summary>
     public void Install(PhoneLoop loop)
@@ -60,8 +63,8 @@ public sealed class PhoneDevice : IPreferences, ISecureStorage, IConnectivity, I
         typeof(MainThread).GetMethod("SetCustomImplementation", BindingFlags.Static | BindingFlags.NonPublic)!
             .Invoke(null, [(Func<bool>)(() => loop.IsUiThread), (Action<Action>)loop.Post]);
         // The phone's network reaches only the stand-in server: a plain HttpClient of the app (the
-        // store's version check) goes to it as a proxy, which refuses to tunnel.
-        HttpClient.DefaultProxy = new System.Net.WebProxy(Setting("LORVAVIA_SERVER", "http://127.0.0.1:5080"));
+        // store's version check) is sent there too.
+        PlainHttp.Install();
     }
 
     // Preferences and SecureStorage: one JSON file ("s:" marks secure keys, a shared name prefixes keys).

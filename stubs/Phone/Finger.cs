@@ -168,9 +168,22 @@ sealed class Finger(Window window)
         return $"\"{what}\" does nothing when tapped";
     }
 
+    /// <summary>The field the finger last touched to type into (it keeps the focus until another is touched).</summary>
+    VisualElement focused;
+
+    /// <summary>Touching a field to type gives it the focus; the field that had it loses it.</summary>
+    void Focus(Element target)
+    {
+        var field = target as InputView ?? ((IVisualTreeElement)target).GetVisualTreeDescendants().OfType<InputView>().FirstOrDefault();
+        if (focused != field && focused is { IsFocused: true }) ((IView)focused).IsFocused = false;
+        focused = field;
+        if (field is { IsFocused: false }) ((IView)field).IsFocused = true;
+    }
+
     public string Type(string name, string text)
     {
         var target = Target(name);
+        Focus(target);
         switch (target)
         {
             case InputView input: input.Text = text; break;

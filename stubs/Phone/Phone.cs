@@ -1,5 +1,6 @@
 // The stand-in phone (host of the app): starts the app the way a phone does and offers the
 // finger's touches to a typed console (Program.cs) and to the tests.
+using System.Globalization;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace PhoneHost;
@@ -39,8 +40,8 @@ public sealed class Phone : IDisposable
 
     /// <summary>
     /// Starts the app on a phone whose data lives in dataFolder. Settings (LORVAVIA_SERVER,
-    /// LORVAVIA_VERSION, LORVAVIA_BUILD, LORVAVIA_LOCATION, LORVAVIA_GEOCODE, LORVAVIA_PHOTO) default
-    /// to the environment variables of those names.
+    /// LORVAVIA_VERSION, LORVAVIA_BUILD, LORVAVIA_LOCATION, LORVAVIA_GEOCODE, LORVAVIA_PHOTO,
+    /// LORVAVIA_CULTURE e.g. cs-CZ) default to the environment variables of those names.
     /// </summary>
     public static Phone Start(string dataFolder = null, IDictionary<string, string> settings = null, Action<string> print = null)
     {
@@ -60,7 +61,9 @@ public sealed class Phone : IDisposable
     void Boot()
     {
         DispatcherProvider.SetCurrent(PhoneDispatcherProvider.Instance);
-        Device = new PhoneDevice(DataFolder, Settings);
+        if (Settings.GetValueOrDefault("LORVAVIA_CULTURE") is { Length: > 0 } culture)
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo(culture);
+        Device = new PhoneDevice(DataFolder, Settings) { Print = r => Say("~ " + r) };
         Device.Install(Loop);
         AppServices.Install();
         MauiApp = AppServices.CreateMauiApp();

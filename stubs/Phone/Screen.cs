@@ -1,13 +1,15 @@
 // The stand-in phone (host of the app): the screen. A renderer that draws nothing: every element
 // of the window gets a handler without a platform view, stack navigation is answered at once, and
 // the app's dialogs are shown through the keyed services MAUI reads from the window's context.
+using System.Net;
+using System.Text.RegularExpressions;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Handlers;
 
 namespace PhoneHost;
 
-/// <summary>The handler of every view: no platform view; navigation and scrolling finish at once.</summary>
+/// <summary>The handler of every view: no platform view; navigation, scrolling and giving up the focus finish at once.</summary>
 sealed class NullViewHandler : ViewHandler<IView, object>
 {
     static readonly PropertyMapper<IView, NullViewHandler> Properties = new();
@@ -16,11 +18,44 @@ sealed class NullViewHandler : ViewHandler<IView, object>
         [nameof(IStackNavigation.RequestNavigation)] = (h, v, a) =>
             h.Dispatcher().Dispatch(() => ((IStackNavigation)v).NavigationFinished(((NavigationRequest)a).NavigationStack)),
         [nameof(IScrollView.RequestScrollTo)] = (h, v, a) => ((IScrollView)v).ScrollFinished(),
+        [nameof(IView.Unfocus)] = (h, v, a) => v.IsFocused = false,
     };
 
     public NullViewHandler() : base(Properties, Commands) { }
     protected override object CreatePlatformView() => new object();
     IDispatcher Dispatcher() => MauiContext.Services.GetRequiredService<IDispatcher>();
+}
+
+/// <summary>
+/// A web view's handler: it draws and loads nothing; the phone notes the address (or the HTML's
+/// text) the web view is given, and the navigation ends at once.
+/// </summary>
+sealed class NullWebViewHandler : ViewHandler<IWebView, object>, IWebViewDelegate
+{
+    static readonly PropertyMapper<IWebView, NullWebViewHandler> Properties = new()
+    {
+        [nameof(IWebView.Source)] = (h, v) => v.Source?.Load(h),
+    };
+
+    public NullWebViewHandler() : base(Properties) { }
+    protected override object CreatePlatformView() => new object();
+
+    public void LoadUrl(string url) => Loaded("web view: " + url, url);
+
+    /// <summary>The HTML is noted as the text it shows (no tags, styles or scripts).</summary>
+    public void LoadHtml(string html, string baseUrl)
+    {
+        var text = Regex.Replace(html ?? "", @"<(style|script)\b.*?</\1>|<[^>]*>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+        Loaded("web view html: " + Regex.Replace(WebUtility.HtmlDecode(text), @"\s+", " ").Trim(), baseUrl);
+    }
+
+    void Loaded(string note, string url)
+    {
+        Phone.Current?.Note(note);
+        var view = VirtualView;
+        MauiContext.Services.GetRequiredService<IDispatcher>().Dispatch(() =>
+            view.Navigated(WebNavigationEvent.NewPage, url, WebNavigationResult.Success));
+    }
 }
 
 sealed class NullElementHandler<T> : ElementHandler<T, object> where T : class, IElement
@@ -126,7 +161,7 @@ public sealed class Screen
             // A handler the app registers itself (its stand-ins') is used; MAUI's own need a real screen.
             IElementHandler h = null;
             try { h = Context.Handlers.GetHandler(v.GetType()); } catch (Exception) { }
-            if (h == null || h.GetType().Assembly.GetName().Name.StartsWith("Microsoft.Maui")) h = new NullViewHandler();
+            if (h == null || h.GetType().Assembly.GetName().Name.StartsWith("Microsoft.Maui")) h = v is WebView ? new NullWebViewHandler() : new NullViewHandler();
             h.SetMauiContext(Context);
             v.Handler = (IViewHandler)h;
         }

@@ -301,6 +301,17 @@ public static class InsurerServer
             }
         });
 
+        // The store's page of the app: the version sits in its source as [["x.y.z"]], where the
+        // app's update check looks for it.
+        app.MapGet("/store/apps/details", (string id, InsurerStore store) =>
+        {
+            lock (store)
+            {
+                var o = store.Seed["obchod"];
+                return (string)o?["id"] != id ? Results.NotFound() : Html((string)o["nazev"], $"<script>var verze = [[\"{(string)o["verze"]}\"]];</script>");
+            }
+        });
+
         // The portal form page the app's web view opens; it starts the session the upload needs.
         app.MapGet("/Portal/FormularePojistenec/Formular", (string kod, HttpContext ctx, InsurerStore store) =>
         {

@@ -20,10 +20,15 @@ public abstract class PhoneTest : IDisposable
     protected readonly string DataFolder = Directory.CreateTempSubdirectory("lorvavia-test-").FullName;
     protected Phone Phone;
 
+    /// <summary>Phone settings a test gives the phones it starts (LORVAVIA_LOCATION, ...; may replace the server).</summary>
+    protected readonly Dictionary<string, string> Settings = new();
+
     protected Phone StartPhone()
     {
         Phone?.Stop();
-        Phone = Phone.Start(DataFolder, new Dictionary<string, string> { ["LORVAVIA_SERVER"] = ServerUrl.Value });
+        var settings = new Dictionary<string, string> { ["LORVAVIA_SERVER"] = ServerUrl.Value };
+        foreach (var s in Settings) settings[s.Key] = s.Value;
+        Phone = Phone.Start(DataFolder, settings);
         return Phone;
     }
 

@@ -143,7 +143,7 @@ public partial class SosPage : BasePage
                 {
                     // Six decimals give roughly 0.1 m precision, e.g. 50.087451,14.420671; the
                     // leading space separates it from the help text.
-                    locationInfo = $" {Properties.Resources.SosPosition} http://maps.google.com/?q={position.Latitude:0.000000},{position.Longitude:0.000000}";
+                    locationInfo = FormattableString.Invariant($" {Properties.Resources.SosPosition} http://maps.google.com/?q={position.Latitude:0.000000},{position.Longitude:0.000000}");
                 }
                 else
                 {

@@ -31,7 +31,7 @@ public class StartTests : PhoneTest
         StartPhone();
         Answer(Res.RateTitle, Res.Rate);
         Answer(Res.SOSDialogTitle, Res.Later);
-        Assert.Contains(Phone.Requests, r => r.Contains("store", StringComparison.OrdinalIgnoreCase));
+        Assert.Contains(Phone.Requests, r => r.StartsWith("store review page"));
     }
 
     [Fact]

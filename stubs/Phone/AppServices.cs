@@ -21,17 +21,30 @@ static class AppServices
     }
 }
 
-/// <summary>The calendar app: records the events it is handed.</summary>
+/// <summary>
+/// The calendar app: holds the appointments it is handed, each under its own id, and records each
+/// change. An event whose id it still holds is not added twice (as the Android insert is skipped for
+/// an event that already has its id).
+/// </summary>
 public sealed class PhoneCalendar : ICalendar
 {
+    readonly HashSet<string> appointments = new();
+
     public string AddAppointment(DenikUdalost udalost)
     {
-        Phone.Current.Note($"calendar add: {udalost.Nazev} {udalost.Datum:yyyy-MM-dd HH:mm} {udalost.Poznamka}".TrimEnd());
-        return "Phone EventId";
+        lock (appointments)
+        {
+            if (udalost.EventID != null && appointments.Contains(udalost.EventID)) return udalost.EventID;
+            var id = "phone-" + Guid.NewGuid().ToString("N");
+            appointments.Add(id);
+            Phone.Current.Note($"calendar add: {udalost.Nazev} {udalost.Datum:yyyy-MM-dd HH:mm} {udalost.Poznamka}".TrimEnd());
+            return id;
+        }
     }
 
     public Task DeleteAppointment(DenikUdalost udalost)
     {
+        lock (appointments) appointments.Remove(udalost.EventID ?? "");
         Phone.Current.Note($"calendar delete: {udalost.Nazev} {udalost.Datum:yyyy-MM-dd HH:mm}");
         return Task.CompletedTask;
     }

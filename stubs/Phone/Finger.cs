@@ -53,7 +53,12 @@ sealed class Finger(Window window)
         if (e is VisualElement { IsVisible: false }) yield break;
         if (Text(e) is { } text) yield return new Spot(e, text);
         if (e is Page page)
-            foreach (var t in page.ToolbarItems) yield return new Spot(t, "[" + t.Text + "]");
+        {
+            // A tab shows its tabbed page's tab titles and toolbar above its own content.
+            if (page.Parent is TabbedPage tabs)
+                foreach (var tab in tabs.Children) yield return new Spot(tab, tab == page ? $"<{tab.Title}>" : $"({tab.Title})");
+            foreach (var t in page.ToolbarItems.Concat((page.Parent as TabbedPage)?.ToolbarItems ?? [])) yield return new Spot(t, "[" + (t.Text ?? t.StyleId) + "]");
+        }
         foreach (var child in Children(e))
             foreach (var s in Spots(child)) yield return s;
     }
@@ -111,7 +116,7 @@ sealed class Finger(Window window)
         var top = Overlay ?? CurrentPage;
         var spots = Spots(top).ToList();
         if (Overlay == null && Flyout is { } f) spots.AddRange(Spots(f.Flyout));
-        bool Shows(Spot s, StringComparison c) => s.Text != null && (s.Text.Equals(what, c) || s.Text.Trim('[', ']').Equals(what, c));
+        bool Shows(Spot s, StringComparison c) => s.Text != null && (s.Text.Equals(what, c) || s.Text.Trim('[', ']', '<', '>', '(', ')').Equals(what, c));
         return Named(top, what) ?? (Overlay == null ? Named(Flyout?.Flyout, what) : null)
             ?? spots.FirstOrDefault(s => s.Element.StyleId == what)?.Element
             ?? spots.FirstOrDefault(s => Shows(s, StringComparison.Ordinal))?.Element
@@ -135,6 +140,7 @@ sealed class Finger(Window window)
     public string Tap(string what)
     {
         var target = Target(what);
+        if (target is Page { Parent: TabbedPage tabs } tab) { tabs.CurrentPage = tab; return "tapped " + what; }
         for (var e = target; e != null && e is not Page && e != Overlay?.Parent; e = e.Parent)
         {
             if (e is VisualElement { IsEnabled: false }) return $"\"{what}\" is not enabled";

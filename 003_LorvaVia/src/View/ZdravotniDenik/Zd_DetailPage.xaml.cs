@@ -144,6 +144,12 @@ public partial class Zd_DetailPage : BasePage
 
         if (sender == saveBtn)
         {
+            if (string.IsNullOrEmpty(zdName.Text))
+            {
+                await DisplayAlert(Properties.Resources.Error, string.Format(Properties.Resources.InvalidFieldFormat, Properties.Resources.Name), Properties.Resources.OK);
+                return;
+            }
+
             // EventChangeState is async void and is not awaited, so its database updates and
             // calendar calls can still be running while the code below finds, updates and saves
             // the same row.
@@ -162,7 +168,8 @@ public partial class Zd_DetailPage : BasePage
 
             denikItem = UpdateItem(denikItem);
 
-            if ("calExpEvent".IsSettingsTrue())
+            // Only a current event goes to the calendar; a done or refused one has just left it.
+            if ("calExpEvent".IsSettingsTrue() && denikItem.Stav == (int)Const.EUdalostStav.Aktualni)
             {
                 denikItem.EventID = Microsoft.Maui.Controls.DependencyService.Get<DependencyService.ICalendar>().AddAppointment(denikItem);
             }

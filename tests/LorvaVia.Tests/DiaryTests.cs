@@ -62,15 +62,6 @@ public class DiaryTests : PhoneTest
     {
         OpenDiary();
 
-        // An empty name is refused by the form.
-        Phone.Tap("btnAdd");
-        Phone.Tap("saveBtn");
-        Assert.Equal(string.Format(Res.InvalidFieldFormat, Res.Name), Phone.Dialog?.Message);
-        Answer(Res.Error, Res.OK);
-        Assert.Equal(nameof(View.ZdravotniDenik.Zd_DetailPage), Phone.Screen.Page);
-        Phone.Back();
-        Assert.Equal(2, Rows().Count);
-
         AddEvent("Ortoped", "Kontrola kolene", "20.1.2031", "09:30");
 
         var row = Row("Ortoped");

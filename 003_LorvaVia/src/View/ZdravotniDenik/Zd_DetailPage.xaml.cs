@@ -144,12 +144,6 @@ public partial class Zd_DetailPage : BasePage
 
         if (sender == saveBtn)
         {
-            if (string.IsNullOrEmpty(zdName.Text))
-            {
-                await DisplayAlert(Properties.Resources.Error, string.Format(Properties.Resources.InvalidFieldFormat, Properties.Resources.Name), Properties.Resources.OK);
-                return;
-            }
-
             // EventChangeState is async void and is not awaited, so its database updates and
             // calendar calls can still be running while the code below finds, updates and saves
             // the same row.

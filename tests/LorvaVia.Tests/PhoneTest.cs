@@ -20,17 +20,18 @@ public abstract class PhoneTest : IDisposable
     protected readonly string DataFolder = Directory.CreateTempSubdirectory("lorvavia-test-").FullName;
     protected Phone Phone;
 
-    protected Phone StartPhone()
+    /// <param name="settings">more phone settings, e.g. LORVAVIA_LOCATION</param>
+    protected Phone StartPhone(IDictionary<string, string> settings = null)
     {
         Phone?.Stop();
-        Phone = Phone.Start(DataFolder, new Dictionary<string, string> { ["LORVAVIA_SERVER"] = ServerUrl.Value });
+        Phone = Phone.Start(DataFolder, new Dictionary<string, string>(settings ?? new Dictionary<string, string>()) { ["LORVAVIA_SERVER"] = ServerUrl.Value });
         return Phone;
     }
 
     /// <summary>Starts the phone and answers the start-up dialogs of a first start.</summary>
-    protected void StartPastDialogs()
+    protected void StartPastDialogs(IDictionary<string, string> settings = null)
     {
-        StartPhone();
+        StartPhone(settings);
         Answer(Res.SOSDialogTitle, Res.Later);
         Answer($"{AppInfo.VersionString}.{AppInfo.BuildString}", Res.OK);
     }

@@ -158,6 +158,10 @@ namespace LorvaVia.ImportData
                                     {
 
                                         App.DB.ConnMain.InsertAll(lekarVOkolis, true);
+                                        // The doctor's id is set by its insert, so its offices
+                                        // take it only now.
+                                        foreach (var lekar in lekarVOkolis)
+                                            lekar.ordinace?.ForEach(o => o.lekarVOkoliId = lekar.id);
                                         App.DB.ConnMain.InsertAll(ordinace, true);
                                         App.DB.ConnMain.InsertAll(adresy, true);
                                         App.DB.ConnMain.InsertAll(dny, true);
@@ -298,7 +302,6 @@ namespace LorvaVia.ImportData
                     {
                         dataDocasti.ordinace = new List<Ordinace>();
                     }
-                    ord.lekarVOkoliId = dataDocasti.id;
                     dataDocasti.ordinace.Add(ord);
                     ordCounter++;
 

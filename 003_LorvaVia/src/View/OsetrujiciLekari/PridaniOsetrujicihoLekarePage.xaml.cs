@@ -13,6 +13,7 @@ namespace LorvaVia.View.OsetrujiciLekari
         public PridaniOsetrujicihoLekarePage()
         {
             InitializeComponent();
+            InitializeLoadingPage();
         }
 
         public override void Localize()

@@ -1,4 +1,6 @@
 using LorvaVia.Server;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using PhoneHost;
 using Xunit;
 using Res = LorvaVia.Properties.Resources;
@@ -15,7 +17,11 @@ namespace LorvaVia.Tests;
 public abstract class PhoneTest : IDisposable
 {
     /// <summary>The stand-in insurer server, started once on a free loopback port.</summary>
-    static readonly Lazy<string> ServerUrl = new(() => InsurerServer.StartAsync().GetAwaiter().GetResult().Urls.First());
+    static readonly Lazy<WebApplication> Server = new(() => InsurerServer.StartAsync().GetAwaiter().GetResult());
+    static readonly Lazy<string> ServerUrl = new(() => Server.Value.Urls.First());
+
+    /// <summary>What the stand-in server received and keeps (applications, complaints, uploads).</summary>
+    protected static InsurerStore Store => Server.Value.Services.GetRequiredService<InsurerStore>();
 
     protected readonly string DataFolder = Directory.CreateTempSubdirectory("lorvavia-test-").FullName;
     protected Phone Phone;

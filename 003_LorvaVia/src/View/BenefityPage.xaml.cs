@@ -68,14 +68,15 @@ public partial class BenefityPage : LoadingPage
       })
       {
         // Only entries whose name exactly matches one in this list are shown, in this list's
-        // order; the first match wins and names with no match are skipped.
+        // order (a non-member also gets the club's application before the card-resend form); the
+        // first match wins and names with no match are skipped.
         FormularPageModel formItem2 = this.benefityList.FirstOrDefault<FormularPageModel>((Func<FormularPageModel, bool>) (element => element.Name == formItem));
         if (formItem2 != null)
         {
           if (formItem2.Name.Equals("Žádost o opětovné zaslání karty BeneFit Klubu"))
           {
             if (!App.BenefitMember)
-              this.benefityList.Add(new FormularPageModel()
+              this.serazeneBenefityList.Add(new FormularPageModel()
               {
                 Name = "Přihláška do BeneFit Klubu",
                 Url = "https://www.insurer.example/prihlaska-od-benefit-klubu"

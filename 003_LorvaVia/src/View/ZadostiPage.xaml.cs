@@ -51,7 +51,8 @@ public partial class ZadostiPage : LoadingPage
                         {
                             zadostiList.Add(item);
                         }
-                        zadostiList.Add(item);
+                        else
+                            zadostiList.Add(item);
                     }
 
                 }

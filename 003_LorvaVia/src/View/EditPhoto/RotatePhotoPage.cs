@@ -6,8 +6,9 @@ namespace LorvaVia.View.EditPhoto;
 
 /// <summary>
 /// Takes or picks a photo for a form, lets the user turn it by quarter turns, and hands the
-/// result back: PhotoPathCallbackEvent gives the photo's base name, ImagePathCallbackEvent its
-/// path, ReturnCroppedBitmapEvent the turned picture (null when the user goes back without one).
+/// result back: PhotoPathCallbackEvent gives the photo's base name, ReturnCroppedBitmapEvent the
+/// turned picture (null when the user goes back without one). ImagePathCallbackEvent is declared for
+/// its subscriber and not raised: the form gets the picture only as the PDF made from the bitmap.
 /// </summary>
 public class RotatePhotoPage : ContentPage
 {
@@ -27,9 +28,9 @@ public class RotatePhotoPage : ContentPage
         _preview.PaintSurface += OnPaintSurface;
 
         var take = new Button { Text = Properties.Resources.TakePhoto };
-        take.Clicked += async (sender, e) => await LoadPhoto(await MediaPicker.Default.CapturePhotoAsync());
+        take.Clicked += async (sender, e) => LoadPhoto(await MediaPicker.Default.CapturePhotoAsync());
         var pick = new Button { Text = Properties.Resources.ChoosePhoto };
-        pick.Clicked += async (sender, e) => await LoadPhoto(await MediaPicker.Default.PickPhotoAsync());
+        pick.Clicked += async (sender, e) => LoadPhoto(await MediaPicker.Default.PickPhotoAsync());
         var rotate = new Button { Text = Properties.Resources.Rotate };
         rotate.Clicked += (sender, e) => Rotate();
         var save = new Button { Text = Properties.Resources.Save };
@@ -40,19 +41,18 @@ public class RotatePhotoPage : ContentPage
         Content = new StackLayout { Children = { _preview, take, pick, rotate, save, back } };
     }
 
-    private async Task LoadPhoto(FileResult photo)
+    private void LoadPhoto(FileResult photo)
     {
         if (photo == null)
         {
             return;
         }
 
-        using (var stream = await photo.OpenReadAsync())
+        using (var stream = File.OpenRead(photo.FullPath))
         {
             _bitmap = SKBitmap.Decode(stream);
         }
         PhotoPathCallbackEvent?.Invoke(this, Path.GetFileNameWithoutExtension(photo.FileName));
-        ImagePathCallbackEvent?.Invoke(this, photo.FullPath);
         _preview.InvalidateSurface();
     }
 

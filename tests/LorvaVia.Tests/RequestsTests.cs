@@ -1,0 +1,267 @@
+using System.Net;
+using System.Text;
+using System.Text.Json.Nodes;
+using LorvaVia.CustomRenderers;
+using LorvaVia.Model.DtoModel;
+using LorvaVia.View;
+using LorvaVia.View.Base;
+using LorvaVia.View.EditPhoto;
+using LorvaVia.View.Prihlaska;
+using SkiaSharp;
+using Xunit;
+using Res = LorvaVia.Properties.Resources;
+
+namespace LorvaVia.Tests;
+
+public class RequestsTests : PhoneTest
+{
+    const string CardResend = "Žádost o opětovné zaslání karty BeneFit Klubu";
+
+    [Fact]
+    public void RequestsListTheVisitorsOrThePersonsFormsAndOpenOne()
+    {
+        StartPastDialogs();
+        Phone.Tap("btnPrihlaska");
+        Assert.Equal(new[] { "Podání změny údajů", "Žádost o vydání průkazu EHIC" }, Phone.Screen.Texts);
+
+        NewPhone();
+        SignIn();
+        Phone.Tap("btnPrihlaska");
+        // The key forms in the page's order (one renamed), then the rest; the benefit-only forms
+        // left out, the card-resend form once for this benefit member.
+        Assert.Equal(new[]
+        {
+            "Podání změny údajů", "Žádost o vydání průkazu EHIC", "Žádost o bezdlužnost",
+            "Žádost o výpis uhrazené zdravotní péče", "Prohlášení o dlouhodobém pobytu v cizině", CardResend, $"[{Res.Inbox}]",
+        }, Phone.Screen.Texts);
+
+        Phone.Tap("Žádost o bezdlužnost");
+        Assert.Equal((nameof(FormularPage), "Žádost o bezdlužnost"), (Phone.Screen.Page, Phone.Screen.Title));
+        Assert.EndsWith("/Portal/FormularePojistenec/Formular?kod=bezdluznost", FormView().Uri);
+        Phone.Back();
+        Phone.Tap("btnInbox");
+        Assert.Equal(nameof(SchrankaPage), Phone.Screen.Page);
+    }
+
+    [Fact]
+    public void BenefitsListTheBenefitFormsAndFixedPagesForAMemberAndANonMember()
+    {
+        string[] forms = { "Žádost o příspěvek z fondu prevence", "Žádost o příspěvek z programu Rodina vojáka" };
+        string[] pages = { "Přehled příspěvků na prevenci", "Slevy v BeneFit Klubu" };
+        SignIn();
+        Phone.Tap(Res.Benefits);
+        Assert.Equal(nameof(BenefityPage), Phone.Screen.Page);
+        Assert.Equal([.. forms, .. pages, CardResend], Phone.Screen.Texts);
+
+        // Petr Svoboda is no member: he is offered the club's application.
+        NewPhone();
+        SignIn("654321");
+        Phone.Tap(Res.Benefits);
+        Assert.Equal([.. forms, .. pages, "Přihláška do BeneFit Klubu", CardResend], Phone.Screen.Texts);
+        Phone.Tap("Přihláška do BeneFit Klubu");
+        Assert.Equal("https://www.insurer.example/prihlaska-od-benefit-klubu", FormView().Uri);
+    }
+
+    [Fact]
+    public async Task WebFormTakesAPhotoTurnedAsAOnePagePdfAndItsPageUploadsIt()
+    {
+        var photo = Path.Combine(DataFolder, "photo.png");
+        using (var bitmap = new SKBitmap(40, 20))
+        using (var data = bitmap.Encode(SKEncodedImageFormat.Png, 100))
+            File.WriteAllBytes(photo, data.ToArray());
+        Environment.SetEnvironmentVariable("LORVAVIA_PHOTO", photo);
+        try { SignIn(); }
+        finally { Environment.SetEnvironmentVariable("LORVAVIA_PHOTO", null); }
+        Phone.Tap("btnPrihlaska");
+        Phone.Tap("Žádost o bezdlužnost");
+        var form = FormView();
+        var handed = new List<string>();
+        Phone.Run(() => form.PropertyChanged += (s, e) =>
+        {
+            if (e.PropertyName == nameof(RefundWebView.ImgPath)) handed.Add(form.ImgPath);
+        });
+
+        // The form asks for a file (the renderer's file chooser calls this); going back hands
+        // back nothing.
+        Phone.Run(() => form.OnInputTagClick());
+        Assert.Equal(nameof(RotatePhotoPage), Phone.Screen.Page);
+        Phone.Tap(Res.Back);
+        Assert.Equal(new[] { "" }, handed);
+
+        Phone.Run(() => form.OnInputTagClick());
+        Phone.Tap(Res.TakePhoto);
+        Phone.Tap(Res.Rotate);
+        Phone.Tap(Res.Save);
+        Assert.Equal(nameof(FormularPage), Phone.Screen.Page);
+        Assert.Contains("capture photo", Phone.Requests);
+        var pdf = Path.Combine(Phone.Run(() => FileSystem.CacheDirectory), "photo.pdf");
+        Assert.Equal(new[] { "", pdf }, handed);
+        Assert.Equal(new[] { pdf }, Directory.GetFiles(Path.GetDirectoryName(pdf), "*.pdf"));
+        var text = Encoding.Latin1.GetString(File.ReadAllBytes(pdf));
+        Assert.StartsWith("%PDF", text);
+        Assert.Contains("/Count 1", text);
+        Assert.Contains("/MediaBox [0 0 20 40]", text);
+
+        // The renderer hands the file to the form; the form's page, opened in its session,
+        // uploads it to the portal.
+        using var web = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
+        (await web.GetAsync(form.Uri)).EnsureSuccessStatusCode();
+        using var upload = new MultipartFormDataContent { { new ByteArrayContent(File.ReadAllBytes(pdf)), "file", Path.GetFileName(pdf) } };
+        (await web.PostAsync(new Uri(new Uri(form.Uri), "/Portal/FormularePojistenec/NahratDocasnySoubor"), upload)).EnsureSuccessStatusCode();
+        lock (Store)
+        {
+            var stored = Store.Soubory.Last();
+            Assert.Equal("photo.pdf", stored.Name);
+            Assert.Equal(File.ReadAllBytes(pdf), stored.Data);
+        }
+    }
+
+    [Fact]
+    public void InsuranceApplicationRunsItsFiveStepsAndTheServerStoresIt()
+    {
+        StartPastDialogs();
+        int before;
+        lock (Store) before = Store.Prihlasky.Count;
+        OpenApplication();
+        Phone.Type("txtFirstName", "Karel");
+        Phone.Type("txtLastName", "Dvořák");
+        Phone.Type("txtInsuranceNumber", "9001011234");
+        Phone.Type("birthDate", "1.1.1990");
+        Phone.Pick("genderPicker", "Muž");
+        Phone.Tap("btnNext");
+        Phone.Type("txtStreet", "Krátká");
+        Phone.Type("txtDescriptiveNumber", "5");
+        Phone.Type("txtDistrict", "Praha");
+        Phone.Type("txtPostalCode", "11000");
+        Phone.Tap("swtSameAddress");
+        Phone.Tap("btnNext");
+        Phone.Pick("pickerHealthInsuranceCode", "111 - Všeobecná (VZP ČR)");
+        Phone.Type("txtPhoneNumber", "+420601000111");
+        Phone.Tap("btnNext");
+        Phone.Tap("btnNext");
+        Phone.Tap("swtSouhlas");
+        Phone.Tap("btnSend");
+
+        Answer(Res.OK, Res.OK);
+        Assert.Equal(nameof(FavoritePage), Phone.Screen.Page);
+        lock (Store)
+        {
+            Assert.Equal(before + 1, Store.Prihlasky.Count);
+            var sent = Store.Prihlasky.Last();
+            var p = sent["prihlaskaPojistence"];
+            Assert.False(string.IsNullOrEmpty((string)sent["idZarizeni"]));
+            Assert.Equal("Karel Dvořák 1990-01-01 9001011234 MUZ",
+                $"{p["zakladniIdentifikace"]["jmeno"]} {p["zakladniIdentifikace"]["prijmeni"]} {p["zakladniIdentifikace"]["datumNarozeni"]} {p["zakladniIdentifikace"]["cisloPojistence"]} {p["adresaTrvalaDalsiUdaje"]["pohlavi"]}");
+            Assert.Equal("Krátká 5 Praha 11000", Address(p["adresaTrvalaDalsiUdaje"]["adresa"]));
+            Assert.Equal("Krátká 5 Praha 11000", Address(p["adresaKontaktniDalsiUdaje"]["adresa"]));
+            Assert.Equal("+420601000111 111", $"{p["adresaKontaktniDalsiUdaje"]["telefon"]} {p["dosavadniPojistovna"]["kod"]}");
+            Assert.Null(p["zakonnyZastupce"]);
+        }
+    }
+
+    [Fact]
+    public void InsuranceApplicationStepsRefuseMissingOrWrongFields()
+    {
+        StartPastDialogs();
+        OpenApplication();
+        Phone.Tap("btnNext");
+        Assert.Equal(Missing(Res.FirstName, Res.LastName, InsuranceNumber, Res.Gender), Refusal());
+        Phone.Type("txtFirstName", "Ema");
+        Phone.Type("txtLastName", "Malá");
+        Phone.Type("txtInsuranceNumber", "2555101234");
+        Phone.Pick("genderPicker", "Žena");
+        Phone.Tap("btnNext");
+
+        Phone.Tap("btnNext");
+        Assert.Equal(Missing(Res.Street, Res.DescriptiveNumber, Res.PostalCode, Res.District), Refusal());
+        Phone.Type("txtStreet", "Krátká");
+        Phone.Type("txtDescriptiveNumber", "5");
+        Phone.Type("txtDistrict", "Praha");
+        Phone.Type("txtPostalCode", "1100");
+        Phone.Tap("btnNext");
+        Assert.Equal(new[] { string.Format(Res.InvalidFieldValue, Res.PostalCode) }, Refusal());
+        Phone.Type("txtPostalCode", "11000");
+        Phone.Tap("btnNext");
+
+        Phone.Tap("btnNext");
+        Assert.Equal(Missing(Res.HealthInsuranceCode, Res.PhoneNumber), Refusal());
+        Phone.Pick("pickerHealthInsuranceCode", "Narození");
+        Phone.Type("txtPhoneNumber", "+420601000111");
+        Phone.Tap("btnNext");
+
+        // Born today, so under 18: the legal representative is required.
+        Phone.Tap("btnNext");
+        Assert.Equal(Missing(Res.FirstName, Res.LastName, InsuranceNumber), Refusal());
+        Phone.Type("txtFirstName", "Jana");
+        Phone.Type("txtLastName", "Malá");
+        Phone.Type("txtInsuranceNumber", "8555101234");
+        Phone.Tap("btnNext");
+
+        // Nothing is sent without the consent.
+        Assert.Equal($"\"btnSend\" is not enabled", Phone.Tap("btnSend"));
+        Assert.Equal(nameof(P_SouhlasSGDPR), Phone.Screen.Page);
+        Assert.DoesNotContain(Phone.Requests, r => r.Contains("pojistenec/prihlaska"));
+    }
+
+    [Fact]
+    public void InboxListsMessagesWithDetailsAndOpensAndSharesTheDocument()
+    {
+        SignIn();
+        Phone.Tap(Res.Inbox);
+        Assert.Equal(nameof(SchrankaPage), Phone.Screen.Page);
+        var texts = Phone.Screen.Texts.ToList();
+        Assert.True(texts.IndexOf("Žádost o příspěvek z fondu prevence") < texts.IndexOf("Žádost o bezdlužnost"));
+        Assert.DoesNotContain("Potvrzení o bezdlužnosti", texts);
+        Assert.Equal(2, Phone.Requests.Count(r => r == "http: POST /ipp-platform-web/schrankaApi/detail"));
+
+        Phone.Tap("Žádost o bezdlužnost");
+        Assert.Contains("Prosím o potvrzení o bezdlužnosti.", Phone.Screen.Texts);
+        Assert.Contains("Potvrzení o bezdlužnosti", Phone.Screen.Texts);
+        byte[] document;
+        lock (Store)
+            document = Convert.FromBase64String((string)Store.Osoba(1001)["schranka"][0]["zpravy"][1]["dokument"]);
+
+        Phone.Tap("btnOpen");
+        var cache = Phone.Run(() => FileSystem.CacheDirectory);
+        Assert.Contains("open file: " + Path.Combine(cache, "9001.pdf"), Phone.Requests);
+        Assert.Equal(document, File.ReadAllBytes(Path.Combine(cache, "9001.pdf")));
+
+        Phone.Tap("btnShare");
+        Assert.Contains("share file: " + Path.Combine(cache, "Potvrzení_o_bezdlužnosti_9001.pdf"), Phone.Requests);
+        Assert.Equal(document, File.ReadAllBytes(Path.Combine(cache, "Potvrzení_o_bezdlužnosti_9001.pdf")));
+    }
+
+    static readonly string InsuranceNumber = Res.InsuranceNumber + " (" + Res.PersonalIdentificationNumber + ")";
+
+    static string[] Missing(params string[] fields) => fields.Select(f => string.Format(Res.InvalidFieldFormat, f)).ToArray();
+
+    static string Address(JsonNode a) => $"{a["ulice"]} {a["cisloPopisneOrientacni"]} {a["obec"]} {a["psc"]}";
+
+    /// <summary>The wizard's error dialog, answered: its lines, one for each refused field.</summary>
+    string[] Refusal()
+    {
+        var dialog = Phone.Dialog;
+        Answer(Res.Error, Res.OK);
+        return dialog.Message.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+    }
+
+    /// <summary>No code opens the wizard: it is pushed as the issue gives it.</summary>
+    void OpenApplication()
+    {
+        Phone.Run(() => ((FlyoutPage)Phone.Window.Page).Detail.Navigation.PushAsync(new FormPage(new P_ZakladniUdaje(new PrihlaskaPojistence()))));
+        Phone.WaitIdle();
+        Assert.Equal(nameof(P_ZakladniUdaje), Phone.Screen.Page);
+    }
+
+    /// <summary>The web view of the form page on top.</summary>
+    RefundWebView FormView() =>
+        Phone.Run(() => (RefundWebView)((FormularPage)((FlyoutPage)Phone.Window.Page).Detail.Navigation.NavigationStack.Last()).Content);
+
+    /// <summary>Another phone's first start: the data folder emptied.</summary>
+    void NewPhone()
+    {
+        Phone.Stop();
+        Directory.Delete(DataFolder, true);
+        Directory.CreateDirectory(DataFolder);
+    }
+}

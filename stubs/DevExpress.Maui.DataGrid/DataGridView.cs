@@ -15,6 +15,12 @@ public class DataGridView : ContentView
 
     readonly Grid grid = new Grid { RowSpacing = 0, ColumnSpacing = 0 };
 
+    /// <summary>
+    /// The cells of each record shown, kept while the columns stay: a record shown again gets its
+    /// own cells back (as the grid reuses its rows), so no dropped cell stays bound to a record.
+    /// </summary>
+    readonly Dictionary<object, View[]> cells = new(ReferenceEqualityComparer.Instance);
+
     public DataGridView()
     {
         Columns.CollectionChanged += OnColumnsChanged;
@@ -52,6 +58,7 @@ public class DataGridView : ContentView
             RemoveLogicalChild(column);
         foreach (GridColumn column in e.NewItems ?? Array.Empty<GridColumn>())
             AddLogicalChild(column);
+        cells.Clear();
         Rebuild();
     }
 
@@ -81,20 +88,25 @@ public class DataGridView : ContentView
         {
             var item = Rows[row];
             grid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
+            if (!cells.TryGetValue(item, out var rowCells))
+                cells[item] = rowCells = Columns.Select(column => CreateCell(column, item)).ToArray();
             for (int col = 0; col < Columns.Count; col++)
-            {
-                var cell = new ContentView
-                {
-                    Content = Columns[col].CreateCellContent(),
-                    BindingContext = new CellData { Item = item },
-                };
-                cell.SetBinding(BackgroundColorProperty, new Binding(nameof(GridColumn.BackgroundColor), source: Columns[col]));
-                var tap = new TapGestureRecognizer();
-                tap.Tapped += (s, e) => TapItem(item);
-                cell.GestureRecognizers.Add(tap);
-                grid.Add(cell, col, row);
-            }
+                grid.Add(rowCells[col], col, row);
         }
+    }
+
+    View CreateCell(GridColumn column, object item)
+    {
+        var cell = new ContentView
+        {
+            Content = column.CreateCellContent(),
+            BindingContext = new CellData { Item = item },
+        };
+        cell.SetBinding(BackgroundColorProperty, new Binding(nameof(GridColumn.BackgroundColor), source: column));
+        var tap = new TapGestureRecognizer();
+        tap.Tapped += (s, e) => TapItem(item);
+        cell.GestureRecognizers.Add(tap);
+        return cell;
     }
 }
 

@@ -53,7 +53,7 @@ sealed class Finger(Window window)
         if (e is VisualElement { IsVisible: false }) yield break;
         if (Text(e) is { } text) yield return new Spot(e, text);
         if (e is Page page)
-            foreach (var t in page.ToolbarItems) yield return new Spot(t, "[" + t.Text + "]");
+            foreach (var t in page.ToolbarItems) yield return new Spot(t, "[" + (t.Text ?? (t.IconImageSource as FileImageSource)?.File) + "]");
         foreach (var child in Children(e))
             foreach (var s in Spots(child)) yield return s;
     }
@@ -112,6 +112,10 @@ sealed class Finger(Window window)
         var spots = Spots(top).ToList();
         if (Overlay == null && Flyout is { } f) spots.AddRange(Spots(f.Flyout));
         bool Shows(Spot s, StringComparison c) => s.Text != null && (s.Text.Equals(what, c) || s.Text.Trim('[', ']').Equals(what, c));
+        // "name#2": the second element so named or showing so (the rows of a list repeat them).
+        if (what.LastIndexOf('#') is var h and > 0 && int.TryParse(what[(h + 1)..], out var n))
+            return spots.Where(s => s.Element.StyleId == what[..h] || s.Text?.Trim('[', ']') == what[..h])
+                .ElementAtOrDefault(n - 1)?.Element ?? throw new InvalidOperationException($"no {n}. \"{what[..h]}\" on the screen");
         return Named(top, what) ?? (Overlay == null ? Named(Flyout?.Flyout, what) : null)
             ?? spots.FirstOrDefault(s => s.Element.StyleId == what)?.Element
             ?? spots.FirstOrDefault(s => Shows(s, StringComparison.Ordinal))?.Element
@@ -137,7 +141,7 @@ sealed class Finger(Window window)
         var target = Target(what);
         for (var e = target; e != null && e is not Page && e != Overlay?.Parent; e = e.Parent)
         {
-            if (e is VisualElement { IsEnabled: false }) return $"\"{what}\" is not enabled";
+            if (e is VisualElement { IsEnabled: false } or MenuItem { IsEnabled: false }) return $"\"{what}\" is not enabled";
             switch (e)
             {
                 case IButton b when e is Button or ImageButton:

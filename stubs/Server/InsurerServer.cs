@@ -1,8 +1,10 @@
 // Stand-in for the insurer's web service (ipp-platform-web/...), its news feed (/feed.rss) and the
 // portal pages the app opens or uploads to, served from the seed by an ASP.NET Core minimal API.
 // Tests start it in-process: var app = await InsurerServer.StartAsync(); then app.Urls.First().
+using System.Buffers.Text;
 using System.Globalization;
 using System.Net;
+using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -273,7 +275,10 @@ public static class InsurerServer
             var r = (JsonObject)c.Body.DeepClone();
             r["idZastup"] = id.Value.ToString(CultureInfo.InvariantCulture);
             c.Store.Reklamace.Add(r);
-            return new JsonObject { ["url"] = $"{Base(c.Request)}/Portal/Reklamace/Formular?id={c.Store.Reklamace.Count}" };
+            // The form address carries the complaint to fill the form in, so it grows with the rows
+            // claimed.
+            var data = Base64Url.EncodeToString(Encoding.UTF8.GetBytes(c.Body.ToJsonString()));
+            return new JsonObject { ["url"] = $"{Base(c.Request)}/Portal/Reklamace/Formular?id={c.Store.Reklamace.Count}&data={data}" };
         });
 
         app.MapGet("/feed.rss", (InsurerStore store) =>

@@ -1,7 +1,7 @@
 using LorvaVia.Model.Base;
 using LorvaVia.Model.DtoModel;
 using LorvaVia.Properties;
-using LorvaVia.View.OsobniUcet;
+using LorvaVia.ViewModels.OsobniUcet;
 
 namespace LorvaVia.Model;
 
@@ -27,10 +27,10 @@ public class FilterModel
     public FilterModel(List<string> list)
     {
         FilterList = list;
-        // The caller's type is read from the stack: only Ou_LekyPage gets the all-medications
-        // entry and every other caller gets all facilities. Calling this through a helper or
-        // wrapper changes which entry is used.
-        if(new System.Diagnostics.StackTrace().GetFrame(1).GetMethod().ReflectedType.ToString().Equals(typeof(Ou_LekyPage).FullName))
+        // The caller's type is read from the stack: only OuLekyViewModel (the medicines list) gets
+        // the all-medications entry and every other caller gets all facilities. Calling this
+        // through a helper or wrapper changes which entry is used.
+        if(new System.Diagnostics.StackTrace().GetFrame(1).GetMethod().ReflectedType.ToString().Equals(typeof(OuLekyViewModel).FullName))
         {
             // The entry is inserted into the list the caller passed in, so that list gains an
             // element too.

@@ -10,7 +10,6 @@ namespace LorvaVia.Model.DtoModel
     public class DoplatekLek: BaseOsobniUcetItem
     {
         public DateTime datumVydani { get; set; }
-        public string nazevLP { get; set; }
         public decimal mnozstviLP { get; set; }
         public decimal castkaCelkem { get; set; }
         public override string GetDescription => datumVydani.ToString("dd.MM.yyyy") + " - " + castkaCelkem.ToCzCurrency();

@@ -55,9 +55,9 @@ public partial class Ou_FilterPage : ContentPage
 
     private void BtnSave_Clicked(object sender, EventArgs e)
     {
-        // Index 0 is stored back as an empty string, the same "no filter" value the constructor
-        // reads.
-        Filter.SelectedFilter = filterPicker.SelectedIndex == 0 ? "" : (string)filterPicker.SelectedItem;
+        // Index 0 is stored back as null, the "no filter" value the constructor and the view
+        // models read.
+        Filter.SelectedFilter = filterPicker.SelectedIndex == 0 ? null : (string)filterPicker.SelectedItem;
         Filter.SelectedSortType = SortListValues[sortPicker.SelectedIndex];
         Filter.IsSortAscending = sortAscPicker.SelectedIndex != 0;
         Navigation.PopAsync();

@@ -57,7 +57,8 @@ sealed class Finger(Window window)
             // A tab shows its tabbed page's tab titles and toolbar above its own content.
             if (page.Parent is TabbedPage tabs)
                 foreach (var tab in tabs.Children) yield return new Spot(tab, tab == page ? $"<{tab.Title}>" : $"({tab.Title})");
-            foreach (var t in page.ToolbarItems.Concat((page.Parent as TabbedPage)?.ToolbarItems ?? [])) yield return new Spot(t, "[" + (t.Text ?? t.StyleId) + "]");
+            foreach (var t in page.ToolbarItems.Concat((page.Parent as TabbedPage)?.ToolbarItems ?? []))
+                yield return new Spot(t, "[" + (t.Text ?? t.StyleId ?? (t.IconImageSource as FileImageSource)?.File) + "]");
         }
         foreach (var child in Children(e))
             foreach (var s in Spots(child)) yield return s;
@@ -117,6 +118,10 @@ sealed class Finger(Window window)
         var spots = Spots(top).ToList();
         if (Overlay == null && Flyout is { } f) spots.AddRange(Spots(f.Flyout));
         bool Shows(Spot s, StringComparison c) => s.Text != null && (s.Text.Equals(what, c) || s.Text.Trim('[', ']', '<', '>', '(', ')').Equals(what, c));
+        // "name#2": the second element so named or showing so (the rows of a list repeat them).
+        if (what.LastIndexOf('#') is var h and > 0 && int.TryParse(what[(h + 1)..], out var n))
+            return spots.Where(s => s.Element.StyleId == what[..h] || s.Text?.Trim('[', ']') == what[..h])
+                .ElementAtOrDefault(n - 1)?.Element ?? throw new InvalidOperationException($"no {n}. \"{what[..h]}\" on the screen");
         return Named(top, what) ?? (Overlay == null ? Named(Flyout?.Flyout, what) : null)
             ?? spots.FirstOrDefault(s => s.Element.StyleId == what)?.Element
             ?? spots.FirstOrDefault(s => Shows(s, StringComparison.Ordinal))?.Element
@@ -143,7 +148,7 @@ sealed class Finger(Window window)
         if (target is Page { Parent: TabbedPage tabs } tab) { tabs.CurrentPage = tab; return "tapped " + what; }
         for (var e = target; e != null && e is not Page && e != Overlay?.Parent; e = e.Parent)
         {
-            if (e is VisualElement { IsEnabled: false }) return $"\"{what}\" is not enabled";
+            if (e is VisualElement { IsEnabled: false } or MenuItem { IsEnabled: false }) return $"\"{what}\" is not enabled";
             switch (e)
             {
                 case IButton b when e is Button or ImageButton:

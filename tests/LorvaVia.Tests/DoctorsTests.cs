@@ -54,7 +54,7 @@ public class DoctorsTests : PhoneTest
         Phone.Tap(Res.AttendingDoctors);
         Assert.DoesNotContain("MUDr. Ivana Dětská", Phone.Screen.Texts);
 
-        Phone.Tap("[]");
+        Phone.Tap("ico_plus.png");
         Phone.Type("txtName", "ivana");
         Phone.Tap("btnLogin");
         Phone.Tap("MUDr. Ivana Dětská");
@@ -64,7 +64,7 @@ public class DoctorsTests : PhoneTest
         Assert.Contains("MUDr. Ivana Dětská", Phone.Screen.Texts);
 
         Phone.Tap("MUDr. Ivana Dětská");
-        Phone.Tap("[]");
+        Phone.Tap("ico_delete.png");
         Answer(Res.Delete, Res.Yes);
         Assert.Equal(nameof(OsetrujiciLekariPage), Phone.Screen.Page);
         Assert.DoesNotContain("MUDr. Ivana Dětská", Phone.Screen.Texts);
@@ -86,7 +86,7 @@ public class DoctorsTests : PhoneTest
         Assert.Contains("MUDr. Petra Malá", Phone.Screen.Texts);
 
         Phone.Tap("MUDr. Petra Malá");
-        Phone.Tap("[]");
+        Phone.Tap("ico_delete.png");
         Answer(Res.Delete, Res.Yes);
         Phone.Back();
         Phone.Tap(Res.AttendingDoctors);

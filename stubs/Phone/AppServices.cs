@@ -18,6 +18,14 @@ static class AppServices
         Microsoft.Maui.Controls.DependencyService.Register<IOpenFile, PhoneFileViewer>();
         Microsoft.Maui.Controls.DependencyService.Register<IRateApp, PhoneStore>();
         Microsoft.Maui.Controls.DependencyService.Register<IHttpClient, PhoneHttp>();
+
+        // The biometric sensor as the phone's settings say: LORVAVIA_SENSOR (NoSensor, NoFingerprint,
+        // Available, ...), LORVAVIA_SENSOR_TYPE (Fingerprint, Face), LORVAVIA_FINGER (how a touch ends:
+        // Succeeded, Failed, ...).
+        var settings = Phone.Current.Settings;
+        Plugin.Fingerprint.FingerprintSensor.Availability = Enum.Parse<Plugin.Fingerprint.Abstractions.FingerprintAvailability>(settings.GetValueOrDefault("LORVAVIA_SENSOR") ?? "NoSensor");
+        Plugin.Fingerprint.FingerprintSensor.Type = Enum.Parse<Plugin.Fingerprint.Abstractions.AuthenticationType>(settings.GetValueOrDefault("LORVAVIA_SENSOR_TYPE") ?? "Fingerprint");
+        Plugin.Fingerprint.FingerprintSensor.AuthenticationResult = Enum.Parse<Plugin.Fingerprint.Abstractions.FingerprintAuthenticationResultStatus>(settings.GetValueOrDefault("LORVAVIA_FINGER") ?? "Succeeded");
     }
 }
 

@@ -159,7 +159,11 @@ public sealed class PhoneDevice : IPreferences, ISecureStorage, IConnectivity, I
     }
     public Task<FileResult> PickPhotoAsync(MediaPickerOptions options = null) => Task.FromResult(Photo("pick photo"));
     public Task<List<FileResult>> PickPhotosAsync(MediaPickerOptions options = null) => Task.FromResult(Photo("pick photos") is { } f ? new List<FileResult> { f } : new());
-    public Task<FileResult> CapturePhotoAsync(MediaPickerOptions options = null) => Task.FromResult(Photo("capture photo"));
+    public async Task<FileResult> CapturePhotoAsync(MediaPickerOptions options = null)
+    {
+        await Task.Yield(); // the camera app answers later, after the work the app queued before it
+        return Photo("capture photo");
+    }
     public Task<FileResult> PickVideoAsync(MediaPickerOptions options = null) => Task.FromResult(Photo("pick video"));
     public Task<List<FileResult>> PickVideosAsync(MediaPickerOptions options = null) => Task.FromResult(new List<FileResult>());
     public Task<FileResult> CaptureVideoAsync(MediaPickerOptions options = null) => Task.FromResult(Photo("capture video"));

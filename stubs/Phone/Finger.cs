@@ -114,11 +114,15 @@ sealed class Finger(Window window)
         bool Shows(Spot s, StringComparison c) => s.Text != null && (s.Text.Equals(what, c) || s.Text.Trim('[', ']').Equals(what, c));
         return Named(top, what) ?? (Overlay == null ? Named(Flyout?.Flyout, what) : null)
             ?? spots.FirstOrDefault(s => s.Element.StyleId == what)?.Element
+            ?? Visible(top).FirstOrDefault(e => e.StyleId == what)
             ?? spots.FirstOrDefault(s => Shows(s, StringComparison.Ordinal))?.Element
             ?? spots.FirstOrDefault(s => Shows(s, StringComparison.OrdinalIgnoreCase))?.Element
             ?? spots.FirstOrDefault(s => s.Text?.Contains(what, StringComparison.OrdinalIgnoreCase) == true)?.Element
             ?? throw new InvalidOperationException($"nothing named or showing \"{what}\" on the screen");
     }
+
+    /// <summary>The element and its visible descendants (a named view that shows no text, e.g. a pattern grid).</summary>
+    IEnumerable<Element> Visible(Element e) => e is VisualElement { IsVisible: false } ? [] : Children(e).SelectMany(Visible).Prepend(e);
 
     static Element Named(Element page, string name)
     {

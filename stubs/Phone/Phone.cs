@@ -39,8 +39,9 @@ public sealed class Phone : IDisposable
 
     /// <summary>
     /// Starts the app on a phone whose data lives in dataFolder. Settings (LORVAVIA_SERVER,
-    /// LORVAVIA_VERSION, LORVAVIA_BUILD, LORVAVIA_LOCATION, LORVAVIA_GEOCODE, LORVAVIA_PHOTO) default
-    /// to the environment variables of those names.
+    /// LORVAVIA_VERSION, LORVAVIA_BUILD, LORVAVIA_LOCATION, LORVAVIA_GEOCODE, LORVAVIA_PHOTO,
+    /// LORVAVIA_SENSOR, LORVAVIA_SENSOR_TYPE, LORVAVIA_FINGER) default to the environment variables of
+    /// those names.
     /// </summary>
     public static Phone Start(string dataFolder = null, IDictionary<string, string> settings = null, Action<string> print = null)
     {

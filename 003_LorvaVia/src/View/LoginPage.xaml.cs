@@ -150,7 +150,10 @@ public partial class LoginPage : LoadingPage
             }
             else
             {
-                await Navigation.PushModalAsync(new LoginMethodSelectionPage());
+                var selection = new LoginMethodSelectionPage();
+                // The method chosen there is read when it closes, so the page and the button act on it.
+                selection.Disappearing += (s, a) => { if (CheckLoginMethod()) InitPage(); };
+                await Navigation.PushModalAsync(selection);
             }
         }
         else

@@ -42,7 +42,7 @@ public class QRScannerPage : ContentPage
             return null;
         }
 
-        using var stream = await photo.OpenReadAsync();
+        using var stream = File.OpenRead(photo.FullPath);
         using var bitmap = SKBitmap.Decode(stream);
         using var pixels = bitmap?.Copy(SKColorType.Bgra8888);
         if (pixels == null)

@@ -140,7 +140,16 @@ namespace LorvaVia.ViewModels
         // kontrola a ziadost o opravnenie na kameru
         public async Task<bool> CameraPermissionCheck()
         {
-            var permission = await Permissions.CheckStatusAsync<Permissions.Camera>();
+            PermissionStatus permission;
+            try
+            {
+                permission = await Permissions.CheckStatusAsync<Permissions.Camera>();
+            }
+            catch (NotImplementedException)
+            {
+                // A platform without run-time permissions (the portable build): the camera is not guarded.
+                return true;
+            }
             // Asks the user only when permission is not already granted; any final status other
             // than Granted returns false.
             if (permission != PermissionStatus.Granted)

@@ -22,7 +22,7 @@ public class GesturePage : ContentPage
         this.SetDynamicResource(BackgroundColorProperty, "WhiteColor");
 
         _info = new Label { Text = Properties.Resources.GestureDraw, HorizontalTextAlignment = TextAlignment.Center, Margin = new Thickness(20) };
-        _pattern = new GesturePatternView { HorizontalTouchPoints = 3, VerticalTouchPoints = 3, HeightRequest = 300, WidthRequest = 300 };
+        _pattern = new GesturePatternView { StyleId = "gpv", HorizontalTouchPoints = 3, VerticalTouchPoints = 3, HeightRequest = 300, WidthRequest = 300 };
         _pattern.GesturePatternCompleted += OnPatternCompleted;
         var back = new Button { Text = Properties.Resources.Back };
         back.Clicked += async (sender, e) => await Navigation.PopModalAsync();

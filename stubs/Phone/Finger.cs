@@ -124,11 +124,15 @@ sealed class Finger(Window window)
                 .ElementAtOrDefault(n - 1)?.Element ?? throw new InvalidOperationException($"no {n}. \"{what[..h]}\" on the screen");
         return Named(top, what) ?? (Overlay == null ? Named(Flyout?.Flyout, what) : null)
             ?? spots.FirstOrDefault(s => s.Element.StyleId == what)?.Element
+            ?? Visible(top).FirstOrDefault(e => e.StyleId == what)
             ?? spots.FirstOrDefault(s => Shows(s, StringComparison.Ordinal))?.Element
             ?? spots.FirstOrDefault(s => Shows(s, StringComparison.OrdinalIgnoreCase))?.Element
             ?? spots.FirstOrDefault(s => s.Text?.Contains(what, StringComparison.OrdinalIgnoreCase) == true)?.Element
             ?? throw new InvalidOperationException($"nothing named or showing \"{what}\" on the screen");
     }
+
+    /// <summary>The element and its visible descendants (a named view that shows no text, e.g. a pattern grid).</summary>
+    IEnumerable<Element> Visible(Element e) => e is VisualElement { IsVisible: false } ? [] : Children(e).SelectMany(Visible).Prepend(e);
 
     static Element Named(Element page, string name)
     {

@@ -66,7 +66,7 @@ public sealed class PhoneLoop : SynchronizationContext, IDispatcher
     }
 
     /// <summary>Waits until nothing is queued or in flight and the app has been quiet for settle ms.</summary>
-    public bool WaitIdle(int settleMs = 250, int timeoutMs = 30000)
+    public bool WaitIdle(int settleMs = 100, int timeoutMs = 30000)
     {
         var end = Environment.TickCount64 + timeoutMs;
         while (Environment.TickCount64 < end)

@@ -76,9 +76,9 @@ public class DoctorsTests : PhoneTest
     public void WithoutPositionTheLocationMessage_CapitationDoctorAddedUntilTheUserRemovesIt()
     {
         SignIn();
-        // What the personal account page leaves in memory: the account with its capitation records.
-        Phone.Run(() => { _ = LoadAccount(); });
-        Phone.WaitIdle();
+        // The personal account leaves the account with its capitation records in memory.
+        Phone.Tap("btnOsobniUcet");
+        Phone.Back();
 
         OpenDoctorsNearby();
         Answer(Res.Location, Res.OK);
@@ -93,7 +93,4 @@ public class DoctorsTests : PhoneTest
         Assert.Equal(nameof(OsetrujiciLekariPage), Phone.Screen.Page);
         Assert.DoesNotContain("MUDr. Petra Malá", Phone.Screen.Texts);
     }
-
-    static async Task LoadAccount() => App.InMemory.OsobniUcet =
-        await new WebService.WebService().WsOsobniUcet(App.Users.Current.userId, new DateTime(2023, 1, 1), new DateTime(2024, 12, 31));
 }

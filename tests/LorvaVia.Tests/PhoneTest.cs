@@ -58,15 +58,21 @@ public abstract class PhoneTest : IDisposable
         Phone.Type("numCodeTE", pairCode);
         Phone.Tap("pairBtn");
         Answer(Res.Success, Res.OK);
+        SetPin();
+        Phone.Tap(Res.Login);
+        Phone.Type("txtPin", "1234");
+        Phone.Tap("btnLogin");
+        Assert.Equal(nameof(View.FavoritePage), Phone.Screen.Page);
+    }
+
+    /// <summary>Chooses PIN in the offered sign-in methods and sets 1234.</summary>
+    protected void SetPin()
+    {
         Phone.Tap(Res.Pin);
         Phone.Type("txtNewPin", "1234");
         Phone.Type("txtRepeatPin", "1234");
         Phone.Tap("btnChange");
         Answer(Res.Success, Res.OK);
-        Phone.Tap(Res.Login);
-        Phone.Type("txtPin", "1234");
-        Phone.Tap("btnLogin");
-        Assert.Equal(nameof(View.FavoritePage), Phone.Screen.Page);
     }
 
     /// <summary>Answers the dialog on top, which must have the given title.</summary>

@@ -69,9 +69,8 @@ public class RequestsTests : PhoneTest
         using (var bitmap = new SKBitmap(40, 20))
         using (var data = bitmap.Encode(SKEncodedImageFormat.Png, 100))
             File.WriteAllBytes(photo, data.ToArray());
-        Environment.SetEnvironmentVariable("LORVAVIA_PHOTO", photo);
-        try { SignIn(); }
-        finally { Environment.SetEnvironmentVariable("LORVAVIA_PHOTO", null); }
+        Settings["LORVAVIA_PHOTO"] = photo;
+        SignIn();
         Phone.Tap("btnPrihlaska");
         Phone.Tap("Žádost o bezdlužnost");
         var form = FormView();

@@ -43,9 +43,8 @@ public class SignInTests : PhoneTest
     [Fact]
     public void PairingWithAScannedQrCodeStoresThePairTokenAndOffersTheMethods()
     {
-        Environment.SetEnvironmentVariable("LORVAVIA_PHOTO", QrPhoto("123456"));
-        try { StartPastDialogs(); }
-        finally { Environment.SetEnvironmentVariable("LORVAVIA_PHOTO", null); }
+        Settings["LORVAVIA_PHOTO"] = QrPhoto("123456");
+        StartPastDialogs();
         Phone.Tap(Res.Login);
         Phone.Tap("btnLogin");
 
@@ -125,11 +124,7 @@ public class SignInTests : PhoneTest
         // Paired without a method: the Login button offers the methods, and the page then asks for the chosen one.
         Phone.Tap(Res.Login);
         Phone.Tap("btnLogin");
-        Phone.Tap(Res.Pin);
-        Phone.Type("txtNewPin", "1234");
-        Phone.Type("txtRepeatPin", "1234");
-        Phone.Tap("btnChange");
-        Answer(Res.Success, Res.OK);
+        SetPin();
         Assert.Equal(nameof(View.LoginPage), Phone.Screen.Page);
         Phone.Type("txtPin", "1234");
         Phone.Tap("btnLogin");
@@ -150,11 +145,7 @@ public class SignInTests : PhoneTest
     {
         StartPastDialogs();
         Pair();
-        Phone.Tap(Res.Pin);
-        Phone.Type("txtNewPin", "1234");
-        Phone.Type("txtRepeatPin", "1234");
-        Phone.Tap("btnChange");
-        Answer(Res.Success, Res.OK);
+        SetPin();
 
         Phone.Tap(Res.Login);
         Phone.Type("txtPin", "4321");

@@ -107,6 +107,8 @@ sealed class Finger(Window window)
         CheckBox c => $"{c.StyleId}: {(c.IsChecked ? "[x]" : "[ ]")}",
         RadioButton r => $"({(r.IsChecked ? "x" : " ")}) {r.Content}",
         TextCell c => c.Text + (string.IsNullOrEmpty(c.Detail) ? "" : " — " + c.Detail),
+        ActivityIndicator { IsRunning: true } => "(loading)",
+        WebView { Handler: FormWebViewHandler { HasFileInput: true } } => "[file input]",
         Layout or ContentView or ScrollView or Border or Image or BoxView => null,
         _ => e.GetType().GetProperty("Text", typeof(string))?.GetValue(e) as string,
     };
@@ -161,6 +163,7 @@ sealed class Finger(Window window)
                 case CheckBox c: c.IsChecked = !c.IsChecked; return "toggled " + what;
                 case RadioButton r: r.IsChecked = true; return "chose " + what;
                 case MenuItem m: ((IMenuItemController)m).Activate(); return "tapped " + what;
+                case WebView { Handler: FormWebViewHandler form }: return form.ChooseFile();
                 case Cell c when c.Parent is ListView l:
                     var cells = ((ITemplatedItemsView<Cell>)l).TemplatedItems.Cast<Cell>().ToList();
                     l.NotifyRowTapped(cells.IndexOf(c), c);

@@ -125,6 +125,12 @@ public sealed class Phone : IDisposable
     public string Pick(string name, string choice) => Touch(() => finger.Pick(name, choice));
     public string Back() => Touch(() => finger.Back());
 
+    /// <summary>The home button: the app goes to the background.</summary>
+    public string Home() => Touch(() => { IWindow w = Window; w.Deactivated(); w.Stopped(); return "home: the app is in the background"; });
+
+    /// <summary>The app switcher: the app comes back to the front.</summary>
+    public string Resume() => Touch(() => { IWindow w = Window; w.Resumed(); w.Activated(); return "resumed the app"; });
+
     /// <summary>Answers the dialog on top with one of its buttons (a prompt also takes the typed text).</summary>
     public string Answer(string button)
     {
@@ -139,7 +145,7 @@ public sealed class Phone : IDisposable
 
     public void Show() { Settle(always: true); foreach (var d in Dialogs.Where(d => d.Pending)) Say(d.ToString()); }
 
-    /// <summary>One typed line: tap, type, pick, back, answer or show.</summary>
+    /// <summary>One typed line: tap, type, pick, back, home, resume, answer or show.</summary>
     public void Do(string line)
     {
         var parts = line.Trim().Split(' ', 2);
@@ -154,10 +160,12 @@ public sealed class Phone : IDisposable
                 case "type": Type(First(), Second()); break;
                 case "pick": Pick(First(), Second()); break;
                 case "back": Back(); break;
+                case "home": Home(); break;
+                case "resume": Resume(); break;
                 case "answer": Answer(rest); break;
                 case "show": Show(); break;
                 case "": break;
-                default: Say("! use: tap <name or text> | type <name> <text> | pick <name> <index or text> | back | answer <button> | show"); break;
+                default: Say("! use: tap <name or text> | type <name> <text> | pick <name> <index or text> | back | home | resume | answer <button> | show"); break;
             }
         }
         catch (Exception e) { Say("! " + (e.InnerException ?? e).Message); }

@@ -159,9 +159,11 @@ public sealed class Screen
         if (element is VisualElement v && v.Handler == null)
         {
             // A handler the app registers itself (its stand-ins') is used; MAUI's own need a real screen.
+            // A view whose Android renderer the phone plays gets the phone's.
             IElementHandler h = null;
             try { h = Context.Handlers.GetHandler(v.GetType()); } catch (Exception) { }
-            if (h == null || h.GetType().Assembly.GetName().Name.StartsWith("Microsoft.Maui")) h = v is WebView ? new NullWebViewHandler() : new NullViewHandler();
+            if (h == null || h.GetType().Assembly.GetName().Name.StartsWith("Microsoft.Maui"))
+                h = AppServices.Renderer(v) ?? (v is WebView ? new NullWebViewHandler() : new NullViewHandler());
             h.SetMauiContext(Context);
             v.Handler = (IViewHandler)h;
         }

@@ -1,5 +1,3 @@
-using System.Net;
-using LorvaVia.CustomRenderers;
 using LorvaVia.Extensions;
 using LorvaVia.View;
 using LorvaVia.View.OsobniUcet;
@@ -23,9 +21,8 @@ public class AccountTests : PhoneTest
         Assert.Equal(nameof(OsobniUcetPage), Phone.Screen.Page);
     }
 
-    /// <summary>The address the form page's web view was given.</summary>
-    string FormAddress() => Phone.Run(() =>
-        ((RefundWebView)((ContentPage)((NavigationPage)((FlyoutPage)Phone.Window.Page).Detail).CurrentPage).Content).Uri);
+    /// <summary>The address the phone's web view last loaded.</summary>
+    string FormAddress() => Phone.Requests.Last(r => r.StartsWith("web view: "))["web view: ".Length..];
 
     [Fact]
     public void AccountListsTheCategoriesAndDisablesEmptyOnes()
@@ -112,7 +109,7 @@ public class AccountTests : PhoneTest
     }
 
     [Fact]
-    public async Task ComplaintOfTickedRecordsOpensTheServersForm()
+    public void ComplaintOfTickedRecordsOpensTheServersForm()
     {
         OpenAccount();
         Phone.Tap(Res.AmbulanceTransport);
@@ -125,10 +122,15 @@ public class AccountTests : PhoneTest
         Assert.Equal(nameof(FormularPage), Phone.Screen.Page);
         Assert.Equal(Res.ComplaintForm, Phone.Screen.Title);
         Assert.Contains(Phone.Requests, r => r == "http: POST /ipp-platform-web/reklamace/nova");
-        var form = WebUtility.HtmlDecode(await new HttpClient().GetStringAsync(FormAddress()));
-        Assert.Contains("MUDr. Petra Malá (IČZ 07654321)", form);
-        Assert.Contains("<td>2023-09-05</td><td>09513</td><td>Telefonická konzultace</td>", form);
-        Assert.Contains("<td>2023-02-14</td><td>01021</td><td>Komplexní vyšetření</td>", form);
+        Assert.DoesNotContain("(loading)", Phone.Screen.Texts);
+        lock (Store)
+        {
+            var complaint = Store.Reklamace.Last();
+            Assert.Contains($"/Portal/Reklamace/Formular?id={Store.Reklamace.Count}&", FormAddress());
+            Assert.Equal("MUDr. Petra Malá 07654321", $"{complaint["nazevZZ"]} {complaint["icz"]}");
+            Assert.Equal(new[] { "2023-09-05 09513 Telefonická konzultace", "2023-02-14 01021 Komplexní vyšetření" },
+                complaint["radky"].AsArray().Select(r => $"{r["datum"]} {r["kod"]} {r["nazev"]}"));
+        }
     }
 
     [Fact]

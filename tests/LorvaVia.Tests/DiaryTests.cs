@@ -139,12 +139,20 @@ public class DiaryTests : PhoneTest
         Assert.Equal(1, Adds());
         Assert.StartsWith("phone-", Row("Ortoped").EventID);
 
+        // After a restart the calendar still holds it: saving the event adds nothing.
+        StartPhone();
+        Answer(Res.SOSDialogTitle, Res.Later);
+        Phone.Tap("btnZdravotniDenik");
+        Phone.Tap("Ortoped");
+        Phone.Tap("saveBtn");
+        Assert.Equal(0, Adds());
+
         // Done: the appointment is deleted and not added again.
         Phone.Tap("Ortoped");
         Phone.Tap(Done);
         Phone.Tap("saveBtn");
         Assert.Contains("calendar delete: Ortoped 2031-01-20 09:30", Phone.Requests);
-        Assert.Equal(1, Adds());
+        Assert.Equal(0, Adds());
         Assert.Null(Row("Ortoped").EventID);
 
         Phone.Tap("VZOR události - Oční");
@@ -158,7 +166,7 @@ public class DiaryTests : PhoneTest
         Phone.Back();
         Phone.Tap("btnZdravotniDenik");
         AddEvent("Oční", "", "21.1.2031", "10:00");
-        Assert.Equal(1, Adds());
+        Assert.Equal(0, Adds());
         Assert.Null(Row("Oční").EventID);
     }
 }

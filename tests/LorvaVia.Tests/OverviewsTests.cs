@@ -56,6 +56,12 @@ public class OverviewsTests : PhoneTest
         Assert.Equal(240000d.ToCzCurrency(), texts[texts.IndexOf("Příjmy") + 1]);
         Assert.Equal("Přehled byl zpracován, přeplatek vrátíme na účet.", texts[texts.IndexOf(Res.Note) + 1]);
         Assert.Equal(6480, Phone.Run(() => App.InMemory.VyuctovaniOSVC.rocniPojistne));
+
+        // Opened again, the page shows no payments of the range searched before.
+        Phone.Back();
+        Phone.Back();
+        Phone.Tap("btnPrehledy");
+        Assert.DoesNotContain(Phone.Screen.Texts, t => t.EndsWith("Kč"));
     }
 
     [Fact]

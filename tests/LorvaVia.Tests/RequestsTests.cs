@@ -1,10 +1,6 @@
-using System.Net;
 using System.Text;
 using System.Text.Json.Nodes;
-using LorvaVia.CustomRenderers;
-using LorvaVia.Model.DtoModel;
 using LorvaVia.View;
-using LorvaVia.View.Base;
 using LorvaVia.View.EditPhoto;
 using LorvaVia.View.Prihlaska;
 using SkiaSharp;
@@ -22,7 +18,7 @@ public class RequestsTests : PhoneTest
     {
         StartPastDialogs();
         Phone.Tap("btnPrihlaska");
-        Assert.Equal(new[] { "Podání změny údajů", "Žádost o vydání průkazu EHIC" }, Phone.Screen.Texts);
+        Assert.Equal(new[] { "Podání změny údajů", "Žádost o vydání průkazu EHIC", $"[{Res.InsuranceApplication}]" }, Phone.Screen.Texts);
 
         NewPhone();
         SignIn();
@@ -32,12 +28,13 @@ public class RequestsTests : PhoneTest
         Assert.Equal(new[]
         {
             "Podání změny údajů", "Žádost o vydání průkazu EHIC", "Žádost o bezdlužnost",
-            "Žádost o výpis uhrazené zdravotní péče", "Prohlášení o dlouhodobém pobytu v cizině", CardResend, $"[{Res.Inbox}]",
+            "Žádost o výpis uhrazené zdravotní péče", "Prohlášení o dlouhodobém pobytu v cizině", CardResend, $"[{Res.Inbox}]", $"[{Res.InsuranceApplication}]",
         }, Phone.Screen.Texts);
 
         Phone.Tap("Žádost o bezdlužnost");
         Assert.Equal((nameof(FormularPage), "Žádost o bezdlužnost"), (Phone.Screen.Page, Phone.Screen.Title));
-        Assert.EndsWith("/Portal/FormularePojistenec/Formular?kod=bezdluznost", FormView().Uri);
+        Assert.EndsWith("/Portal/FormularePojistenec/Formular?kod=bezdluznost", FormAddress());
+        Assert.Equal(new[] { "[file input]" }, Phone.Screen.Texts);
         Phone.Back();
         Phone.Tap("btnInbox");
         Assert.Equal(nameof(SchrankaPage), Phone.Screen.Page);
@@ -59,11 +56,12 @@ public class RequestsTests : PhoneTest
         Phone.Tap(Res.Benefits);
         Assert.Equal([.. forms, .. pages, "Přihláška do BeneFit Klubu", CardResend], Phone.Screen.Texts);
         Phone.Tap("Přihláška do BeneFit Klubu");
-        Assert.Equal("https://www.insurer.example/prihlaska-od-benefit-klubu", FormView().Uri);
+        Assert.Equal("https://www.insurer.example/prihlaska-od-benefit-klubu", FormAddress());
+        Assert.DoesNotContain("(loading)", Phone.Screen.Texts);
     }
 
     [Fact]
-    public async Task WebFormTakesAPhotoTurnedAsAOnePagePdfAndItsPageUploadsIt()
+    public void WebFormTakesAPhotoTurnedAsAOnePagePdfAndUploadsIt()
     {
         var photo = Path.Combine(DataFolder, "photo.png");
         using (var bitmap = new SKBitmap(40, 20))
@@ -73,45 +71,37 @@ public class RequestsTests : PhoneTest
         SignIn();
         Phone.Tap("btnPrihlaska");
         Phone.Tap("Žádost o bezdlužnost");
-        var form = FormView();
-        var handed = new List<string>();
-        Phone.Run(() => form.PropertyChanged += (s, e) =>
-        {
-            if (e.PropertyName == nameof(RefundWebView.ImgPath)) handed.Add(form.ImgPath);
-        });
+        int before;
+        lock (Store) before = Store.Soubory.Count;
 
-        // The form asks for a file (the renderer's file chooser calls this); going back hands
-        // back nothing.
-        Phone.Run(() => form.OnInputTagClick());
+        // The page's file input opens the photo page; going back hands back and uploads nothing.
+        Phone.Tap("file input");
         Assert.Equal(nameof(RotatePhotoPage), Phone.Screen.Page);
         Phone.Tap(Res.Back);
-        Assert.Equal(new[] { "" }, handed);
+        Assert.Equal(nameof(FormularPage), Phone.Screen.Page);
+        Assert.DoesNotContain(Phone.Requests, r => r.StartsWith("upload:"));
 
-        Phone.Run(() => form.OnInputTagClick());
+        Phone.Tap("file input");
         Phone.Tap(Res.TakePhoto);
         Phone.Tap(Res.Rotate);
         Phone.Tap(Res.Save);
         Assert.Equal(nameof(FormularPage), Phone.Screen.Page);
         Assert.Contains("capture photo", Phone.Requests);
         var pdf = Path.Combine(Phone.Run(() => FileSystem.CacheDirectory), "photo.pdf");
-        Assert.Equal(new[] { "", pdf }, handed);
         Assert.Equal(new[] { pdf }, Directory.GetFiles(Path.GetDirectoryName(pdf), "*.pdf"));
-        var text = Encoding.Latin1.GetString(File.ReadAllBytes(pdf));
-        Assert.StartsWith("%PDF", text);
-        Assert.Contains("/Count 1", text);
-        Assert.Contains("/MediaBox [0 0 20 40]", text);
 
-        // The renderer hands the file to the form; the form's page, opened in its session,
-        // uploads it to the portal.
-        using var web = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
-        (await web.GetAsync(form.Uri)).EnsureSuccessStatusCode();
-        using var upload = new MultipartFormDataContent { { new ByteArrayContent(File.ReadAllBytes(pdf)), "file", Path.GetFileName(pdf) } };
-        (await web.PostAsync(new Uri(new Uri(form.Uri), "/Portal/FormularePojistenec/NahratDocasnySoubor"), upload)).EnsureSuccessStatusCode();
+        // The PDF went to the portal in the form page's session; the phone printed the answer.
+        Assert.Contains(Phone.Requests, r => r.StartsWith("upload: {") && r.Contains("\"nazev\":\"photo.pdf\""));
         lock (Store)
         {
+            Assert.Equal(before + 1, Store.Soubory.Count);
             var stored = Store.Soubory.Last();
-            Assert.Equal("photo.pdf", stored.Name);
+            Assert.False(string.IsNullOrEmpty(stored.Session));
             Assert.Equal(File.ReadAllBytes(pdf), stored.Data);
+            var text = Encoding.Latin1.GetString(stored.Data);
+            Assert.StartsWith("%PDF", text);
+            Assert.Contains("/Count 1", text);
+            Assert.Contains("/MediaBox [0 0 20 40]", text);
         }
     }
 
@@ -142,7 +132,7 @@ public class RequestsTests : PhoneTest
         Phone.Tap("btnSend");
 
         Answer(Res.OK, Res.OK);
-        Assert.Equal(nameof(FavoritePage), Phone.Screen.Page);
+        Assert.Equal(nameof(ZadostiPage), Phone.Screen.Page);
         lock (Store)
         {
             Assert.Equal(before + 1, Store.Prihlasky.Count);
@@ -244,17 +234,16 @@ public class RequestsTests : PhoneTest
         return dialog.Message.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
     }
 
-    /// <summary>No code opens the wizard: it is pushed as the issue gives it.</summary>
+    /// <summary>The wizard starts from the requests page's button.</summary>
     void OpenApplication()
     {
-        Phone.Run(() => ((FlyoutPage)Phone.Window.Page).Detail.Navigation.PushAsync(new FormPage(new P_ZakladniUdaje(new PrihlaskaPojistence()))));
-        Phone.WaitIdle();
+        Phone.Tap("btnPrihlaska");
+        Phone.Tap("btnApplication");
         Assert.Equal(nameof(P_ZakladniUdaje), Phone.Screen.Page);
     }
 
-    /// <summary>The web view of the form page on top.</summary>
-    RefundWebView FormView() =>
-        Phone.Run(() => (RefundWebView)((FormularPage)((FlyoutPage)Phone.Window.Page).Detail.Navigation.NavigationStack.Last()).Content);
+    /// <summary>The address the phone's web view last loaded.</summary>
+    string FormAddress() => Phone.Requests.Last(r => r.StartsWith("web view: "))["web view: ".Length..];
 
     /// <summary>Another phone's first start: the data folder emptied.</summary>
     void NewPhone()

@@ -188,11 +188,10 @@ public class SignInTests : PhoneTest
         Assert.Contains("Jan Novák", Phone.Screen.Texts);
 
         // The app sleeps and comes back after the idle time: it starts over, signed out.
-        Phone.Run(() => { IWindow w = Phone.Window; w.Deactivated(); w.Stopped(); });
+        Phone.Home();
         Assert.True(App.Users.Current.userTimeout > DateTime.Now);
         Phone.Run(() => App.Users.Current.userTimeout -= TimeSpan.FromMinutes(Properties.Const.UserIdleTimeMinutes));
-        Phone.Run(() => { IWindow w = Phone.Window; w.Resumed(); w.Activated(); });
-        Phone.WaitIdle();
+        Phone.Resume();
         Answer(Res.RateTitle, Res.Later);
         Answer(Res.SOSDialogTitle, Res.Later);
         Assert.Contains("Nepřihlášený uživatel", Phone.Screen.Texts);

@@ -66,7 +66,6 @@ public class PrehledyPage : ContentPage
         Grid.SetColumnSpan(lstVyuctovani, 3);
         Content = grid;
 
-        lstPlatby.ItemsSource = App.InMemory.PrehledPlatebList;
         Dispatcher.Dispatch(LoadPojistneDoby);
     }
 

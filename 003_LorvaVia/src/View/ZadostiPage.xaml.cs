@@ -1,6 +1,8 @@
 using LorvaVia.Model;
+using LorvaVia.Model.DtoModel;
 using LorvaVia.Model.Responses;
 using LorvaVia.View.Base;
+using LorvaVia.View.Prihlaska;
 using LorvaVia.WebService;
 
 namespace LorvaVia.View;
@@ -11,6 +13,7 @@ public partial class ZadostiPage : LoadingPage
     {
         InitializeComponent();
         btnInbox.Text = Properties.Resources.Inbox;
+        btnApplication.Text = Properties.Resources.InsuranceApplication;
 
         ShowLoadingOverlay();
         // The loading overlay shown above stays up until LoadData reaches its last step and hides
@@ -147,5 +150,10 @@ public partial class ZadostiPage : LoadingPage
     private async void btnInbox_Clicked(object sender, EventArgs e)
     {
         await Navigation.PushAsync(new SchrankaPage());
+    }
+
+    private async void btnApplication_Clicked(object sender, EventArgs e)
+    {
+        await Navigation.PushAsync(new FormPage(new P_ZakladniUdaje(new PrihlaskaPojistence())));
     }
 }

@@ -8,7 +8,7 @@ namespace LorvaVia.Tests;
 
 /// <summary>
 /// The personal account of Jan Novák (seed "ucet"): loaded for the current year and the three
-/// before it, so his 2022 records (a hospital stay and the spa) stay out and 2023–2024 are in.
+/// before it, so his 2022 records (a hospital stay and the spa) stay out and 2025–2026 are in.
 /// </summary>
 public class AccountTests : PhoneTest
 {
@@ -48,7 +48,7 @@ public class AccountTests : PhoneTest
         OpenAccount();
         Phone.Tap(Res.PaOverview);
 
-        Phone.Pick(DateTime.Now.Year.ToString(), "2024");
+        Phone.Pick(DateTime.Now.Year.ToString(), "2026");
         var texts = Phone.Screen.Texts.ToList();
         Assert.Equal(Kc(21400.00m), texts[texts.IndexOf($"{Res.SummaryHospitalization}:") + 1]);
         Assert.Equal(Kc(720.00m), texts[texts.IndexOf($"{Res.SummaryAmbulance}:") + 1]);
@@ -56,15 +56,15 @@ public class AccountTests : PhoneTest
         Assert.Equal(Kc(117.00m), texts[texts.IndexOf($"{Res.SummarySurcharge}:") + 1]);
         Assert.Equal(new[] { "Fakultní nemocnice Praha", Kc(21400.00m), "Zubní ordinace Smile", Kc(720.00m) }, texts.TakeLast(4));
 
-        // March 2024: only the dental check-up.
+        // March 2026: only the dental check-up.
         Phone.Pick(Res.AllYear, Res.March);
         texts = Phone.Screen.Texts.ToList();
         Assert.Equal($"0 {Res.Currency}", texts[texts.IndexOf($"{Res.SummaryHospitalization}:") + 1]);
         Assert.Equal(new[] { "Zubní ordinace Smile", Kc(720.00m) }, texts.TakeLast(2));
 
-        // The pharmacies of 2023 (whole year), and the records behind one of them.
+        // The pharmacies of 2025 (whole year), and the records behind one of them.
         Phone.Pick(Res.March, Res.AllYear);
-        Phone.Pick("2024", "2023");
+        Phone.Pick("2026", "2025");
         Phone.Tap(Res.SummaryPharmacies);
         Assert.Equal(new[] { "MUDr. Petra Malá", Kc(89.50m) }, Phone.Screen.Texts.TakeLast(2));
         Phone.Tap("MUDr. Petra Malá");
@@ -77,7 +77,7 @@ public class AccountTests : PhoneTest
     {
         OpenAccount();
         Phone.Tap(Res.AmbulanceTransport);
-        Assert.Equal(new[] { "14.2.2023 - 21.3.2024", "3 záznamy", Kc(1486.00m) }, Phone.Screen.Texts.Skip(1).Take(3));
+        Assert.Equal(new[] { "14.2.2025 - 21.3.2026", "3 záznamy", Kc(1486.00m) }, Phone.Screen.Texts.Skip(1).Take(3));
 
         Phone.Tap("ico_filter");
         Assert.Equal(nameof(Ou_FilterPage), Phone.Screen.Page);
@@ -85,7 +85,7 @@ public class AccountTests : PhoneTest
         Phone.Pick("sortAscPicker", Res.Ascending);
         Phone.Tap("btnSave");
         var texts = Phone.Screen.Texts.ToList();
-        Assert.Equal(new[] { "14.2.2023 - 5.9.2023", "2 záznamy", Kc(766.00m) }, texts.Skip(1).Take(3));
+        Assert.Equal(new[] { "14.2.2025 - 5.9.2025", "2 záznamy", Kc(766.00m) }, texts.Skip(1).Take(3));
         Assert.True(texts.IndexOf("Komplexní vyšetření") < texts.IndexOf("Telefonická konzultace"));
         Assert.DoesNotContain("Zubní ordinace Smile", texts);
 
@@ -104,7 +104,7 @@ public class AccountTests : PhoneTest
         Phone.Tap(Res.RecommendedRpAppendices);
         Phone.Tap(Res.Year);
         Assert.Equal(nameof(Ou_RokPage), Phone.Screen.Page);
-        Assert.Equal(new[] { $"Limit pro rok 2024: {5000m.ToCzCurrency()}", $"Limit pro rok 2023: {5000m.ToCzCurrency()}" },
+        Assert.Equal(new[] { $"Limit pro rok 2026: {5000m.ToCzCurrency()}", $"Limit pro rok 2025: {5000m.ToCzCurrency()}" },
             Phone.Screen.Texts.Where(t => t.StartsWith("Limit")).ToArray());
     }
 
@@ -128,7 +128,7 @@ public class AccountTests : PhoneTest
             var complaint = Store.Reklamace.Last();
             Assert.Contains($"/Portal/Reklamace/Formular?id={Store.Reklamace.Count}&", FormAddress());
             Assert.Equal("MUDr. Petra Malá 07654321", $"{complaint["nazevZZ"]} {complaint["icz"]}");
-            Assert.Equal(new[] { "2023-09-05 09513 Telefonická konzultace", "2023-02-14 01021 Komplexní vyšetření" },
+            Assert.Equal(new[] { "2025-09-05 09513 Telefonická konzultace", "2025-02-14 01021 Komplexní vyšetření" },
                 complaint["radky"].AsArray().Select(r => $"{r["datum"]} {r["kod"]} {r["nazev"]}"));
         }
     }
@@ -152,7 +152,7 @@ public class AccountTests : PhoneTest
         Phone.Pick("sortPicker", Res.PaMedication);
         Phone.Tap("btnSave");
         var texts = Phone.Screen.Texts.ToList();
-        Assert.True(texts.IndexOf("02.02.2024 - 117,00 Kč") < texts.IndexOf("06.09.2023 - 62,00 Kč"));
+        Assert.True(texts.IndexOf("02.02.2026 - 117,00 Kč") < texts.IndexOf("06.09.2025 - 62,00 Kč"));
         Phone.Back();
         Phone.Back();
 

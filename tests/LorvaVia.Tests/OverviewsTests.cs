@@ -38,19 +38,19 @@ public class OverviewsTests : PhoneTest
         Assert.Contains("01.01.2016 - ", Phone.Screen.Texts);
         Assert.True(Phone.Run(() => App.Users.Current.Exists.IsPrehledy));
 
-        Phone.Type("dateFrom", "1.1.2024");
-        Phone.Type("dateTo", "31.12.2024");
+        Phone.Type("dateFrom", "1.1.2026");
+        Phone.Type("dateTo", "31.12.2026");
         Phone.Tap("btnPlatby");
         string Payment(string date) => $"{date} - {2500d.ToCzCurrency()}";
-        Assert.Equal([Payment("08.02.2024"), Payment("08.03.2024")], Phone.Screen.Texts.Where(t => t.EndsWith("Kč")));
+        Assert.Equal([Payment("08.02.2026"), Payment("08.03.2026")], Phone.Screen.Texts.Where(t => t.EndsWith("Kč")));
         Assert.Equal(2, Phone.Run(() => App.InMemory.PrehledPlatebList.Count));
-        Phone.Tap(Payment("08.03.2024"));
+        Phone.Tap(Payment("08.03.2026"));
         Assert.Equal(nameof(DetailPage), Phone.Screen.Page);
         Phone.Back();
 
-        Phone.Pick("pickerYear", "2023");
+        Phone.Pick("pickerYear", "2025");
         Phone.Tap("btnVyuctovani");
-        Phone.Tap($"{Res.Year} 2023");
+        Phone.Tap($"{Res.Year} 2025");
         var texts = Phone.Screen.Texts.ToList();
         Assert.Equal(nameof(DetailPage), Phone.Screen.Page);
         Assert.Equal(240000d.ToCzCurrency(), texts[texts.IndexOf("Příjmy") + 1]);

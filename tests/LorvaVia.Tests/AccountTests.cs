@@ -21,9 +21,6 @@ public class AccountTests : PhoneTest
         Assert.Equal(nameof(OsobniUcetPage), Phone.Screen.Page);
     }
 
-    /// <summary>The address the phone's web view last loaded.</summary>
-    string FormAddress() => Phone.Requests.Last(r => r.StartsWith("web view: "))["web view: ".Length..];
-
     [Fact]
     public void AccountListsTheCategoriesAndDisablesEmptyOnes()
     {

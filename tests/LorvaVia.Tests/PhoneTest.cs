@@ -75,6 +75,9 @@ public abstract class PhoneTest : IDisposable
         Answer(Res.Success, Res.OK);
     }
 
+    /// <summary>The address the phone's web view last loaded.</summary>
+    protected string FormAddress() => Phone.Requests.Last(r => r.StartsWith("web view: "))["web view: ".Length..];
+
     /// <summary>Answers the dialog on top, which must have the given title.</summary>
     protected void Answer(string title, string button)
     {

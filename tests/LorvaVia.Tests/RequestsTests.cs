@@ -242,9 +242,6 @@ public class RequestsTests : PhoneTest
         Assert.Equal(nameof(P_ZakladniUdaje), Phone.Screen.Page);
     }
 
-    /// <summary>The address the phone's web view last loaded.</summary>
-    string FormAddress() => Phone.Requests.Last(r => r.StartsWith("web view: "))["web view: ".Length..];
-
     /// <summary>Another phone's first start: the data folder emptied.</summary>
     void NewPhone()
     {

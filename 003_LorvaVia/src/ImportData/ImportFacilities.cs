@@ -104,14 +104,6 @@ namespace LorvaVia.ImportData
                             {
                                 using (StreamReader streamReader = new StreamReader(stream))
                                 {
-                                    //před importem smažeme stav v databázi
-                                    App.DB.ConnMain.DeleteAll<LekarVOkoli>();
-                                    // Existing rows of all four tables are cleared before the new
-                                    // data is read, so the import replaces rather than merges.
-                                    App.DB.ConnMain.DeleteAll<Ordinace>();
-                                    App.DB.ConnMain.DeleteAll<Adresa>();
-                                    App.DB.ConnMain.DeleteAll<Dny>();
-
                                     string csvOneLine = "";
                                     char[] delimiters = { ';' };
                                     List<LekarVOkoli> lekarVOkolis = new List<LekarVOkoli>();
@@ -152,10 +144,18 @@ namespace LorvaVia.ImportData
                                         lineProcessed++;
                                     }
 
-                                    // All four tables are inserted in one transaction, so a
-                                    // failure leaves none of the new rows.
+                                    // All four tables are cleared and inserted in one
+                                    // transaction, so a failure leaves the earlier rows and none
+                                    // of the new ones.
                                     App.DB.ConnMain.RunInTransaction(() =>
                                     {
+                                        //před importem smažeme stav v databázi
+                                        App.DB.ConnMain.DeleteAll<LekarVOkoli>();
+                                        // Existing rows of all four tables are cleared, so the
+                                        // import replaces rather than merges.
+                                        App.DB.ConnMain.DeleteAll<Ordinace>();
+                                        App.DB.ConnMain.DeleteAll<Adresa>();
+                                        App.DB.ConnMain.DeleteAll<Dny>();
 
                                         App.DB.ConnMain.InsertAll(lekarVOkolis, true);
                                         // The doctor's id is set by its insert, so its offices

@@ -40,7 +40,7 @@ public partial class NapovedaPage : LoadingPage
                     }
                 }
             }
-        }, filePath, TaskCreationOptions.LongRunning).ContinueWith(t =>
+        }, filePath, TaskCreationOptions.LongRunning).Unwrap().ContinueWith(t =>
         {
             HideLoadingOverlay();
         });

@@ -40,9 +40,9 @@ public partial class RegistrationPage : LoadingPage
     private async void btnRegister_Pressed(object sender, EventArgs e)
     {
         ShowLoadingOverlay();
-        // Only an empty validation text lets registration go ahead; otherwise the overlay is
-        // simply hidden again.
-        if (string.IsNullOrEmpty(ValidateInputs(txtUserName.Text, txtDeviceName.Text)))
+        // Only an empty validation text lets registration go ahead; otherwise it is shown.
+        string validation = ValidateInputs(txtUserName.Text, txtDeviceName.Text);
+        if (string.IsNullOrEmpty(validation))
         {
             if (Connectivity.NetworkAccess == NetworkAccess.Internet)
             {
@@ -82,6 +82,10 @@ public partial class RegistrationPage : LoadingPage
             {
                 await DisplayAlert($"{Properties.Resources.Error}", $"{Properties.Resources.ErrorNoConnection}", $"{Properties.Resources.OK}");
             }
+        }
+        else
+        {
+            await DisplayAlert(Properties.Resources.Error, validation, Properties.Resources.OK);
         }
         // This runs on every path: invalid input, no connection, failed or successful
         // authorization.

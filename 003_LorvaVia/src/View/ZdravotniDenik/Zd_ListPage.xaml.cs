@@ -42,14 +42,13 @@ public partial class Zd_ListPage : LoadingPage
         try
         {
             // Dispatch only queues LoadData on the UI thread, so Wait returns before the data is
-            // loaded and the overlay can hide before the list is filled.
+            // loaded; the overlay is hidden once the list is filled.
             Task.Run(() =>
             {
-                Dispatcher.Dispatch(LoadData);
+                Dispatcher.Dispatch(() => { LoadData(); HideLoadingOverlay(); });
             }).Wait();
         }
         catch (Exception ex){}
-        HideLoadingOverlay();
     }
     
     private void LoadData()

@@ -21,7 +21,7 @@ namespace LorvaVia.Platforms.Android.CustomRenderers
             {
                 var customDatePicker = (CustomDatePicker)Element;
 
-                var locale = new Java.Util.Locale("cs_CZ");
+                var locale = new Java.Util.Locale("cs", "CZ");
                 Control.TextLocale = locale;
 
                 GradientDrawable gradientDrawable = new GradientDrawable();

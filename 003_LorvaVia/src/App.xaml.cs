@@ -549,7 +549,7 @@ public partial class App
                 (int)PageTypes.FindBranchOffice,
                 new PageModel
                 {
-                    TitleMenu = AppResources.DoctorNearbyHTML,
+                    TitleMenu = AppResources.FindBranchOffice,
                     TitleNavigation = AppResources.FindBranchOffice,
                     IconSource = "ico_najdi_pobocku.png",
                     NavigationType = typeof(NajdiPobocku),
@@ -763,7 +763,7 @@ public partial class App
 
                 // Finds a version embedded in the store page source as [["x.y.z"]]. Only the first
                 // match is used.
-                Regex storeRegex = new Regex(@"\[\[""\d+.\d+.\d+""\]\]");
+                Regex storeRegex = new Regex(@"\[\[""\d+\.\d+\.\d+""\]\]");
                 var match = storeRegex.Match(pageSource);
                 if (match.Groups.Count == 1 && match.Groups[0].Success)
                 {

@@ -50,14 +50,20 @@ public class RequestsTests : PhoneTest
         Assert.Equal(nameof(BenefityPage), Phone.Screen.Page);
         Assert.Equal([.. forms, .. pages, CardResend], Phone.Screen.Texts);
 
-        // Petr Svoboda is no member: he is offered the club's application.
+        // Petr Svoboda is no member: he is offered the club's application in place of the
+        // card-resend form, which his requests leave out too.
         NewPhone();
         SignIn("654321");
         Phone.Tap(Res.Benefits);
-        Assert.Equal([.. forms, .. pages, "Přihláška do BeneFit Klubu", CardResend], Phone.Screen.Texts);
+        Assert.Equal([.. forms, .. pages, "Přihláška do BeneFit Klubu"], Phone.Screen.Texts);
         Phone.Tap("Přihláška do BeneFit Klubu");
         Assert.Equal("https://www.insurer.example/prihlaska-od-benefit-klubu", FormAddress());
         Assert.DoesNotContain("(loading)", Phone.Screen.Texts);
+        Phone.Back();
+        Phone.Back();
+        Phone.Tap("btnPrihlaska");
+        Assert.Contains("Žádost o bezdlužnost", Phone.Screen.Texts);
+        Assert.DoesNotContain(CardResend, Phone.Screen.Texts);
     }
 
     [Fact]
@@ -112,24 +118,10 @@ public class RequestsTests : PhoneTest
         int before;
         lock (Store) before = Store.Prihlasky.Count;
         OpenApplication();
-        Phone.Type("txtFirstName", "Karel");
-        Phone.Type("txtLastName", "Dvořák");
-        Phone.Type("txtInsuranceNumber", "9001011234");
-        Phone.Type("birthDate", "1.1.1990");
-        Phone.Pick("genderPicker", "Muž");
-        Phone.Tap("btnNext");
-        Phone.Type("txtStreet", "Krátká");
-        Phone.Type("txtDescriptiveNumber", "5");
-        Phone.Type("txtDistrict", "Praha");
-        Phone.Type("txtPostalCode", "11000");
+        BasicDataStep();
+        PermanentAddress();
         Phone.Tap("swtSameAddress");
-        Phone.Tap("btnNext");
-        Phone.Pick("pickerHealthInsuranceCode", "111 - Všeobecná (VZP ČR)");
-        Phone.Type("txtPhoneNumber", "+420601000111");
-        Phone.Tap("btnNext");
-        Phone.Tap("btnNext");
-        Phone.Tap("swtSouhlas");
-        Phone.Tap("btnSend");
+        LastSteps();
 
         Answer(Res.OK, Res.OK);
         Assert.Equal(nameof(ZadostiPage), Phone.Screen.Page);
@@ -145,6 +137,32 @@ public class RequestsTests : PhoneTest
             Assert.Equal("Krátká 5 Praha 11000", Address(p["adresaKontaktniDalsiUdaje"]["adresa"]));
             Assert.Equal("+420601000111 111", $"{p["adresaKontaktniDalsiUdaje"]["telefon"]} {p["dosavadniPojistovna"]["kod"]}");
             Assert.Null(p["zakonnyZastupce"]);
+        }
+    }
+
+    [Fact]
+    public void InsuranceApplicationSendsTheContactAddressItsFieldsShow()
+    {
+        StartPastDialogs();
+        OpenApplication();
+        BasicDataStep();
+        PermanentAddress();
+        Phone.Type("txtSecondStreet", "Nová");
+        Phone.Type("txtSecondDescriptiveNumber", "8");
+        Phone.Type("txtSecondDistrict", "Brno");
+        Phone.Type("txtSecondPostalCode", "60200");
+
+        // Switched to the same address and back: the contact fields still show the typed address.
+        Phone.Tap("swtSameAddress");
+        Phone.Tap("swtSameAddress");
+        LastSteps();
+
+        Answer(Res.OK, Res.OK);
+        lock (Store)
+        {
+            var p = Store.Prihlasky.Last()["prihlaskaPojistence"];
+            Assert.Equal("Krátká 5 Praha 11000", Address(p["adresaTrvalaDalsiUdaje"]["adresa"]));
+            Assert.Equal("Nová 8 Brno 60200", Address(p["adresaKontaktniDalsiUdaje"]["adresa"]));
         }
     }
 
@@ -200,12 +218,12 @@ public class RequestsTests : PhoneTest
         Assert.Equal(nameof(SchrankaPage), Phone.Screen.Page);
         var texts = Phone.Screen.Texts.ToList();
         Assert.True(texts.IndexOf("Žádost o příspěvek z fondu prevence") < texts.IndexOf("Žádost o bezdlužnost"));
-        Assert.DoesNotContain("Potvrzení o bezdlužnosti", texts);
+        Assert.DoesNotContain("Potvrzení o bezdlužnosti č. 3/2026", texts);
         Assert.Equal(2, Phone.Requests.Count(r => r == "http: POST /ipp-platform-web/schrankaApi/detail"));
 
         Phone.Tap("Žádost o bezdlužnost");
         Assert.Contains("Prosím o potvrzení o bezdlužnosti.", Phone.Screen.Texts);
-        Assert.Contains("Potvrzení o bezdlužnosti", Phone.Screen.Texts);
+        Assert.Contains("Potvrzení o bezdlužnosti č. 3/2026", Phone.Screen.Texts);
         byte[] document;
         lock (Store)
             document = Convert.FromBase64String((string)Store.Osoba(1001)["schranka"][0]["zpravy"][1]["dokument"]);
@@ -215,9 +233,11 @@ public class RequestsTests : PhoneTest
         Assert.Contains("open file: " + Path.Combine(cache, "9001.pdf"), Phone.Requests);
         Assert.Equal(document, File.ReadAllBytes(Path.Combine(cache, "9001.pdf")));
 
+        // The shared copy is named by the message; its slash becomes an underscore, so the file
+        // stays in the cache folder.
         Phone.Tap("btnShare");
-        Assert.Contains("share file: " + Path.Combine(cache, "Potvrzení_o_bezdlužnosti_9001.pdf"), Phone.Requests);
-        Assert.Equal(document, File.ReadAllBytes(Path.Combine(cache, "Potvrzení_o_bezdlužnosti_9001.pdf")));
+        Assert.Contains("share file: " + Path.Combine(cache, "Potvrzení_o_bezdlužnosti_č._3_2026_9001.pdf"), Phone.Requests);
+        Assert.Equal(document, File.ReadAllBytes(Path.Combine(cache, "Potvrzení_o_bezdlužnosti_č._3_2026_9001.pdf")));
     }
 
     static readonly string InsuranceNumber = Res.InsuranceNumber + " (" + Res.PersonalIdentificationNumber + ")";
@@ -232,6 +252,37 @@ public class RequestsTests : PhoneTest
         var dialog = Phone.Dialog;
         Answer(Res.Error, Res.OK);
         return dialog.Message.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+    }
+
+    /// <summary>The wizard's first step filled for Karel Dvořák, born 1.1.1990.</summary>
+    void BasicDataStep()
+    {
+        Phone.Type("txtFirstName", "Karel");
+        Phone.Type("txtLastName", "Dvořák");
+        Phone.Type("txtInsuranceNumber", "9001011234");
+        Phone.Type("birthDate", "1.1.1990");
+        Phone.Pick("genderPicker", "Muž");
+        Phone.Tap("btnNext");
+    }
+
+    void PermanentAddress()
+    {
+        Phone.Type("txtStreet", "Krátká");
+        Phone.Type("txtDescriptiveNumber", "5");
+        Phone.Type("txtDistrict", "Praha");
+        Phone.Type("txtPostalCode", "11000");
+    }
+
+    /// <summary>From the address step on: the former insurer and phone, no representative, the consent, send.</summary>
+    void LastSteps()
+    {
+        Phone.Tap("btnNext");
+        Phone.Pick("pickerHealthInsuranceCode", "111 - Všeobecná (VZP ČR)");
+        Phone.Type("txtPhoneNumber", "+420601000111");
+        Phone.Tap("btnNext");
+        Phone.Tap("btnNext");
+        Phone.Tap("swtSouhlas");
+        Phone.Tap("btnSend");
     }
 
     /// <summary>The wizard starts from the requests page's button.</summary>

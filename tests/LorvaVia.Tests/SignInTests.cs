@@ -210,6 +210,9 @@ public class SignInTests : PhoneTest
         Assert.Contains("http: POST /ipp-platform-web/auth/mobile", Phone.Requests);
         Answer(Res.Result, Res.BackToLogin);
 
+        // With a sign-in method saved, the confirmation keeps the password in secure storage only.
+        Pair();
+        SetPin();
         bool confirmed = false;
         Phone.Run(() =>
         {
@@ -219,10 +222,17 @@ public class SignInTests : PhoneTest
         });
         Phone.WaitIdle();
         Phone.Type("txtUserName", "jan.novak");
+        Phone.Type("txtPass", "Heslo12");
+        Phone.Tap("btnConfirm");
+        Answer(Res.ErrorCommunication, Res.OK);
+        Assert.Equal("Nesprávné uživatelské jméno nebo heslo.", Phone.Dialogs.Last().Message);
+        Assert.False(confirmed);
         Phone.Type("txtPass", "Heslo123");
         Phone.Tap("btnConfirm");
         Assert.Contains("http: POST /ipp-platform-web/auth/login", Phone.Requests);
         Assert.True(confirmed);
+        Assert.Equal(("jan.novak", "Heslo123"), (Stored()["authLogName"], Stored()["s:authLogPass"]));
+        Assert.False(Stored().ContainsKey("authLogPass"));
 
         Phone.Run(() => Application.Current.MainPage.Navigation.PushModalAsync(new View.RegisterFromPageOne()));
         Phone.WaitIdle();

@@ -100,7 +100,8 @@ public partial class CustomTileButton : Grid
             {
                 imgFull.IsVisible = false;
                 imgIco.IsVisible = true;
-                imgLock.IsVisible = true;
+                // The lock mark shows only on a disabled tile, as EnableButton sets it.
+                imgLock.IsVisible = !_EnableButton;
                 imgBack.IsVisible = true;
                 lblText.IsVisible = true;
             }

@@ -7,11 +7,9 @@ namespace LorvaVia.Model;
 /// </summary>
 public class ReadOnlyModel : BaseModel, IReadOnlyModel
 {
-    /// <summary>
-    /// This overload ignores the disabled argument, so IsEnabled keeps its default of false.
-    /// </summary>
     public ReadOnlyModel(bool disabled = false)
     {
+        IsEnabled = !disabled;
     }
 
     public ReadOnlyModel(string title, bool disabled = false)

@@ -26,9 +26,9 @@ public class RssChannel
     [XmlElement(ElementName = "language")] public string Language { get; set; }
 
     /// <summary>
-    /// The namespace argument is the literal "dc", and the element name itself contains the prefix.
+    /// The Dublin Core language element (dc:language).
     /// </summary>
-    [XmlElement(ElementName = "dc:language", Namespace = "dc")]
+    [XmlElement(ElementName = "language", Namespace = "http://purl.org/dc/elements/1.1/")]
     public string DcLanguage { get; set; }
 
     /// <summary>
@@ -54,6 +54,6 @@ public class RssItem
 
     [XmlElement(ElementName = "guid")] public string Guid { get; set; }
 
-    [XmlElement(ElementName = "dc:date", Namespace = "dc")]
+    [XmlElement(ElementName = "date", Namespace = "http://purl.org/dc/elements/1.1/")]
     public string DcDate { get; set; }
 }

@@ -49,11 +49,11 @@ namespace LorvaVia.Model
             {
                 var token = entrustPersons[0];
                 
-               // Expects "first last"; a name without a space throws IndexOutOfRangeException on
-               // name[1], and extra words past the second are dropped.
+               // Expects "first last"; a name without a space gives an empty surname, and extra
+               // words past the second are dropped.
                var name = token.jmenoPrijmeni.Split(' ');
                firstName = name[0];
-               surname = name[1];
+               surname = name.Length > 1 ? name[1] : string.Empty;
                 userId = token.IdZastup;
                 birthYear = token.rokNarozeni;
             }
@@ -86,9 +86,9 @@ namespace LorvaVia.Model
         /// <param name="zastup">entrusted person</param>
         internal void ChangeUserFromEntrustedPeople(Zastup zastup)
         {
-            // Same "first last" split as the constructor; a single-word name throws here too.
+            // Same "first last" split as the constructor; a single-word name has no surname.
             var name = zastup.jmenoPrijmeni.Split(' ');
-            Current = new User(name[0], name[1], zastup.IdZastup, zastup.rokNarozeni);
+            Current = new User(name[0], name.Length > 1 ? name[1] : string.Empty, zastup.IdZastup, zastup.rokNarozeni);
         }
     }
 

@@ -19,7 +19,7 @@ public partial class BenefityPage : LoadingPage
   public BenefityPage()
   {
     this.InitializeComponent();
-    // LoadData is not awaited; it hides this overlay once the list is bound.
+    // LoadData is not awaited; it hides this overlay once the list is bound or the load failed.
     this.ShowLoadingOverlay();
     this.LoadData();
   }
@@ -40,56 +40,64 @@ public partial class BenefityPage : LoadingPage
 
   private async Task LoadData()
   {
-    WebService.WebService ws = new WebService.WebService();
-    // A null tokens object also compares unequal to the empty string and takes this branch.
-    if (App.Users.tokens?.accessToken != string.Empty)
+    try
     {
-      FormulareList formulareList = await ws.WsFormulare(App.Users.Current.userId, true);
-      if (formulareList.Demands != null)
-        this.benefityList.AddRange((IEnumerable<FormularPageModel>) formulareList.Demands);
-      if (formulareList.Requests != null)
-        this.benefityList.AddRange((IEnumerable<FormularPageModel>) formulareList.Requests);
-      // The special pages are appended after the server forms, so a server form with the same name
-      // is the one the lookup below finds first.
-      this.addSpecialBenefityPages();
-    }
-    else
-      this.addSpecialBenefityPages();
-    if (App.Users.tokens?.accessToken != string.Empty)
-    {
-      foreach (string formItem in new List<string>()
+      WebService.WebService ws = new WebService.WebService();
+      // Signed in only with an access token; a missing one counts as signed out.
+      if (!string.IsNullOrEmpty(App.Users.tokens?.accessToken))
       {
-        "Žádost o příspěvek z fondu prevence",
-        "Žádost o příspěvek z programu Rodina vojáka",
-        "Přehled příspěvků na prevenci",
-        "Přihláška do BeneFit Klubu",
-        "Slevy v BeneFit Klubu",
-        "Žádost o opětovné zaslání karty BeneFit Klubu"
-      })
-      {
-        // Only entries whose name exactly matches one in this list are shown, in this list's
-        // order (a non-member also gets the club's application before the card-resend form); the
-        // first match wins and names with no match are skipped.
-        FormularPageModel formItem2 = this.benefityList.FirstOrDefault<FormularPageModel>((Func<FormularPageModel, bool>) (element => element.Name == formItem));
-        if (formItem2 != null)
-        {
-          if (formItem2.Name.Equals("Žádost o opětovné zaslání karty BeneFit Klubu"))
-          {
-            if (!App.BenefitMember)
-              this.serazeneBenefityList.Add(new FormularPageModel()
-              {
-                Name = "Přihláška do BeneFit Klubu",
-                Url = "https://www.insurer.example/prihlaska-od-benefit-klubu"
-              });
-          }
-          this.serazeneBenefityList.Add(formItem2);
-        }
+        FormulareList formulareList = await ws.WsFormulare(App.Users.Current.userId, true);
+        if (formulareList.Demands != null)
+          this.benefityList.AddRange((IEnumerable<FormularPageModel>) formulareList.Demands);
+        if (formulareList.Requests != null)
+          this.benefityList.AddRange((IEnumerable<FormularPageModel>) formulareList.Requests);
+        // The special pages are appended after the server forms, so a server form with the same name
+        // is the one the lookup below finds first.
+        this.addSpecialBenefityPages();
       }
-      this.RequestsList.ItemsSource = (IEnumerable) this.serazeneBenefityList;
+      else
+        this.addSpecialBenefityPages();
+      if (!string.IsNullOrEmpty(App.Users.tokens?.accessToken))
+      {
+        foreach (string formItem in new List<string>()
+        {
+          "Žádost o příspěvek z fondu prevence",
+          "Žádost o příspěvek z programu Rodina vojáka",
+          "Přehled příspěvků na prevenci",
+          "Přihláška do BeneFit Klubu",
+          "Slevy v BeneFit Klubu",
+          "Žádost o opětovné zaslání karty BeneFit Klubu"
+        })
+        {
+          // Only entries whose name exactly matches one in this list are shown, in this list's
+          // order (a non-member gets the club's application in place of the card-resend form); the
+          // first match wins and names with no match are skipped.
+          FormularPageModel formItem2 = this.benefityList.FirstOrDefault<FormularPageModel>((Func<FormularPageModel, bool>) (element => element.Name == formItem));
+          if (formItem2 != null)
+          {
+            if (formItem2.Name.Equals("Žádost o opětovné zaslání karty BeneFit Klubu"))
+            {
+              if (!App.BenefitMember)
+                formItem2 = new FormularPageModel()
+                {
+                  Name = "Přihláška do BeneFit Klubu",
+                  Url = "https://www.insurer.example/prihlaska-od-benefit-klubu"
+                };
+            }
+            this.serazeneBenefityList.Add(formItem2);
+          }
+        }
+        this.RequestsList.ItemsSource = (IEnumerable) this.serazeneBenefityList;
+      }
+      else
+        this.RequestsList.ItemsSource = (IEnumerable) this.benefityList;
+      this.HideLoadingOverlay();
     }
-    else
-      this.RequestsList.ItemsSource = (IEnumerable) this.benefityList;
-    this.HideLoadingOverlay();
+    catch (Exception)
+    {
+      this.HideLoadingOverlay();
+      await this.DisplayAlert(Properties.Resources.Error, Properties.Resources.ErrorLoading, Properties.Resources.OK);
+    }
   }
 
   private async void Benefity_Tapped(object sender, EventArgs e)

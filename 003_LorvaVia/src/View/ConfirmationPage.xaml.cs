@@ -49,7 +49,7 @@ public partial class ConfirmationPage : LoadingPage
                         // Update App settings
                         AppSettings.SetForKey("authLoginSaved", true);
                         AppSettings.SetForKey("authLogName", txtUserName.Text);
-                        AppSettings.SetForKey("authLogPass", txtPass.Text);
+                        await SecureStorage.Default.SetAsync("authLogPass", txtPass.Text);
                     }
 
                     // Invoke authorization event

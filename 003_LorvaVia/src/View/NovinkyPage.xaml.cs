@@ -32,9 +32,8 @@ namespace LorvaVia.View
         {
             ShowLoadingOverlay();
 
-            // FillList runs on a worker thread; both continuations below also run off the UI
-            // thread, so the list refresh and overlay hiding are not marshalled to the main thread
-            // here.
+            // FillList runs on a worker thread; both continuations below run on the UI thread this
+            // method is called on, where the list is refreshed and the overlay hidden.
             Task<List<Novinka>> getNovinkySession = Task.Run(FillList);
             getNovinkySession.ContinueWith((t) =>
             {
@@ -58,7 +57,7 @@ namespace LorvaVia.View
 
                 HideLoadingOverlay();
 
-            }, TaskContinuationOptions.OnlyOnRanToCompletion);
+            }, CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext());
 
 
             // Runs only when FillList throws, including the empty-feed case, so the overlay never
@@ -67,7 +66,7 @@ namespace LorvaVia.View
             {
                 HideLoadingOverlay();
                 return t.Exception;
-            }, TaskContinuationOptions.OnlyOnFaulted);
+            }, CancellationToken.None, TaskContinuationOptions.OnlyOnFaulted, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         private List<Novinka> FillList()
@@ -83,9 +82,11 @@ namespace LorvaVia.View
 
                 if (item != null)
                 {
-                    // A missing date becomes one year before now, formatted dd.MM.yyyy, which
-                    // DateTime.Parse below must read back under the current culture.
-                    item.PubDate = !string.IsNullOrEmpty(item.PubDate) ? item.PubDate : DateTime.Now.AddYears(-1).ToString("dd.MM.yyyy");
+                    // A missing date becomes one year before now, in the round-trip format that
+                    // DateTime.Parse below reads back under any culture; a missing description is
+                    // empty.
+                    item.PubDate = !string.IsNullOrEmpty(item.PubDate) ? item.PubDate : DateTime.Now.AddYears(-1).ToString("o");
+                    item.Description ??= "";
                     // ID is the feed position, including skipped null items. Detail keeps at most
                     // 40 decoded characters plus "...", so an 8-character description yields 11
                     // characters; the <p> tags are stripped after cutting.

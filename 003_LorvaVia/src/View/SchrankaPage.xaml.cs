@@ -25,7 +25,7 @@ public partial class SchrankaPage : LoadingPage
         this.Title = LorvaVia.Properties.Resources.Inbox;
         this.ShowLoadingOverlay();
         // LoadData is started but not awaited, so the constructor returns while the loading
-        // overlay is still shown. LoadData hides the overlay when it finishes.
+        // overlay is still shown. LoadData hides the overlay when it finishes or fails.
         LoadData();
     }
 
@@ -38,24 +38,32 @@ public partial class SchrankaPage : LoadingPage
 
     private async Task LoadData()
     {
-        WebService.WebService webService = new WebService.WebService();
-        if (App.Users.tokens?.accessToken != string.Empty)
+        try
         {
-            var response = await webService.WsSchrankaSeznam(App.Users.Current.userId, true);
-            if (response.Requests != null)
+            WebService.WebService webService = new WebService.WebService();
+            if (!string.IsNullOrEmpty(App.Users.tokens?.accessToken))
             {
-                zadostiList.AddRange(response.Requests);
-                // Details are fetched one request at a time, one call per request in the list.
-                foreach(var zadost in zadostiList)
+                var response = await webService.WsSchrankaSeznam(App.Users.Current.userId, true);
+                if (response.Requests != null)
                 {
-                    var detail = await webService.WsSchrankaDetail(zadost.idSchranka, App.Users.Current.userId, true);
-                    zadost.Detail = detail.RequestsDetails;
+                    zadostiList.AddRange(response.Requests);
+                    // Details are fetched one request at a time, one call per request in the list.
+                    foreach(var zadost in zadostiList)
+                    {
+                        var detail = await webService.WsSchrankaDetail(zadost.idSchranka, App.Users.Current.userId, true);
+                        zadost.Detail = detail.RequestsDetails;
+                    }
                 }
             }
+            // The list is bound only after every detail has been filled in.
+            RequestsList.ItemsSource = zadostiList;
+            this.HideLoadingOverlay();
         }
-        // The list is bound only after every detail has been filled in.
-        RequestsList.ItemsSource = zadostiList;
-        this.HideLoadingOverlay();
+        catch (Exception)
+        {
+            this.HideLoadingOverlay();
+            await DisplayAlert(LorvaVia.Properties.Resources.Error, LorvaVia.Properties.Resources.ErrorLoading, LorvaVia.Properties.Resources.OK);
+        }
     }
 
     private async void OpenFile(SchrankaZadostDetailModel q)
@@ -69,13 +77,13 @@ public partial class SchrankaPage : LoadingPage
             // the same document again overwrites that file.
             string fileName = q.idDocument + ".pdf";
             string localFilePath = Path.Combine(FileSystem.CacheDirectory, fileName);
-            // document.Data must be Base64. If it is null, Convert.FromBase64String throws
-            // ArgumentNullException, which is caught below.
+            // document.Data must be Base64. If it is missing or not Base64, Convert.FromBase64String
+            // throws, which is caught below.
             File.WriteAllBytes(localFilePath, Convert.FromBase64String(document.Data));
             Microsoft.Maui.Controls.DependencyService.Get<DependencyService.IOpenFile>().Open(localFilePath);
             HideLoadingOverlay();
         }
-        catch (ArgumentNullException ex) 
+        catch (Exception ex)
         {
             HideLoadingOverlay();
             await DisplayAlert(LorvaVia.Properties.Resources.Error, LorvaVia.Properties.Resources.ErrorActionTimeout, LorvaVia.Properties.Resources.OK);
@@ -88,9 +96,9 @@ public partial class SchrankaPage : LoadingPage
         {
             WebService.WebService webService = new WebService.WebService();
             var document = await webService.WsSchrankaDokument(q.idDocument, App.Users.Current.userId, true);
-            // Spaces in the message become underscores, for example "Lab result" with id 7 gives
-            // "Lab_result_7.pdf".
-            string fileName = string.Format("{0}_{1}.pdf", q.Message.Replace(' ', '_'), q.idDocument);
+            // Spaces and path separators in the message become underscores, so the file stays in
+            // the cache folder; for example "Lab result 1/2" with id 7 gives "Lab_result_1_2_7.pdf".
+            string fileName = string.Format("{0}_{1}.pdf", q.Message?.Replace(' ', '_').Replace('/', '_').Replace('\\', '_'), q.idDocument);
             string localFilePath = Path.Combine(FileSystem.CacheDirectory, fileName);
             File.WriteAllBytes(localFilePath, Convert.FromBase64String(document.Data));
             await Share.RequestAsync(new ShareFileRequest
@@ -99,7 +107,7 @@ public partial class SchrankaPage : LoadingPage
                 File = new ShareFile(localFilePath)
             });
         }
-        catch (ArgumentNullException ex)
+        catch (Exception ex)
         {
             await DisplayAlert(LorvaVia.Properties.Resources.Error, LorvaVia.Properties.Resources.ErrorSharingTimeout, LorvaVia.Properties.Resources.OK);
         }

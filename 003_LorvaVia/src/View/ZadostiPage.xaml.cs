@@ -16,8 +16,8 @@ public partial class ZadostiPage : LoadingPage
         btnApplication.Text = Properties.Resources.InsuranceApplication;
 
         ShowLoadingOverlay();
-        // The loading overlay shown above stays up until LoadData reaches its last step and hides
-        // it.
+        // The loading overlay shown above stays up until LoadData reaches its last step or fails,
+        // and hides it.
         LoadData();
     }
 
@@ -36,106 +36,115 @@ public partial class ZadostiPage : LoadingPage
 
     private async Task LoadData()
     {
-        var ws = new WebService.WebService();
+        try
+        {
+            var ws = new WebService.WebService();
 
-        if(App.Users.tokens?.accessToken != string.Empty)
-        {          
-            FormulareList list = await ws.WsFormulare(App.Users.Current.userId, true);
+            if (!string.IsNullOrEmpty(App.Users.tokens?.accessToken))
+            {          
+                FormulareList list = await ws.WsFormulare(App.Users.Current.userId, true);
 
-            if (list.Demands != null)
-            {
-                foreach (var item in list.Demands)
+                if (list.Demands != null)
                 {
-                    // The benefit forms are left out only for signed-in clients; the visitor
-                    // branch below adds every form it receives.
-                    if (!onlyBenefits.Contains(item.Name))
+                    foreach (var item in list.Demands)
                     {
-                        if (item.Name.Contains("Žádost o opětovné zaslání karty BeneFit Klubu") && App.BenefitMember)
+                        // The benefit forms are left out only for signed-in clients; the visitor
+                        // branch below adds every form it receives.
+                        if (!onlyBenefits.Contains(item.Name))
+                        {
+                            // The card-resend form is for benefit members only.
+                            if (item.Name.Contains("Žádost o opětovné zaslání karty BeneFit Klubu") && App.BenefitMember)
+                            {
+                                zadostiList.Add(item);
+                            }
+                            else if (!item.Name.Contains("Žádost o opětovné zaslání karty BeneFit Klubu"))
+                                zadostiList.Add(item);
+                        }
+
+                    }
+                }
+
+                if (list.Requests != null)
+                {
+                    foreach (var item in list.Requests)
+                    {
+                        if (!onlyBenefits.Contains(item.Name))
                         {
                             zadostiList.Add(item);
                         }
-                        else
-                            zadostiList.Add(item);
                     }
-
                 }
+
+                btnInbox.IsVisible = true;
+                inboxFrame.IsVisible = true;
+            }
+            else// ve formulářich jsou v seznamu jen formuláře pro nepřihlášeného uživatele
+            {
+                 FormulareList list = await ws.WsFormulareBezPrihlaseni(true);
+                 if (list.Demands != null)
+                 {
+                     zadostiList.AddRange(list.Demands);
+                 }
+                 if (list.Requests != null)
+                 {
+                     zadostiList.AddRange(list.Requests);
+                 }
             }
 
-            if (list.Requests != null)
+            if (!string.IsNullOrEmpty(App.Users.tokens?.accessToken))
             {
-                foreach (var item in list.Requests)
+                List<string> formNamesList = new List<string>
                 {
-                    if (!onlyBenefits.Contains(item.Name))
+                    "Podání změny údajů",
+                    "Žádost o vydání průkazu EHIC",
+                    "Podání přehledu OSVČ 2019",
+                    "Podání přehledu OSVČ 2020",
+                    "Žádost o bezdlužnost",
+                    "Žádost o výpis uhrazené zdravotní péče",
+                    "Prohlášení o dlouhodobém pobytu pojištěnce v cizině"
+                };
+
+                // The order of formNamesList sets the order of the key forms at the top. A name the
+                // server does not return is skipped, and only the first form with each listed name is
+                // taken.
+                foreach (var formItem in formNamesList)
+                {
+                    var el = zadostiList.FirstOrDefault(element => element.Name == formItem);
+                    if (el != null)
                     {
-                        zadostiList.Add(item);
+                        upraveneZadostiList.Add(el);
                     }
                 }
-            }
 
-            btnInbox.IsVisible = true;
-            inboxFrame.IsVisible = true;
-        }
-        else// ve formulářich jsou v seznamu jen formuláře pro nepřihlášeného uživatele
-        {
-             FormulareList list = await ws.WsFormulareBezPrihlaseni(true);
-             if (list.Demands != null)
-             {
-                 zadostiList.AddRange(list.Demands);
-             }
-             if (list.Requests != null)
-             {
-                 zadostiList.AddRange(list.Requests);
-             }
-        }
+                // The remaining forms follow in the order they were collected. Extra forms that share
+                // a listed name are not added here either.
+                upraveneZadostiList.AddRange(zadostiList.Where(f => !formNamesList.Contains(f.Name)));
 
-        if (App.Users.tokens?.accessToken != string.Empty)
-        {
-            List<string> formNamesList = new List<string>
-            {
-                "Podání změny údajů",
-                "Žádost o vydání průkazu EHIC",
-                "Podání přehledu OSVČ 2019",
-                "Podání přehledu OSVČ 2020",
-                "Žádost o bezdlužnost",
-                "Žádost o výpis uhrazené zdravotní péče",
-                "Prohlášení o dlouhodobém pobytu pojištěnce v cizině"
-            };
-
-            // The order of formNamesList sets the order of the key forms at the top. A name the
-            // server does not return is skipped, and only the first form with each listed name is
-            // taken.
-            foreach (var formItem in formNamesList)
-            {
-                var el = zadostiList.FirstOrDefault(element => element.Name == formItem);
-                if (el != null)
+                // The rename runs after ordering because the ordering matches on the original name.
+                // The same objects are also held in zadostiList.
+                foreach (var form in upraveneZadostiList)
                 {
-                    upraveneZadostiList.Add(el);
+                    if (form.Name.Equals("Prohlášení o dlouhodobém pobytu pojištěnce v cizině"))
+                    {
+                        form.Name = "Prohlášení o dlouhodobém pobytu v cizině";                   
+                    }
                 }
+
+                RequestsList.ItemsSource = upraveneZadostiList;
+
             }
-
-            // The remaining forms follow in the order they were collected. Extra forms that share
-            // a listed name are not added here either.
-            upraveneZadostiList.AddRange(zadostiList.Where(f => !formNamesList.Contains(f.Name)));
-
-            // The rename runs after ordering because the ordering matches on the original name.
-            // The same objects are also held in zadostiList.
-            foreach (var form in upraveneZadostiList)
+            else
             {
-                if (form.Name.Equals("Prohlášení o dlouhodobém pobytu pojištěnce v cizině"))
-                {
-                    form.Name = "Prohlášení o dlouhodobém pobytu v cizině";                   
-                }
+                RequestsList.ItemsSource = zadostiList;
             }
 
-            RequestsList.ItemsSource = upraveneZadostiList;
-
+            HideLoadingOverlay();
         }
-        else
+        catch (Exception)
         {
-            RequestsList.ItemsSource = zadostiList;
+            HideLoadingOverlay();
+            await DisplayAlert(Properties.Resources.Error, Properties.Resources.ErrorLoading, Properties.Resources.OK);
         }
-
-        HideLoadingOverlay();
     }
 
     private async void RequestsList_ItemTapped(object sender, EventArgs e)

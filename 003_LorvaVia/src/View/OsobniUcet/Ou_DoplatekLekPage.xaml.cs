@@ -26,8 +26,7 @@ public partial class Ou_DoplatekLekPage : ContentPage
         var filteredData = FilterModel.GetFilteredList(App.InMemory.OsobniUcet.zapocitatelneRPAPoplatky.doplatekLek);
         summaryListView.ItemsSource = filteredData;
         
-        // On an empty result the summary keeps the date range, count and total from the previous
-        // showing; it is not cleared.
+        // On an empty result the summary is cleared, so it never shows an earlier showing's values.
         if(filteredData != null && filteredData.Count > 0)
         {
             // Range spans the earliest to latest date, e.g. "3.1.2024 - 17.5.2024", without
@@ -35,6 +34,12 @@ public partial class Ou_DoplatekLekPage : ContentPage
             listSummary.Date = $"{filteredData.Min(x => x.GetDatum).ToString("d.M.yyyy")} - {filteredData.Max(x => x.GetDatum).ToString("d.M.yyyy")}";
             listSummary.NumOfRecords = filteredData.Count.ToString();
             listSummary.TotalAmount = filteredData.Sum(x => x.GetCastka).ToString();
+        }
+        else
+        {
+            listSummary.Date = string.Empty;
+            listSummary.NumOfRecords = "0";
+            listSummary.TotalAmount = "0";
         }
     }
 

@@ -203,7 +203,8 @@ public partial class Ou_SouhrnPage : ContentPage
 
     /// <summary>
     /// Groups care-facility records for the chosen year, and month when one is set, into one row
-    /// per facility with its summed amount.
+    /// per facility with its summed amount. The loaders run in turn on the UI thread, so the rows
+    /// of one tab never mix with another's.
     /// </summary>
     private void LoadZarizeni()
     {
@@ -211,7 +212,7 @@ public partial class Ou_SouhrnPage : ContentPage
         if (!fullyLoaded)
             return;
 
-        _ = Task.Factory.StartNew(l =>
+        Dispatcher.Dispatch(() =>
         {
             // A month of 0 means the whole year, because WhereIf only adds the month filter when
             // month is not 0.
@@ -241,7 +242,7 @@ public partial class Ou_SouhrnPage : ContentPage
             // Tells the bound list to read the rebuilt rows again.
             OnPropertyChanged(nameof(GetReadOnlyModels));
 
-        }, TaskCreationOptions.LongRunning);
+        });
     }
 
     /// <summary>
@@ -249,7 +250,7 @@ public partial class Ou_SouhrnPage : ContentPage
     /// </summary>
     private void LoadLekarny()
     {
-        _ = Task.Factory.StartNew(l =>
+        Dispatcher.Dispatch(() =>
         {
             var grouping = lekarnyList.Where(w => w.PeceDatum.Year == year)
                                       .WhereIf(month != 0, w => w.PeceDatum.Month == month)
@@ -272,14 +273,14 @@ public partial class Ou_SouhrnPage : ContentPage
 
             OnPropertyChanged(nameof(GetReadOnlyModels));
 
-        }, TaskCreationOptions.LongRunning);
+        });
     }
     /// <summary>
     /// Groups pharmacy records by medicine name instead of by facility.
     /// </summary>
     private void LoadLeky()
     {
-        _ = Task.Factory.StartNew(l =>
+        Dispatcher.Dispatch(() =>
         {
             // Names containing "kompenzace" are left out of the medicine totals. The match is
             // case-sensitive.
@@ -304,16 +305,15 @@ public partial class Ou_SouhrnPage : ContentPage
 
             OnPropertyChanged(nameof(GetReadOnlyModels));
 
-        }, TaskCreationOptions.LongRunning);
+        });
     }
 
     /// <summary>
-    /// Groups care records by specialty. These rows keep IsEnabled unset, unlike the other tabs, so
-    /// the tap handler treats them as not tappable.
+    /// Groups care records by specialty. The tap handler opens no list for this tab.
     /// </summary>
     private void LoadOdbornost()
     {
-        _ = Task.Factory.StartNew(l =>
+        Dispatcher.Dispatch(() =>
         {
             var grouping = zarizeniList.Where(w => w.PeceDatum.Year == year)
                                        .WhereIf(month != 0, w => w.PeceDatum.Month == month)
@@ -334,7 +334,7 @@ public partial class Ou_SouhrnPage : ContentPage
             }
 
             OnPropertyChanged(nameof(GetReadOnlyModels));
-        }, TaskCreationOptions.LongRunning);
+        });
     }
 
     /// <summary>

@@ -117,9 +117,16 @@ public partial class P_AdresaTrvalehoBydliste : BasePage, IPageValidation
         if (!e.Value)
         {
             SecondAdresssSection.IsVisible = true;
-            // Turning the switch off gives the contact address a fresh empty object; this also
-            // breaks the sharing with the permanent address set when the switch was on.
-            prihlaska.adresaKontaktniDalsiUdaje.adresa = new();
+            // Turning the switch off gives the contact address a fresh object holding what its
+            // fields show; this also breaks the sharing with the permanent address set when the
+            // switch was on.
+            prihlaska.adresaKontaktniDalsiUdaje.adresa = new()
+            {
+                ulice = txtSecondStreet.Text,
+                cisloPopisneOrientacni = txtSecondDescriptiveNumber.Text,
+                psc = txtSecondPostalCode.Text,
+                obec = txtSecondDistrict.Text
+            };
             return;
         }
 

@@ -126,13 +126,14 @@ public partial class P_ZakonnyZastupce : BasePage
             prihlaska.zakonnyZastupce = null;
         }
 
-        // Validation runs when any field holds text or the insured person is under 18. Because of
+        // Validation runs when any field holds text or the insured person is known to be under 18
+        // (as for the required labels, an unknown birth date does not count). Because of
         // the short-circuit, FieldValidation and its alert only happen in those cases; an adult
         // with an empty form moves on without checks.
         if ((!string.IsNullOrWhiteSpace(txtLastName.Text) ||
             !string.IsNullOrWhiteSpace(txtFirstName.Text) ||
             !string.IsNullOrWhiteSpace(txtInsuranceNumber.Text)
-            || CalculateAge(prihlaska.BirthDate.Value, DateTime.Now) < 18) && !await FieldValidation())
+            || (prihlaska.BirthDate != null && CalculateAge(prihlaska.BirthDate.Value, DateTime.Now) < 18)) && !await FieldValidation())
         {
             return;
         }

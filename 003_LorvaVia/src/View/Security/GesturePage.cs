@@ -64,7 +64,10 @@ public class GesturePage : ContentPage
         }
         catch
         {
-            AppSettings.SetForKey("gesture", pattern);
+            // The pattern is kept only in secure storage: where that fails, no gesture is set.
+            AppSettings.SetForKey("setGesture", false);
+            await DisplayAlert(Properties.Resources.Error, Properties.Resources.ErrorGeneric, Properties.Resources.OK);
+            return;
         }
 
         AppSettings.SetForKey("authMethod", Properties.Const.AuthorizationMethod.Gesture.ToString());

@@ -74,7 +74,10 @@ public partial class PinPage
         }
         catch
         {
-            AppSettings.SetForKey("pin", txtNewPin.Text);
+            // The PIN is kept only in secure storage: where that fails, no PIN is set.
+            AppSettings.SetForKey("setPin", false);
+            await DisplayAlert(Properties.Resources.Error, Properties.Resources.ErrorGeneric, Properties.Resources.OK);
+            return;
         }
 
         AppSettings.SetForKey("authMethod", Properties.Const.AuthorizationMethod.Pin.ToString());

@@ -27,8 +27,8 @@ public class OuAmbulanceViewModel : OsobniUcetViewModel
   }
 
   /// <summary>
-  /// The facility list comes out sorted and without duplicates. A missing source list throws
-  /// ArgumentNullException, which is swallowed, so FilterModel stays null.
+  /// The facility list comes out sorted and without duplicates. A missing source list gives a
+  /// filter with no facilities.
   /// </summary>
   public OuAmbulanceViewModel()
   {
@@ -39,12 +39,10 @@ public class OuAmbulanceViewModel : OsobniUcetViewModel
     }
     catch (ArgumentNullException e)
     {
+      FilterModel = new FilterModel(new List<string>());
     }
   }
 
-  /// <summary>
-  /// Throws if FilterModel is null, because construction swallowed a missing source list.
-  /// </summary>
   public async Task LoadData()
   {
     var filteredList = FilterModel.GetFilteredList(App.InMemory.OsobniUcet.ambulanceDoprava);
@@ -128,7 +126,7 @@ public class OuAmbulanceViewModel : OsobniUcetViewModel
     // Records already claimed (jizReklamovano) are left out even when checked.
     var records = GridRecords.Where(x => x.IsComplaintCheckboxChecked && x.jizReklamovano == false).ToList();
 
-    if (records != null)
+    if (records.Count > 0)
     {
       var pvrs = new List<ReklamaceRadek>();
 

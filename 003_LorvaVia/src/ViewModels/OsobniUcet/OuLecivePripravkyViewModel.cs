@@ -27,7 +27,7 @@ public class OuLecivePripravkyViewModel : OsobniUcetViewModel
 
   /// <summary>
   /// Facility names are deduplicated but, unlike the outpatient list, not sorted. A null source
-  /// list leaves FilterModel null.
+  /// list gives a filter with no facilities.
   /// </summary>
   public OuLecivePripravkyViewModel()
   {
@@ -37,12 +37,10 @@ public class OuLecivePripravkyViewModel : OsobniUcetViewModel
     }
     catch (ArgumentNullException e)
     {
+      FilterModel = new FilterModel(new List<string>());
     }
   }
 
-  /// <summary>
-  /// Throws if FilterModel is null, because construction swallowed a missing source list.
-  /// </summary>
   public async Task LoadData()
   {
     var filteredList = FilterModel.GetFilteredList(App.InMemory.OsobniUcet.lecivePripravky);
@@ -117,7 +115,7 @@ public class OuLecivePripravkyViewModel : OsobniUcetViewModel
     // Checked records already claimed (jizReklamovano) are excluded from the complaint.
     var records = GridRecords.Where(x => x.IsComplaintCheckboxChecked && x.jizReklamovano == false).ToList();
 
-    if (records != null)
+    if (records.Count > 0)
     {
       var pvrs = new List<ReklamaceRadek>();
 

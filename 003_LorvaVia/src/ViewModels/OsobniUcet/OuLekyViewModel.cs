@@ -37,12 +37,12 @@ namespace LorvaVia.ViewModels.OsobniUcet
             try
             {
                 // The filter choices are the distinct medicine names. A null leky makes Select
-                // throw ArgumentNullException, which is caught, so no FilterModel is built here.
+                // throw ArgumentNullException, and the filter then has no medicines.
                 FilterModel = new FilterModel(App.InMemory.OsobniUcet.leky.Select(s => s.nazevLP).Distinct().ToList());
             }
             catch (ArgumentNullException exception)
             {
-                
+                FilterModel = new FilterModel(new List<string>());
             }
 
         }
@@ -135,11 +135,11 @@ namespace LorvaVia.ViewModels.OsobniUcet
         public async Task<string> GenerateComplaintForm()
         {
             var webService = new ReklamaceData();
-            // Only ticked rows that have not yet had a complaint are sent. ToList never returns
-            // null, so at least one such row must exist, or First() below throws.
+            // Only ticked rows that have not yet had a complaint are sent; with none, no form is
+            // asked for.
             var revizeList = GridRecords.Where(x => x.IsComplaintCheckboxChecked & x.jizReklamovano == false).ToList();
 
-            if (revizeList != null)
+            if (revizeList.Count > 0)
             {
                 List<ReklamaceRadek> reklamaceList = new List<ReklamaceRadek>();
 

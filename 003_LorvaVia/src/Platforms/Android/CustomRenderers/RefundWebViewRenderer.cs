@@ -121,7 +121,13 @@ namespace LorvaVia.Platforms.Android.CustomRenderers
         {
             mContext.RunOnUiThread(() =>
             {
-                request.Grant(request.GetResources());
+                // Only a page of the insurer's portal gets the camera; any other origin or
+                // resource is refused.
+                if (request.Origin?.Host == new System.Uri(App.InMemory.GetPortalUrl()).Host
+                    && request.GetResources().Contains(PermissionRequest.ResourceVideoCapture))
+                    request.Grant(new[] { PermissionRequest.ResourceVideoCapture });
+                else
+                    request.Deny();
             });
         }
 

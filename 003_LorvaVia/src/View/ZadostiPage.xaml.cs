@@ -53,11 +53,12 @@ public partial class ZadostiPage : LoadingPage
                         if (!onlyBenefits.Contains(item.Name))
                         {
                             // The card-resend form is for benefit members only.
-                            if (item.Name.Contains("Žádost o opětovné zaslání karty BeneFit Klubu") && App.BenefitMember)
+                            if (item.Name.Contains("Žádost o opětovné zaslání karty BeneFit Klubu"))
                             {
-                                zadostiList.Add(item);
+                                if (App.BenefitMember)
+                                    zadostiList.Add(item);
                             }
-                            else if (!item.Name.Contains("Žádost o opětovné zaslání karty BeneFit Klubu"))
+                            else
                                 zadostiList.Add(item);
                         }
 

@@ -9,9 +9,9 @@ using System.Linq;
 namespace DevExpress.Maui.Editors {
     public class DXSlider : DXSliderBase {
         public static readonly BindableProperty ValueProperty = new BPRegistrar<DXSlider>().Create<double>("Value", 50,
-            (x, ov, nv) => { x.OnValueChanged(ov); }, null, null, Microsoft.Maui.Controls.BindingMode.TwoWay);
+            (x, ov, nv) => { x.OnValueChanged(ov); }, null, null, BindingMode.TwoWay);
         public static readonly BindableProperty ThumbAppearanceProperty = new BPRegistrar<DXSlider>().Create("ThumbAppearance", (DXSliderThumbAppearance)null,
-            (x, ov, nv) => { x.OnThumbAppearanceChanged(ov, nv); }, null, null, Microsoft.Maui.Controls.BindingMode.OneWay);
+            (x, ov, nv) => { x.OnThumbAppearanceChanged(ov, nv); }, null, null, BindingMode.OneWay);
 
         public DXSlider() : base() {
             // Children are added track first and thumb last, which keeps the thumb drawn above
@@ -36,28 +36,28 @@ namespace DevExpress.Maui.Editors {
         protected internal DXBorder ActiveTrack { get { return activeTrack; } }
         protected internal DXBorder Track { get { return track; } }
         protected internal DXBorder Thumb { get { return thumb; } }
-        protected override Size MeasureCore(Size s) {
-            Size activeTrackSize = MeasureChild(ActiveTrack, s);
-            Size trackSize = MeasureChild(Track, s);
+        protected override Size MeasureCore(Size constraint) {
+            Size activeTrackSize = MeasureChild(ActiveTrack, constraint);
+            Size trackSize = MeasureChild(Track, constraint);
             Size tickmarkSize = Size.Zero;
             if (Tickmarks.Count > 0) {
                 foreach (var x in Tickmarks) {
-                    MeasureChild(x, s);
+                    MeasureChild(x, constraint);
                 }
                 // Only the first tickmark's size feeds the desired size, so tickmarks are treated
                 // as equally sized.
-                tickmarkSize = MeasureChild(Tickmarks[0], s);
+                tickmarkSize = MeasureChild(Tickmarks[0], constraint);
             }
-            Size thumbSize = MeasureChild(thumb, s);
+            Size thumbSize = MeasureChild(thumb, constraint);
             double width, height;
             if (Orientation == StackOrientation.Horizontal) {
                 // Along the track axis only a minimum is requested; the track stretches to
                 // whatever length ArrangeCore receives.
-                width = new System.Collections.Generic.List<double>() { tickmarkSize.Width, thumbSize.Width, 2 * TrackAppearance.CapLength }.Max();
-                height = new System.Collections.Generic.List<double>() { activeTrackSize.Height, tickmarkSize.Height, thumbSize.Height }.Max();
+                width = new List<double>() { tickmarkSize.Width, thumbSize.Width, 2 * TrackAppearance.CapLength }.Max();
+                height = new List<double>() { activeTrackSize.Height, tickmarkSize.Height, thumbSize.Height }.Max();
             } else {
-                width = new System.Collections.Generic.List<double>() { activeTrackSize.Width, tickmarkSize.Width, thumbSize.Width }.Max();
-                height = new System.Collections.Generic.List<double>() { 2 * TrackAppearance.CapLength, tickmarkSize.Height, thumbSize.Height }.Max();
+                width = new List<double>() { activeTrackSize.Width, tickmarkSize.Width, thumbSize.Width }.Max();
+                height = new List<double>() { 2 * TrackAppearance.CapLength, tickmarkSize.Height, thumbSize.Height }.Max();
             }
             return new Size(width, height);
         }

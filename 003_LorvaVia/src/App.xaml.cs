@@ -182,8 +182,8 @@ public partial class App
     {
         try
         {
-            string temporaryDeviceIDStorage = CrossDeviceInfo.Current.Id;
-            DeviceUID = temporaryDeviceIDStorage;
+            string currentDeviceId = CrossDeviceInfo.Current.Id;
+            DeviceUID = currentDeviceId;
             string deviceIdStorage = string.Empty;
             try
             {
@@ -204,16 +204,16 @@ public partial class App
                 return;
             }
 
-            if (!string.IsNullOrEmpty(temporaryDeviceIDStorage))
+            if (!string.IsNullOrEmpty(currentDeviceId))
             {
                 try
                 {
-                    DeviceUID = temporaryDeviceIDStorage;
-                    await SecureStorage.Default.SetAsync("deviceIdStorage", temporaryDeviceIDStorage);
+                    DeviceUID = currentDeviceId;
+                    await SecureStorage.Default.SetAsync("deviceIdStorage", currentDeviceId);
                 }
                 catch (Exception e)
                 {
-                    Preferences.Set("deviceIdStorage", temporaryDeviceIDStorage);
+                    Preferences.Set("deviceIdStorage", currentDeviceId);
                     Crashes.TrackError(e);
                 }
             }
@@ -381,9 +381,7 @@ public partial class App
     protected override void OnSleep()
     {
         // Handle when your app sleeps
-        long userIdleTime = Const.UserIdleTimeMinutes;
-        TimeSpan timeSpan = TimeSpan.FromMinutes(userIdleTime);
-        Users.Current.userTimeout = DateTime.Now.Add(timeSpan);
+        Users.Current.userTimeout = DateTime.Now.Add(TimeSpan.FromMinutes(Const.UserIdleTimeMinutes));
     }
 
     protected override void OnResume()
@@ -669,8 +667,8 @@ public partial class App
         {
             PageModels[key].Locked = false;
         }
-        PageTypes[] typew = { PageTypes.Logout, PageTypes.SwitchUser };
-        foreach (var page in typew)
+        PageTypes[] visiblePageTypes = { PageTypes.Logout, PageTypes.SwitchUser };
+        foreach (var page in visiblePageTypes)
         {
             PageModels[(int)page].Visible = true;
         }
@@ -754,7 +752,6 @@ public partial class App
         {
             string storeVersion = string.Empty;
             string urlToStores = string.Empty;
-            string urlToVersionUpgrade = string.Empty;
 
             using (HttpClient client = new HttpClient())
             {
@@ -774,15 +771,14 @@ public partial class App
 
             if (!string.IsNullOrEmpty(storeVersion))
             {
-                var isVersion = await CompareVersionStrings(storeVersion);
+                var isNewer = await CompareVersionStrings(storeVersion);
 
-                if (isVersion)
+                if (isNewer)
                 {
-                    urlToVersionUpgrade = urlToStores;
                     bool answer = await Application.Current.MainPage.DisplayAlert(AppResources.NewVersion, AppResources.VersionUpdateString, AppResources.Update, AppResources.Cancel);
                     if (answer)
                     {
-                        await Microsoft.Maui.ApplicationModel.Launcher.OpenAsync(new Uri(urlToVersionUpgrade));
+                        await Microsoft.Maui.ApplicationModel.Launcher.OpenAsync(new Uri(urlToStores));
                     }
                 }
             }

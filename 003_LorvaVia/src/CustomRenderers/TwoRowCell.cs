@@ -20,7 +20,7 @@ namespace LorvaVia.CustomRenderers
 
             // FillAndExpand lets the text column take the remaining width, pushing the arrow to
             // the right edge.
-            StackLayout horizontalLayout = new()
+            StackLayout textLayout = new()
             {
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.FillAndExpand,
@@ -56,12 +56,12 @@ namespace LorvaVia.CustomRenderers
                 Source = "arrow_more.png"
             };
 
-            horizontalLayout.Children.Add(textLabel);
-            horizontalLayout.Children.Add(detailLabel);
+            textLayout.Children.Add(textLabel);
+            textLayout.Children.Add(detailLabel);
 
             bitmapLayout.Children.Add(image);
 
-            cellWrapper.Children.Add(horizontalLayout);
+            cellWrapper.Children.Add(textLayout);
             cellWrapper.Children.Add(bitmapLayout);
 
             View = cellWrapper;

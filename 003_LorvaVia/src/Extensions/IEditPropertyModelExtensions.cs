@@ -19,9 +19,9 @@ namespace LorvaVia.Extensions
 
             // Matching is by name only, so any property sharing a name with an interface member is
             // dropped.
-            var orderedPropperies = item.GetType().GetProperties().Where(x=>!interfaceProperties.Contains(x.Name));
+            var editableProperties = item.GetType().GetProperties().Where(x=>!interfaceProperties.Contains(x.Name));
             var editPropertyModelList = new List<EditPropertyModel>();
-            foreach (var prop in orderedPropperies)
+            foreach (var prop in editableProperties)
             {
                 editPropertyModelList.Add(new EditPropertyModel(prop.Name, prop.GetValue(item), prop.Name, disabled.Contains(prop.Name)));
 

@@ -91,10 +91,10 @@ namespace LorvaVia.ImportData
                 var assembly = typeof(App).GetTypeInfo().Assembly;
 
                 var resourceName = $"{assembly.GetName().Name}.Files.2020-10-15-facilities.csv.zip";
-                var acZipFile = assembly.GetManifestResourceStream(resourceName);
-                if (acZipFile != null)
+                var zipStream = assembly.GetManifestResourceStream(resourceName);
+                if (zipStream != null)
                 {
-                    using (ZipArchive archive = new ZipArchive(acZipFile, ZipArchiveMode.Read, false, Encoding.UTF8))
+                    using (ZipArchive archive = new ZipArchive(zipStream, ZipArchiveMode.Read, false, Encoding.UTF8))
                     {
                         var entries = archive.Entries;
                         if (entries.Count > 0)
@@ -216,12 +216,12 @@ namespace LorvaVia.ImportData
                 var ordOdbornostIndex = facilityHeaders["OrdOdbornost"];
                 // Block width example: with OrdOdbornost at 20 and Ne_do2 at 53 the step is 34, so
                 // the second block starts at column 54.
-                var dnyStep = (facilityHeaders["Ne_do2"] - facilityHeaders["OrdOdbornost"]) + 1;
+                var ordStep = (facilityHeaders["Ne_do2"] - facilityHeaders["OrdOdbornost"]) + 1;
                 var ordCounter = 0;
                 // Blocks continue while their start lies before the last column of the row.
-                while ((ordOdbornostIndex + ordCounter * dnyStep) < (csvOneLine.Length-1))
+                while ((ordOdbornostIndex + ordCounter * ordStep) < (csvOneLine.Length-1))
                 {
-                    var step = ordOdbornostIndex + ordCounter * dnyStep;
+                    var step = ordOdbornostIndex + ordCounter * ordStep;
                     Ordinace ord = new Ordinace
                     {
                         Id=ordinaceId++,
@@ -284,11 +284,11 @@ namespace LorvaVia.ImportData
 
                         // The second interval lies 14 columns after the first, past all seven
                         // first-interval pairs. Wednesday reads dnyStart+18 and dnyStart+19.
-                        var dnyOtevrenoDo1 = dnyOtevreno + 14;
-                        if ((dnyOtevrenoDo1 + 1) < csvOneLine.Length)
+                        var dnyOtevreno2 = dnyOtevreno + 14;
+                        if ((dnyOtevreno2 + 1) < csvOneLine.Length)
                         {
-                            den.otevrenoOd2 = GetCsvString(csvOneLine, dnyOtevrenoDo1);
-                            den.otevrenoDo2 = GetCsvString(csvOneLine, dnyOtevrenoDo1 + 1);
+                            den.otevrenoOd2 = GetCsvString(csvOneLine, dnyOtevreno2);
+                            den.otevrenoDo2 = GetCsvString(csvOneLine, dnyOtevreno2 + 1);
                         }
 
                         if (ord.dny == null)

@@ -20,7 +20,7 @@ public static class ZdravotniDenikMock
                 Nazev = "VZOR události - Zubař",
                 Datum = DateTime.Now,
                 Poznamka = "Preventivní kontrola u zubaře",
-                Stav = 1
+                Stav = (int)Properties.Const.EUdalostStav.Aktualni
             });
 
             DB.ConnMain.Insert(new DenikUdalost()
@@ -28,7 +28,7 @@ public static class ZdravotniDenikMock
                 Nazev = "VZOR události - Oční",
                 Datum = DateTime.Now,
                 Poznamka = "Zarudnutí očí",
-                Stav = 1
+                Stav = (int)Properties.Const.EUdalostStav.Aktualni
             });
         }
     }

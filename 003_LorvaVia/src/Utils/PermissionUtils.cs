@@ -22,11 +22,9 @@ namespace LorvaVia.Utils
                 status = await Permissions.RequestAsync<T>();
                 if (status != PermissionStatus.Granted)
                 {
-                    var name = $"{titleString}";
-
                     // Without a current main page no alert can be shown, and the method returns
                     // false silently.
-                    var display = Application.Current?.MainPage?.DisplayAlert(name, text,
+                    var display = Application.Current?.MainPage?.DisplayAlert(titleString, text,
                         Resources.Setting,
                         Resources.Latter);
                     if (display == null)
@@ -34,11 +32,11 @@ namespace LorvaVia.Utils
                         return false;
                     }
 
-                    var supportedError = await display;
+                    var openSettings = await display;
 
                     // DisplayAlert returns true for the accept button, which here is
                     // Resources.Setting.
-                    if (supportedError)
+                    if (openSettings)
                     {
                         AppInfo.ShowSettingsUI();
                     }

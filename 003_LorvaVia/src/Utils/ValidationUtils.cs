@@ -17,24 +17,24 @@ namespace LorvaVia.Utils
         /// </summary>
         public static string NumberForShow(string number)
         {
-            string separatedColonFormat = "";
+            string spaceSeparatedNumber = "";
             int lastCharsCount = 9;
             if (number.Length >= lastCharsCount)
             {
-                separatedColonFormat = number.Substring(number.Length - lastCharsCount, lastCharsCount);
+                spaceSeparatedNumber = number.Substring(number.Length - lastCharsCount, lastCharsCount);
             }
 
-            if(separatedColonFormat.Length >= lastCharsCount)
+            if(spaceSeparatedNumber.Length >= lastCharsCount)
             {
                 // Inserting from the end keeps the indexes still to visit unshifted.
-                for (int i = separatedColonFormat.Length - 1; i > 0; i--)
+                for (int i = spaceSeparatedNumber.Length - 1; i > 0; i--)
                 {
                     if (i % 3 == 0)
-                        separatedColonFormat = separatedColonFormat.Insert(i, " ");
+                        spaceSeparatedNumber = spaceSeparatedNumber.Insert(i, " ");
                 }
             }
             
-            return separatedColonFormat;
+            return spaceSeparatedNumber;
         }
     }
 }

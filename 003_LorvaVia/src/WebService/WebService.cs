@@ -47,7 +47,7 @@ namespace LorvaVia.WebService
         /// Sends a request to the web service and processes the response
         /// </summary>
         /// <typeparam name="T">T</typeparam>
-        /// <param name="dataType">Datatype</param>
+        /// <param name="requestType">Request type</param>
         /// <param name="urlFull">Full url</param>
         /// <param name="token">Token</param>
         /// <param name="jsonObject">JSON Object</param>
@@ -55,7 +55,7 @@ namespace LorvaVia.WebService
         /// <param name="showErrorMessages">Show Error Messages</param>
         /// <param name="needJObject">Need JObject</param>
         /// <param name="jsonString">JSON-String</param>
-        public async Task<T> LoadData<T>(RequestType dataType, string urlFull, string token, JObject jsonObject,
+        public async Task<T> LoadData<T>(RequestType requestType, string urlFull, string token, JObject jsonObject,
             string errorTitle = null, bool showErrorMessages = true, bool needJObject = true, string jsonString = null)
             where T : BaseResult, new()
         {
@@ -90,10 +90,10 @@ namespace LorvaVia.WebService
                         // This source is never cancelled and has no timeout set, so requests end
                         // only when HttpClient's own default timeout expires. A timeout from
                         // HttpClient arrives as TaskCanceledException.
-                        CancellationTokenSource timeoutSource = new CancellationTokenSource();
+                        CancellationTokenSource cancellationSource = new CancellationTokenSource();
 
                         //WS request
-                        HttpResponseMessage response = await SendHttpRequest(dataType, token, jsonObject, timeoutSource, urlFull, client, needJObject, jsonString);
+                        HttpResponseMessage response = await SendHttpRequest(requestType, token, jsonObject, cancellationSource, urlFull, client, needJObject, jsonString);
 
                         // errorCode keeps the status of the first attempt, even when the retry
                         // returns a different status. Only this value chooses the generic error
@@ -107,7 +107,7 @@ namespace LorvaVia.WebService
                             // overwritten by this second call. If that token is empty, the
                             // previous header remains and the retry sends the same credentials
                             // again. The response of the first attempt is not disposed.
-                            response = await SendHttpRequest(dataType, App.Users.tokens.accessToken, jsonObject, timeoutSource, urlFull, client, needJObject, jsonString);
+                            response = await SendHttpRequest(requestType, App.Users.tokens.accessToken, jsonObject, cancellationSource, urlFull, client, needJObject, jsonString);
                         }
 
                         //If response details are available in success response then check it
@@ -218,31 +218,31 @@ namespace LorvaVia.WebService
         /// <summary>
         /// Sends HTTP request
         /// </summary>
-        /// <param name="dataType">Datatype</param>
+        /// <param name="requestType">Request type</param>
         /// <param name="token">Token</param>
         /// <param name="jsonObject">JSON Object</param>
-        /// <param name="timeoutSource">Timeout source</param>
+        /// <param name="cancellationSource">Cancellation source</param>
         /// <param name="urlFull">Full url</param>
         /// <param name="client">HTTP client</param>
-        static async Task<HttpResponseMessage> SendHttpRequest(RequestType dataType, string token, JObject jsonObject,
-            CancellationTokenSource timeoutSource, string urlFull, HttpClient client, bool needJObject = true, string jsonString = null)
+        static async Task<HttpResponseMessage> SendHttpRequest(RequestType requestType, string token, JObject jsonObject,
+            CancellationTokenSource cancellationSource, string urlFull, HttpClient client, bool needJObject = true, string jsonString = null)
         {
             // An empty token leaves the Authorization header unchanged, so anonymous calls send no
             // bearer token only because each LoadData call creates a fresh client. A null token is
             // not equal to string.Empty and produces a header with an empty value.
-            if (!string.Equals((token), string.Empty))
+            if (!string.Equals(token, string.Empty))
             {
-                client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (token));
+                client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
             }
 
             HttpResponseMessage response = null;
             //WS request
-            if (dataType.Equals(RequestType.GET))
+            if (requestType.Equals(RequestType.GET))
             {
-                response = await client.GetAsync(urlFull, timeoutSource.Token)
+                response = await client.GetAsync(urlFull, cancellationSource.Token)
                     .ConfigureAwait(false);
             }
-            else if (dataType.Equals(RequestType.POST))
+            else if (requestType.Equals(RequestType.POST))
             {
                 //Adds json content to http request
                 string mediaTypeToSend = "application/json";
@@ -251,7 +251,7 @@ namespace LorvaVia.WebService
                 // jsonObject must be non-null or ToString throws. The body is always labelled
                 // application/json in UTF-8.
                 response = await client.PostAsync(urlFull,
-                     new StringContent(needJObject ? jsonObject.ToString() : jsonString, Encoding.UTF8, mediaTypeToSend), timeoutSource.Token)
+                     new StringContent(needJObject ? jsonObject.ToString() : jsonString, Encoding.UTF8, mediaTypeToSend), cancellationSource.Token)
                     .ConfigureAwait(false);
             }
 
@@ -285,8 +285,7 @@ namespace LorvaVia.WebService
 
                     using (var message = await client.PostAsync(urlFull, content))
                     {
-                        var input = await message.Content.ReadAsStringAsync();
-                        return input;
+                        return await message.Content.ReadAsStringAsync();
                     }
                 }
             }

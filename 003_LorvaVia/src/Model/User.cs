@@ -47,15 +47,15 @@ namespace LorvaVia.Model
             // With an empty list the current user keeps the Unknown/User resource names and id 0.
             if (entrustPersons.Count > 0)
             {
-                var token = entrustPersons[0];
+                var zastup = entrustPersons[0];
                 
                // Expects "first last"; a name without a space gives an empty surname, and extra
                // words past the second are dropped.
-               var name = token.jmenoPrijmeni.Split(' ');
+               var name = zastup.jmenoPrijmeni.Split(' ');
                firstName = name[0];
                surname = name.Length > 1 ? name[1] : string.Empty;
-                userId = token.IdZastup;
-                birthYear = token.rokNarozeni;
+                userId = zastup.IdZastup;
+                birthYear = zastup.rokNarozeni;
             }
 
             Current = new User(firstName, surname, userId, birthYear);
@@ -63,9 +63,9 @@ namespace LorvaVia.Model
             // Entries are copied into a new list so that later changes to the caller's list do not
             // reach this model.
             this.entrustPersons = new List<Zastup>();
-            foreach (var token in entrustPersons)
+            foreach (var zastup in entrustPersons)
             {
-                this.entrustPersons.Add(token);
+                this.entrustPersons.Add(zastup);
             }
         }
 

@@ -88,7 +88,7 @@ namespace LorvaVia.Model.Responses
             // For a mapped code the message is replaced; for an unmapped code the previous message
             // stays.
             if (codeMessage.ContainsKey(code))
-                _resultMessage = codeMessage[(code)];
+                _resultMessage = codeMessage[code];
         }
         /// <summary>
         /// Set result message for result.

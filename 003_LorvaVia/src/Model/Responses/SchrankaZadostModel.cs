@@ -26,7 +26,7 @@ namespace LorvaVia.Model.Responses
         {
             get {
                 // Only the exact status "Přečteno" counts as read.
-                return Status == "Přečteno" ? true : false;
+                return Status == "Přečteno";
             } 
 
         }

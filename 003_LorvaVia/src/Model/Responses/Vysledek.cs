@@ -10,7 +10,7 @@ namespace LorvaVia.Model.Responses
         /// </summary>
         public Vysledek()
         {
-            this.kod = -1;
+            this.kod = (int)ErrorCode.Default;
             this.text = string.Empty;
         }
     }

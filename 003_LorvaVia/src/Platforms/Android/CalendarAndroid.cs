@@ -56,7 +56,7 @@ public class CalendarAndroid : ICalendar
         {
         }
 
-        return $"Android EventId";
+        return "Android EventId";
     }
     #endregion
 

@@ -17,7 +17,7 @@ public class RateAppAndroid : IRateApp
             var intent = GetRateIntent("market://details?id=cz.obvefen.LorvaVia");
             global::Android.App.Application.Context.StartActivity(intent);
         }
-        catch (Exception ex1)
+        catch (Exception)
         {
             try
             {

@@ -22,7 +22,7 @@ namespace LorvaVia.Platforms.Android.CustomRenderers
                 CustomButton customButton = (CustomButton)e.NewElement;
 
                 GradientDrawable gradientDrawable = new GradientDrawable();
-                gradientDrawable.SetCornerRadius((float)customButton.CornerRadius);
+                gradientDrawable.SetCornerRadius(customButton.CornerRadius);
                 gradientDrawable.SetStroke(2, customButton.BorderColor.ToAndroid());
                 gradientDrawable.SetColor(customButton.BackgroundColor.ToAndroid());
 

@@ -21,11 +21,10 @@ namespace LorvaVia.Platforms.Android.CustomRenderers
             {
                 var customDatePicker = (CustomDatePicker)Element;
 
-                var locale = new Java.Util.Locale("cs", "CZ");
-                Control.TextLocale = locale;
+                Control.TextLocale = new Java.Util.Locale("cs", "CZ");
 
                 GradientDrawable gradientDrawable = new GradientDrawable();
-                gradientDrawable.SetCornerRadius((float)customDatePicker.BorderRadius);
+                gradientDrawable.SetCornerRadius(customDatePicker.BorderRadius);
                 gradientDrawable.SetStroke(2, customDatePicker.BorderColor.ToAndroid());
 
                 Control.Background = gradientDrawable;

@@ -22,7 +22,7 @@ namespace LorvaVia.Platforms.Android.CustomRenderers
                 var customEntry = (CustomEntry)Element;
 
                 GradientDrawable gradientDrawable = new GradientDrawable();
-                gradientDrawable.SetCornerRadius((float)customEntry.BorderRadius);
+                gradientDrawable.SetCornerRadius(customEntry.BorderRadius);
                 gradientDrawable.SetStroke(2, customEntry.BorderColor.ToAndroid());
 
                 Control.Background = gradientDrawable;

@@ -22,7 +22,7 @@ namespace LorvaVia.Platforms.Android.CustomRenderers
                 var customPicker = (CustomPicker)Element;
 
                 GradientDrawable gradientDrawable = new GradientDrawable();
-                gradientDrawable.SetCornerRadius((float)customPicker.BorderRadius);
+                gradientDrawable.SetCornerRadius(customPicker.BorderRadius);
                 gradientDrawable.SetStroke(2, customPicker.BorderColor.ToAndroid());
 
                 // arrow
@@ -41,13 +41,13 @@ namespace LorvaVia.Platforms.Android.CustomRenderers
             }
         }
 
-        private BitmapDrawable GetDrawable(string imagePath)
+        private BitmapDrawable GetDrawable(string drawableName)
         {
-            var mybitmap = (int)typeof(_Microsoft.Android.Resource.Designer.ResourceConstant.Drawable).GetField(imagePath).GetValue(null);
-            var iid = ((BitmapDrawable)AndroidX.Core.Content.ContextCompat.GetDrawable(Context, mybitmap)).Bitmap;
+            var drawableId = (int)typeof(_Microsoft.Android.Resource.Designer.ResourceConstant.Drawable).GetField(drawableName).GetValue(null);
+            var bitmap = ((BitmapDrawable)AndroidX.Core.Content.ContextCompat.GetDrawable(Context, drawableId)).Bitmap;
 
             int iSizeInDip = 30;
-            var idrawable = new BitmapDrawable(Resources, global::Android.Graphics.Bitmap.CreateScaledBitmap(iid, iSizeInDip, (int)(iSizeInDip * 0.5), true));
+            var idrawable = new BitmapDrawable(Resources, global::Android.Graphics.Bitmap.CreateScaledBitmap(bitmap, iSizeInDip, (int)(iSizeInDip * 0.5), true));
 
             idrawable.Gravity = global::Android.Views.GravityFlags.Right;
 

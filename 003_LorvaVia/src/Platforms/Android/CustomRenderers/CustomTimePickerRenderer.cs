@@ -22,7 +22,7 @@ namespace LorvaVia.Platforms.Android.CustomRenderers
                 var customTimePicker = (CustomTimePicker)Element;
 
                 GradientDrawable gradientDrawable = new GradientDrawable();
-                gradientDrawable.SetCornerRadius((float)customTimePicker.BorderRadius);
+                gradientDrawable.SetCornerRadius(customTimePicker.BorderRadius);
                 gradientDrawable.SetStroke(2, customTimePicker.BorderColor.ToAndroid());
 
                 Control.Background = gradientDrawable;

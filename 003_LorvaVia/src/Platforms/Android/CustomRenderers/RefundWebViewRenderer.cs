@@ -106,7 +106,7 @@ namespace LorvaVia.Platforms.Android.CustomRenderers
     public class MyWebClient : WebChromeClient
     {
         Activity mContext;
-        IValueCallback message;
+        IValueCallback fileChooserCallback;
         private Action OnShowFileChooserAction;
 
         public MyWebClient(Activity context, Action onShowFileChooserAction)
@@ -133,7 +133,7 @@ namespace LorvaVia.Platforms.Android.CustomRenderers
 
         public override bool OnShowFileChooser(global::Android.Webkit.WebView webView, IValueCallback filePathCallback, WebChromeClient.FileChooserParams fileChooserParams)
         {
-            message = filePathCallback;
+            fileChooserCallback = filePathCallback;
             OnShowFileChooserAction.Invoke();
 
             // give control to native app
@@ -142,10 +142,10 @@ namespace LorvaVia.Platforms.Android.CustomRenderers
 
         public void ReturnFileData(global::Android.Net.Uri[] uri)
         {
-            if (message == null)
+            if (fileChooserCallback == null)
                 return;
-            message.OnReceiveValue(uri);
-            message = null;
+            fileChooserCallback.OnReceiveValue(uri);
+            fileChooserCallback = null;
         }
     }
 

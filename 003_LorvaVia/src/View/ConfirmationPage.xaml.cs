@@ -87,7 +87,7 @@ public partial class ConfirmationPage : LoadingPage
 
         LoginModel login = await ws.WsLogin(userName, encodedPassword, deviceUID);
 
-        if (login.resultCode == 0 && !string.IsNullOrEmpty(login.accessToken) && !string.IsNullOrWhiteSpace(login.accessToken))
+        if (login.resultCode == ErrorCode.Ok && !string.IsNullOrEmpty(login.accessToken) && !string.IsNullOrWhiteSpace(login.accessToken))
             return true;
 
         return false;

@@ -84,7 +84,7 @@ public partial class LoginPage : LoadingPage
 
         LoginModel loginModel = await ws.WsLoginWithPairToken(ID, deviceIdToken);
 
-        if (loginModel.resultCode == 0 && 
+        if (loginModel.resultCode == ErrorCode.Ok && 
             !string.IsNullOrWhiteSpace(loginModel.accessToken) && 
             !string.IsNullOrEmpty(loginModel.accessToken))     
         {

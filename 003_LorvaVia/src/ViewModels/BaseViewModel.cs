@@ -84,13 +84,11 @@ namespace LorvaVia.ViewModels
 
             // PIN and gesture are always offered as enabled; the biometric entry depends on sensor
             // availability.
-            var biometry = new List<SecurityModel>() {
+            return new List<SecurityModel>() {
                 new SecurityModel(Resources.Pin, Const.AuthorizationMethod.Pin, true),
                 new SecurityModel(Resources.Gesture, Const.AuthorizationMethod.Gesture, true),
                 new SecurityModel(securityType, method, Available),
             };
-
-            return biometry;
         }
 
         public async Task<bool> ValidAuthToken()
@@ -121,7 +119,7 @@ namespace LorvaVia.ViewModels
                     LoginModel login = await ws.WsLoginWithPairToken(deviceUID, authToken);
                     // Valid only when the result code is 0 and the returned access token is
                     // non-blank.
-                    if ((int)login.resultCode == 0 && !string.IsNullOrWhiteSpace(login.accessToken) && !String.IsNullOrEmpty(login.accessToken))
+                    if (login.resultCode == ErrorCode.Ok && !string.IsNullOrWhiteSpace(login.accessToken) && !String.IsNullOrEmpty(login.accessToken))
                     {
                         return true;
                     }

@@ -66,14 +66,14 @@ public partial class Ou_AmbulancePage : ContentPage
         if (url != null)
         {
             // A URL of 2000 characters or more is not opened. A null URL does nothing.
-            if (url.Length < 2000)
+            if (url.Length < Properties.Const.urlLimit)
             {
-                var table = new Model.FormularPageModel
+                var formularModel = new Model.FormularPageModel
                 {
                     Url = url,
                     Name = Properties.Resources.ComplaintForm
                 };
-                await Navigation.PushAsync(new FormularPage(table));
+                await Navigation.PushAsync(new FormularPage(formularModel));
             }
             else
             {

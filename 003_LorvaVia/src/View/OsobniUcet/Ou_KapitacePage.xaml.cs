@@ -68,7 +68,7 @@ namespace LorvaVia.View.OsobniUcet
         private static List<ReadOnlyModel> CreateKapitaceList(Kapitace kapitace)
         {
             if (App.InMemory.OsobniUcet.kapitace == null) return [];
-            List<ReadOnlyModel> list =
+            return
             [
                 new(Properties.Resources.FacilityName, kapitace.nazevZarizeni, false),
                 new(Properties.Resources.DateFrom, kapitace.datumOd.ToString("dd.MM.yyyy"), false),
@@ -76,8 +76,6 @@ namespace LorvaVia.View.OsobniUcet
                 new(Properties.Resources.Amount, kapitace.castkaCelkem.ToCzCurrency(), false),
                 new(Properties.Resources.Icz, kapitace.icz, false),
             ];
-
-            return list;
         }
         #endregion Methods
 

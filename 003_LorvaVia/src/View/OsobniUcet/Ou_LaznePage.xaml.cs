@@ -24,15 +24,15 @@ public partial class Ou_LaznePage : ContentPage
     {
         // Recomputed on every appearance so that returning from the filter page, which edits the
         // shared FilterModel, refreshes the list and summary.
-        var stravy = FilterModel.GetFilteredList(App.InMemory.OsobniUcet.lazne);
-        summaryListView.ItemsSource = stravy;
+        var filteredList = FilterModel.GetFilteredList(App.InMemory.OsobniUcet.lazne);
+        summaryListView.ItemsSource = filteredList;
         // On an empty result the summary keeps whatever it showed before, because Min and Max
         // would throw on an empty sequence.
-        if (stravy != null && stravy.Count > 0)
+        if (filteredList != null && filteredList.Count > 0)
         {
-            listSummary.Date = $"{stravy.Min(x => x.GetDatum).ToString("d.M.yyyy")} - {stravy.Max(x => x.GetDatum).ToString("d.M.yyyy")}";
-            listSummary.NumOfRecords = stravy.Count.ToString();
-            listSummary.TotalAmount = stravy.Sum(x => x.GetCastka).ToString();
+            listSummary.Date = $"{filteredList.Min(x => x.GetDatum).ToString("d.M.yyyy")} - {filteredList.Max(x => x.GetDatum).ToString("d.M.yyyy")}";
+            listSummary.NumOfRecords = filteredList.Count.ToString();
+            listSummary.TotalAmount = filteredList.Sum(x => x.GetCastka).ToString();
         }
     }
 

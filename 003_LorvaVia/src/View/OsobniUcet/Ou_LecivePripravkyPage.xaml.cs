@@ -61,15 +61,15 @@ public partial class Ou_LecivePripravkyPage : ContentPage
         if (url != null)
         {
             // Links of 2000 characters or more are not opened; an alert is shown instead.
-            if (url.Length < 2000)
+            if (url.Length < Properties.Const.urlLimit)
             {
                 if (url != null)
                 {
-                    var structure = new FormularPageModel();
-                    structure.Url = url;
-                    structure.Name = Properties.Resources.ComplaintForm;
+                    var formularModel = new FormularPageModel();
+                    formularModel.Url = url;
+                    formularModel.Name = Properties.Resources.ComplaintForm;
 
-                    await Navigation.PushAsync(new FormularPage(structure));
+                    await Navigation.PushAsync(new FormularPage(formularModel));
                 }
             }
             else

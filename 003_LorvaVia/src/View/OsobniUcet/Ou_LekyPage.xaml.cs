@@ -57,7 +57,7 @@ public partial class Ou_LekyPage : ContentPage
         {
             // Addresses of 2000 characters or more get an alert instead of the form; a null
             // address does nothing.
-            if (url.Length < 2000)
+            if (url.Length < Const.urlLimit)
             {
                 if (url is not null)
                 {
@@ -80,10 +80,10 @@ public partial class Ou_LekyPage : ContentPage
 
     private void complaintCheck_CheckedChanged(object sender, CheckedChangedEventArgs e)
     {
-        var icon = sender as CheckBox;
-        var item = (icon.BindingContext as CellData).Item as Leky;
+        var checkBox = sender as CheckBox;
+        var item = (checkBox.BindingContext as CellData).Item as Leky;
 
-        item.IsComplaintCheckboxChecked = icon.IsChecked;
+        item.IsComplaintCheckboxChecked = checkBox.IsChecked;
 
         // CheckedChanged also fires when the binding sets IsChecked, so this runs for programmatic
         // changes too.

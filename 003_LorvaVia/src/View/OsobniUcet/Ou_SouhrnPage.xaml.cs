@@ -87,10 +87,10 @@ public partial class Ou_SouhrnPage : ContentPage
                 zarizeniList.AddRange(App.InMemory.OsobniUcet.lazne.Select(i => new SummaryItemModel(i)));
         }
 
-        var year = DateTime.Now.Year;
+        var currentYear = DateTime.Now.Year;
         // Offers the current year and the three years before it.
-        yearPicker.ItemsSource = new List<int> { year, year - 1, year - 2, year - 3 };
-        yearPicker.SelectedItem = year;
+        yearPicker.ItemsSource = new List<int> { currentYear, currentYear - 1, currentYear - 2, currentYear - 3 };
+        yearPicker.SelectedItem = currentYear;
         // The handlers are called directly so the year and month fields are set and the totals are
         // filled before the page appears. LoadData runs once per call, so twice while the page is
         // built.

@@ -44,7 +44,7 @@ public partial class Ou_ZapocitatelnyRPPage : ContentPage
         if (App.InMemory.OsobniUcet.zapocitatelneRPAPoplatky.zapocitatelnyRP == null)
             return new List<Model.ReadOnlyModel>();
 
-        var zapocitatelnyRPList = new List<LorvaVia.Model.ReadOnlyModel>
+        return new List<LorvaVia.Model.ReadOnlyModel>
         {
             new LorvaVia.Model.ReadOnlyModel(Properties.Resources.FacilityName, zapocitatelnyRP.nazevZarizeni, false),
             new LorvaVia.Model.ReadOnlyModel(Properties.Resources.NameOfCountableRP, zapocitatelnyRP.nazevZapocitatelnehoRP, false),
@@ -55,7 +55,5 @@ public partial class Ou_ZapocitatelnyRPPage : ContentPage
             new LorvaVia.Model.ReadOnlyModel(Properties.Resources.Amount, zapocitatelnyRP.castka.ToCzCurrency(), false),
             new LorvaVia.Model.ReadOnlyModel(Properties.Resources.Icz, zapocitatelnyRP.icz, false)
         };
-
-        return zapocitatelnyRPList;
     }
 }

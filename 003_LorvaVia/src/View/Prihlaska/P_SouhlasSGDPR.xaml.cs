@@ -66,7 +66,7 @@ public partial class P_SouhlasSGDPR : LoadingPage
 
         // A resultCode of 0 counts as success; any other code leaves the user here with no message
         // and only hides the overlay.
-        if ((await wsPojistenec.WsPrihlaskaPojistence(await App.GetDeviceUIDAsync(), prihlaska)).resultCode == 0)
+        if ((await wsPojistenec.WsPrihlaskaPojistence(await App.GetDeviceUIDAsync(), prihlaska)).resultCode == Model.Responses.ErrorCode.Ok)
         {
             await DisplayAlert(Properties.Resources.OK, Properties.Resources.InsuranceWasSended, Properties.Resources.OK);
 

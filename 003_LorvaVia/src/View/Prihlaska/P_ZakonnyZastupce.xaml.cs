@@ -77,12 +77,12 @@ public partial class P_ZakonnyZastupce : BasePage
         // recreated here before writing to it.
         InitZakonnyZastupce();
 
-        var ch = (CustomEntry)sender;
-        if (ch == txtFirstName)
+        var entry = (CustomEntry)sender;
+        if (entry == txtFirstName)
             prihlaska.zakonnyZastupce.jmeno = txtFirstName.Text;
-        if (ch == txtLastName)
+        if (entry == txtLastName)
             prihlaska.zakonnyZastupce.prijmeni = txtLastName.Text;
-        if (ch == txtInsuranceNumber)
+        if (entry == txtInsuranceNumber)
             prihlaska.zakonnyZastupce.cisloPojistence = txtInsuranceNumber.Text;
     }
 

@@ -28,7 +28,7 @@ public partial class Zd_DetailPage : BasePage
         InitializeBasePage();
         OnViewAppear();
     }
-    private void UnfocusedLabels()
+    private void UnfocusEntries()
     {
         // Focus is cleared before save or back so the entry fields lose focus before the page
         // leaves.
@@ -133,14 +133,14 @@ public partial class Zd_DetailPage : BasePage
     {
         CheckExpiration();
     }
-    private void TimePicker_ChangeDate(object sender, CustomRenderers.TimeChangedEventArgs e)
+    private void TimePicker_ChangeTime(object sender, CustomRenderers.TimeChangedEventArgs e)
     {
         CheckExpiration();
     }
 
     private async void Btn_Clicked(object sender, EventArgs e)
     {
-        UnfocusedLabels();
+        UnfocusEntries();
 
         if (sender == saveBtn)
         {
@@ -210,7 +210,7 @@ public partial class Zd_DetailPage : BasePage
 
             // The chosen state is found by matching the radio button's text against the title
             // table. If no title matches, FirstOrDefault yields the enum's default value.
-            Const.EUdalostStav item = rbChangeState_One.IsChecked
+            Const.EUdalostStav newState = rbChangeState_One.IsChecked
                 ? Const.TitleEUdalostStav.FirstOrDefault(x => x.Value.Equals(rbChangeState_One.Content)).Key
                 : Const.TitleEUdalostStav.FirstOrDefault(x => x.Value.Equals(rbChangeState_Two.Content)).Key;
 
@@ -225,7 +225,7 @@ public partial class Zd_DetailPage : BasePage
             // ***********************************************************************
 
             // Aktualni
-            if (item.Equals(Const.EUdalostStav.Aktualni))
+            if (newState.Equals(Const.EUdalostStav.Aktualni))
             {
                 denikItem = UpdateItem(denikItem);
                 denikItem.Stav = (int)Const.EUdalostStav.Aktualni;
@@ -240,7 +240,7 @@ public partial class Zd_DetailPage : BasePage
                 App.DB.ConnMain.Update(denikItem);
             }
             // Absolvováno
-            if (item.Equals(Const.EUdalostStav.Absolvovane))
+            if (newState.Equals(Const.EUdalostStav.Absolvovane))
             {
                 if ("calExpEvent".IsSettingsTrue())
                 {
@@ -255,7 +255,7 @@ public partial class Zd_DetailPage : BasePage
                 App.DB.ConnMain.Update(denikItem);
             }
             // Odmítnuto
-            if (item.Equals(Const.EUdalostStav.Odmitnute))
+            if (newState.Equals(Const.EUdalostStav.Odmitnute))
             {
                 if ("calExpEvent".IsSettingsTrue())
                 {
@@ -278,7 +278,7 @@ public partial class Zd_DetailPage : BasePage
 
     protected override bool OnBackButtonPressed()
     {
-        UnfocusedLabels();
+        UnfocusEntries();
 
         return base.OnBackButtonPressed();
     }

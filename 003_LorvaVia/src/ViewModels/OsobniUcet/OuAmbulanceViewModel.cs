@@ -45,8 +45,7 @@ public class OuAmbulanceViewModel : OsobniUcetViewModel
 
   public async Task LoadData()
   {
-    var filteredList = FilterModel.GetFilteredList(App.InMemory.OsobniUcet.ambulanceDoprava);
-    GridRecords = filteredList;
+    GridRecords = FilterModel.GetFilteredList(App.InMemory.OsobniUcet.ambulanceDoprava);
   }
 
   public List<ReadOnlyModel> CreateAmbulanceList(AmbulanceDoprava ambulanceDoprava)
@@ -85,14 +84,14 @@ public class OuAmbulanceViewModel : OsobniUcetViewModel
       var iczCount = GridRecords.Select(x => x.icz).Distinct().Count();
       var recordsChecked = GridRecords.Any(x => x.IsComplaintCheckboxChecked);
 
-      var sep = new List<AmbulanceDoprava>();
+      var filteredRecords = new List<AmbulanceDoprava>();
 
       // Uses non-short-circuit &, so both operands are always evaluated; the result is the same as
       // with &&.
       if (iczCount > 1 & recordsChecked)
       {
         EnableFilter(false);
-        sep = GridRecords.Where(x => x.icz == recordsIcz).ToList();
+        filteredRecords = GridRecords.Where(x => x.icz == recordsIcz).ToList();
       }
       else if (iczCount == 1 && !recordsChecked)
       {
@@ -101,7 +100,7 @@ public class OuAmbulanceViewModel : OsobniUcetViewModel
           EnableFilter(true);
           // Rebuilds the grid from the full cached list through the filter, restoring records
           // hidden by the narrowing.
-          sep = FilterModel.GetFilteredList(App.InMemory.OsobniUcet.ambulanceDoprava);
+          filteredRecords = FilterModel.GetFilteredList(App.InMemory.OsobniUcet.ambulanceDoprava);
         }
         else
         {
@@ -116,7 +115,7 @@ public class OuAmbulanceViewModel : OsobniUcetViewModel
       }
 
       EnableComplaintButton(recordsChecked);
-      GridRecords = sep;
+      GridRecords = filteredRecords;
     }
   }
 
@@ -128,11 +127,11 @@ public class OuAmbulanceViewModel : OsobniUcetViewModel
 
     if (records.Count > 0)
     {
-      var pvrs = new List<ReklamaceRadek>();
+      var reklamaceRadky = new List<ReklamaceRadek>();
 
       foreach (var r in records)
       {
-        pvrs.Add(new ReklamaceRadek
+        reklamaceRadky.Add(new ReklamaceRadek
         {
           kod = r.kodVykonu,
           nazev = r.nazevVykonu,
@@ -150,7 +149,7 @@ public class OuAmbulanceViewModel : OsobniUcetViewModel
         icz = records.First().icz,
         nazevZZ = records.First().nazevZarizeni,
         odbornost = records.First().kodOdbornostiPracoviste,
-        radky = pvrs
+        radky = reklamaceRadky
       });
       var formularReult = await ws.WsReklamace(reklamaceJson);
 

@@ -43,8 +43,7 @@ public class OuLecivePripravkyViewModel : OsobniUcetViewModel
 
   public async Task LoadData()
   {
-    var filteredList = FilterModel.GetFilteredList(App.InMemory.OsobniUcet.lecivePripravky);
-    GridRecords = filteredList;
+    GridRecords = FilterModel.GetFilteredList(App.InMemory.OsobniUcet.lecivePripravky);
   }
 
   public List<ReadOnlyModel> CreateLecivePripravkyList(LecivePripravky lecivePripravky)
@@ -78,19 +77,19 @@ public class OuLecivePripravkyViewModel : OsobniUcetViewModel
       var iczCount = GridRecords.Select(x => x.icz).Distinct().Count();
       var recordsChecked = GridRecords.Any(x => x.IsComplaintCheckboxChecked);
 
-      var sep = new List<LecivePripravky>();
+      var filteredRecords = new List<LecivePripravky>();
 
       if (iczCount > 1 & recordsChecked)
       {
         EnableFilter(false);
-        sep = GridRecords.Where(x => x.icz == recordsIcz).ToList();
+        filteredRecords = GridRecords.Where(x => x.icz == recordsIcz).ToList();
       }
       else if (iczCount == 1 && !recordsChecked)
       {
         if (FilterModel.SelectedFilter == null)
         {
           EnableFilter(true);
-          sep = FilterModel.GetFilteredList(App.InMemory.OsobniUcet.lecivePripravky);
+          filteredRecords = FilterModel.GetFilteredList(App.InMemory.OsobniUcet.lecivePripravky);
         }
         else
         {
@@ -105,7 +104,7 @@ public class OuLecivePripravkyViewModel : OsobniUcetViewModel
       }
 
       EnableComplaintButton(recordsChecked);
-      GridRecords = sep;
+      GridRecords = filteredRecords;
     }
   }
 
@@ -117,11 +116,11 @@ public class OuLecivePripravkyViewModel : OsobniUcetViewModel
 
     if (records.Count > 0)
     {
-      var pvrs = new List<ReklamaceRadek>();
+      var reklamaceRadky = new List<ReklamaceRadek>();
 
       foreach (var r in records)
       {
-        pvrs.Add(new ReklamaceRadek
+        reklamaceRadky.Add(new ReklamaceRadek
         {
           kod = r.kodLp,
           nazev = r.nazevLP,
@@ -139,7 +138,7 @@ public class OuLecivePripravkyViewModel : OsobniUcetViewModel
         icz = records.First().icz,
         nazevZZ = records.First().nazevZarizeni,
         odbornost = records.First().odbornostKod,
-        radky = pvrs
+        radky = reklamaceRadky
       });
 
       var formularReult = await ws.WsReklamace(reklamaceJson);
@@ -153,9 +152,9 @@ public class OuLecivePripravkyViewModel : OsobniUcetViewModel
 
   public void UncheckedCheckboxes()
   {
-    foreach (var bDoprava in GridRecords.Where(x => x.IsComplaintCheckboxChecked))
+    foreach (var record in GridRecords.Where(x => x.IsComplaintCheckboxChecked))
     {
-      bDoprava.IsComplaintCheckboxChecked = false;
+      record.IsComplaintCheckboxChecked = false;
     }
   }
 }

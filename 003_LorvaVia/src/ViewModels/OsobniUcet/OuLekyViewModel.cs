@@ -9,7 +9,6 @@ using LorvaVia.Model.DtoModel.Reklamace;
 using LorvaVia.Properties;
 using LorvaVia.WebService;
 using Newtonsoft.Json;
-using ReklamaceData = LorvaVia.WebService.WebService;
 
 namespace LorvaVia.ViewModels.OsobniUcet
 {
@@ -134,7 +133,7 @@ namespace LorvaVia.ViewModels.OsobniUcet
         //zaslani reklamacnich radku aplikaci ZnK fcionalitou WebService
         public async Task<string> GenerateComplaintForm()
         {
-            var webService = new ReklamaceData();
+            var webService = new WebService.WebService();
             // Only ticked rows that have not yet had a complaint are sent; with none, no form is
             // asked for.
             var revizeList = GridRecords.Where(x => x.IsComplaintCheckboxChecked & x.jizReklamovano == false).ToList();

@@ -6,7 +6,7 @@ public interface IFingerprint
 {
     Task<bool> IsAvailableAsync(bool allowAlternativeAuthentication = false);
 
-    Task<FingerprintAvailability> GetAvailabilityAsync(bool authenticationOnly = false);
+    Task<FingerprintAvailability> GetAvailabilityAsync(bool allowAlternativeAuthentication = false);
 
     Task<AuthenticationType> GetAuthenticationTypeAsync();
 

@@ -34,7 +34,7 @@ class SensorFingerprint : IFingerprint
     public Task<bool> IsAvailableAsync(bool allowAlternativeAuthentication = false) =>
         Task.FromResult(FingerprintSensor.Availability == FingerprintAvailability.Available);
 
-    public Task<FingerprintAvailability> GetAvailabilityAsync(bool authenticationOnly = false) =>
+    public Task<FingerprintAvailability> GetAvailabilityAsync(bool allowAlternativeAuthentication = false) =>
         Task.FromResult(FingerprintSensor.Availability);
 
     public Task<AuthenticationType> GetAuthenticationTypeAsync() =>

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -48,9 +47,9 @@ public partial class BenefityPage : LoadingPage
       {
         FormulareList formulareList = await ws.WsFormulare(App.Users.Current.userId, true);
         if (formulareList.Demands != null)
-          this.benefityList.AddRange((IEnumerable<FormularPageModel>) formulareList.Demands);
+          this.benefityList.AddRange(formulareList.Demands);
         if (formulareList.Requests != null)
-          this.benefityList.AddRange((IEnumerable<FormularPageModel>) formulareList.Requests);
+          this.benefityList.AddRange(formulareList.Requests);
         // The special pages are appended after the server forms, so a server form with the same name
         // is the one the lookup below finds first.
         this.addSpecialBenefityPages();
@@ -59,7 +58,7 @@ public partial class BenefityPage : LoadingPage
         this.addSpecialBenefityPages();
       if (!string.IsNullOrEmpty(App.Users.tokens?.accessToken))
       {
-        foreach (string formItem in new List<string>()
+        foreach (string benefitName in new List<string>()
         {
           "Žádost o příspěvek z fondu prevence",
           "Žádost o příspěvek z programu Rodina vojáka",
@@ -72,25 +71,25 @@ public partial class BenefityPage : LoadingPage
           // Only entries whose name exactly matches one in this list are shown, in this list's
           // order (a non-member gets the club's application in place of the card-resend form); the
           // first match wins and names with no match are skipped.
-          FormularPageModel formItem2 = this.benefityList.FirstOrDefault<FormularPageModel>((Func<FormularPageModel, bool>) (element => element.Name == formItem));
-          if (formItem2 != null)
+          FormularPageModel benefit = this.benefityList.FirstOrDefault<FormularPageModel>(element => element.Name == benefitName);
+          if (benefit != null)
           {
-            if (formItem2.Name.Equals("Žádost o opětovné zaslání karty BeneFit Klubu"))
+            if (benefit.Name.Equals("Žádost o opětovné zaslání karty BeneFit Klubu"))
             {
               if (!App.BenefitMember)
-                formItem2 = new FormularPageModel()
+                benefit = new FormularPageModel()
                 {
                   Name = "Přihláška do BeneFit Klubu",
                   Url = "https://www.insurer.example/prihlaska-od-benefit-klubu"
                 };
             }
-            this.serazeneBenefityList.Add(formItem2);
+            this.serazeneBenefityList.Add(benefit);
           }
         }
-        this.RequestsList.ItemsSource = (IEnumerable) this.serazeneBenefityList;
+        this.RequestsList.ItemsSource = this.serazeneBenefityList;
       }
       else
-        this.RequestsList.ItemsSource = (IEnumerable) this.benefityList;
+        this.RequestsList.ItemsSource = this.benefityList;
       this.HideLoadingOverlay();
     }
     catch (Exception)
@@ -104,6 +103,6 @@ public partial class BenefityPage : LoadingPage
   {
     // The tapped Frame inherits the item from the CollectionView template as its BindingContext.
     FormularPageModel formItem = (sender as Frame).BindingContext as FormularPageModel;
-    await this.Navigation.PushAsync((Page) new FormularPage(formItem));
+    await this.Navigation.PushAsync(new FormularPage(formItem));
   }
 }

@@ -41,8 +41,6 @@ public partial class ConfirmationPage : LoadingPage
                 // Wait for validation
                 if (await ValidateLogin(txtUserName.Text, txtPass.Text))
                 {
-                    bool authLogin = AppSettings.GetValueForKey("authLoginSaved");
-
                     // Change other login credentials if it is saved already
                     if (AppSettings.GetValueForKey("authLoginSaved"))
                     {

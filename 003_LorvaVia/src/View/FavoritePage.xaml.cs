@@ -138,7 +138,7 @@ namespace LorvaVia.View
 
                 // The highlight colour stays on for 150 ms, then the earlier text colour and the
                 // enabled state come back.
-                await Task.Delay(150);
+                await Task.Delay(Const.BtnDelayTime);
                 btnTaped.TextColor = prevBtnColor;
                 btnTaped.IsEnabled = true;
             }

@@ -71,18 +71,18 @@ public partial class LoginPage : LoadingPage
 
         WebService.WebService ws = new();
 
-        var ID = await App.GetDeviceUIDAsync();
-        var deviceIdToken = string.Empty;
+        var deviceUID = await App.GetDeviceUIDAsync();
+        var devicePairToken = string.Empty;
         try
         {
-            deviceIdToken = await SecureStorage.Default.GetAsync("devicePairToken") ?? Preferences.Get("devicePairToken", null);
+            devicePairToken = await SecureStorage.Default.GetAsync("devicePairToken") ?? Preferences.Get("devicePairToken", null);
         }
         catch (Exception)
         {
-            deviceIdToken = Preferences.Get("devicePairToken", null);
+            devicePairToken = Preferences.Get("devicePairToken", null);
         }
 
-        LoginModel loginModel = await ws.WsLoginWithPairToken(ID, deviceIdToken);
+        LoginModel loginModel = await ws.WsLoginWithPairToken(deviceUID, devicePairToken);
 
         if (loginModel.resultCode == ErrorCode.Ok && 
             !string.IsNullOrWhiteSpace(loginModel.accessToken) && 
@@ -310,7 +310,7 @@ public partial class LoginPage : LoadingPage
             txtPin.IsVisible = false;
             var popup = new GesturePopupPage();
             popup.AuthorizationSucceeded += GesturePatternLogin;
-            var result = await Microsoft.Maui.Controls.Application
+            await Microsoft.Maui.Controls.Application
                                    .Current.MainPage.ShowPopupAsync(popup);
         });
     }

@@ -19,7 +19,7 @@ public partial class NapovedaPage : LoadingPage
         Assembly assembly = typeof(App).GetTypeInfo().Assembly;
         string assemblyName = assembly.GetName().Name;
         // Resource names are the assembly name, folder and file joined by dots.
-        string filePath = $"{assemblyName}.{"Files"}.{"help.html"}";
+        string filePath = $"{assemblyName}.Files.help.html";
 
         ShowLoadingOverlay();
          
@@ -33,7 +33,7 @@ public partial class NapovedaPage : LoadingPage
                     using (var htmlReader = new StreamReader(htmlEmbedded))
                     {
                         string html = await htmlReader.ReadToEndAsync();
-                        HtmlSource = new HtmlWebViewSource { Html = html, BaseUrl = $"{assemblyName}.{"View"}" };
+                        HtmlSource = new HtmlWebViewSource { Html = html, BaseUrl = $"{assemblyName}.View" };
                         // HtmlSource raises no change notification itself, so the binding is told
                         // here.
                         base.OnPropertyChanged("HtmlSource");

@@ -66,12 +66,12 @@ public partial class NastaveniPage : BasePage
     {
         // Leaving the page fires the Unfocused handlers first, so text still being typed gets
         // saved or validated.
-        UnfocusedLables();
+        UnfocusEntries();
 
         return base.OnBackButtonPressed();
     }
 
-    private void UnfocusedLables()
+    private void UnfocusEntries()
     {
         if (txtSosPersonName.IsFocused)
         {
@@ -94,7 +94,7 @@ public partial class NastaveniPage : BasePage
         AppSettings.SetForKey("sosPerRemind", ((Switch)sender).IsToggled);
     }
 
-    private void Handle_TextChangeSosPerson(object sender, FocusEventArgs e)
+    private void TxtSosPersonName_Unfocused(object sender, FocusEventArgs e)
     {
         AppSettings.SetForKey("sosPerName", ((TextEdit)sender).Text);
     }
@@ -119,11 +119,11 @@ public partial class NastaveniPage : BasePage
         // can still run after another page was pushed over this one, for example when the number
         // box loses focus during navigation.
         var currentPage = ((NavigationPage)((MainPage)Application.Current!.MainPage!)?.Detail!).CurrentPage;
-        var settingPage = currentPage is NastaveniPage;
+        var isSettingsPageOnTop = currentPage is NastaveniPage;
 
         // When the settings page is no longer in front, the accept button offers a way back to the
         // settings instead of a plain OK.
-        if (!settingPage)
+        if (!isSettingsPageOnTop)
         {
             acceptText = Properties.Resources.Setting;
         }
@@ -132,7 +132,7 @@ public partial class NastaveniPage : BasePage
 
         if (response)
         {
-            if (!settingPage)
+            if (!isSettingsPageOnTop)
             {
                 await ((MainPage)Application.Current!.MainPage)!.Detail.Navigation.PushAsync(new NastaveniPage());
             }
@@ -154,7 +154,7 @@ public partial class NastaveniPage : BasePage
 
         // Tapping a list item unfocuses the editors first, so a pending SOS entry is saved or
         // checked before the login method changes.
-        UnfocusedLables();
+        UnfocusEntries();
 
         if (e.Item == null)
             return;

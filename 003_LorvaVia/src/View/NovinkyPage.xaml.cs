@@ -108,11 +108,11 @@ namespace LorvaVia.View
             if (e.Item == null)
                 return;
 
-            if (e.Item is Novinka link)
+            if (e.Item is Novinka novinka)
             {
-                if (link.Link != null)
+                if (novinka.Link != null)
                 {
-                    var linkFix = link.Link.Replace("http://", "https://");
+                    var linkFix = novinka.Link.Replace("http://", "https://");
                     await Navigation.PushAsync(new NovinkyDetailPage(linkFix));
                 }
                 else

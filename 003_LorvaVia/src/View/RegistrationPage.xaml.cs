@@ -80,7 +80,7 @@ public partial class RegistrationPage : LoadingPage
             }
             else
             {
-                await DisplayAlert($"{Properties.Resources.Error}", $"{Properties.Resources.ErrorNoConnection}", $"{Properties.Resources.OK}");
+                await DisplayAlert(Properties.Resources.Error, Properties.Resources.ErrorNoConnection, Properties.Resources.OK);
             }
         }
         else

@@ -13,8 +13,8 @@ public partial class SchrankaPage : LoadingPage
 	/// The command parameter is cast to SchrankaZadostDetailModel, so the binding must pass that
 	/// type or the cast throws InvalidCastException.
 	/// </summary>
-	public ICommand OpenFileCommand => new Command(q => OpenFile((SchrankaZadostDetailModel)q));
-    public ICommand ShareFileCommand => new Command(q => ShareFile((SchrankaZadostDetailModel)q));
+	public ICommand OpenFileCommand => new Command(parameter => OpenFile((SchrankaZadostDetailModel)parameter));
+    public ICommand ShareFileCommand => new Command(parameter => ShareFile((SchrankaZadostDetailModel)parameter));
     private List<SchrankaZadostModel> zadostiList = new List<SchrankaZadostModel>();
     public SchrankaPage()
 	{
@@ -32,7 +32,7 @@ public partial class SchrankaPage : LoadingPage
     /// <summary>
     /// The list is loaded once, in the constructor; coming back to the page keeps it.
     /// </summary>
-    private void ContentView_NavigatedTo(object sender, NavigatedToEventArgs e)
+    private void SchrankaPage_NavigatedTo(object sender, NavigatedToEventArgs e)
     {
     }
 
@@ -66,16 +66,16 @@ public partial class SchrankaPage : LoadingPage
         }
     }
 
-    private async void OpenFile(SchrankaZadostDetailModel q)
+    private async void OpenFile(SchrankaZadostDetailModel detail)
     {
         try
         {
             ShowLoadingOverlay();
             WebService.WebService webService = new WebService.WebService();
-            var document = await webService.WsSchrankaDokument(q.idDocument, App.Users.Current.userId, true);
+            var document = await webService.WsSchrankaDokument(detail.idDocument, App.Users.Current.userId, true);
             // The cache file is named by document id, for example id 42 gives "42.pdf". Opening
             // the same document again overwrites that file.
-            string fileName = q.idDocument + ".pdf";
+            string fileName = detail.idDocument + ".pdf";
             string localFilePath = Path.Combine(FileSystem.CacheDirectory, fileName);
             // document.Data must be Base64. If it is missing or not Base64, Convert.FromBase64String
             // throws, which is caught below.
@@ -90,15 +90,15 @@ public partial class SchrankaPage : LoadingPage
         }
     }
 
-    private async void ShareFile(SchrankaZadostDetailModel q)
+    private async void ShareFile(SchrankaZadostDetailModel detail)
     {
         try
         {
             WebService.WebService webService = new WebService.WebService();
-            var document = await webService.WsSchrankaDokument(q.idDocument, App.Users.Current.userId, true);
+            var document = await webService.WsSchrankaDokument(detail.idDocument, App.Users.Current.userId, true);
             // Spaces and path separators in the message become underscores, so the file stays in
             // the cache folder; for example "Lab result 1/2" with id 7 gives "Lab_result_1_2_7.pdf".
-            string fileName = string.Format("{0}_{1}.pdf", q.Message?.Replace(' ', '_').Replace('/', '_').Replace('\\', '_'), q.idDocument);
+            string fileName = string.Format("{0}_{1}.pdf", detail.Message?.Replace(' ', '_').Replace('/', '_').Replace('\\', '_'), detail.idDocument);
             string localFilePath = Path.Combine(FileSystem.CacheDirectory, fileName);
             File.WriteAllBytes(localFilePath, Convert.FromBase64String(document.Data));
             await Share.RequestAsync(new ShareFileRequest

@@ -94,7 +94,7 @@ public partial class SosPage : BasePage
     public async Task ClickedPhoneCall(object sender, string number)
     {
         var btn = (Grid)sender;
-        btn.Opacity = 0.8;
+        btn.Opacity = Properties.Const.BtnPressOpacity;
 
         if (ValidationUtils.PhoneNumber(number))
         {
@@ -120,7 +120,7 @@ public partial class SosPage : BasePage
         
         // Opacity is restored after 150 ms on every path, only after any alert is dismissed, so
         // the flash lasts at least that long.
-        await Task.Delay(150);
+        await Task.Delay(Properties.Const.BtnDelayTime);
         btn.Opacity = 1;
     }
 
@@ -131,7 +131,7 @@ public partial class SosPage : BasePage
     public async Task ClickedSosSms(object sender, string number)
     {
         var btn = (Grid)sender;
-        btn.Opacity = 0.8;
+        btn.Opacity = Properties.Const.BtnPressOpacity;
             
         if (ValidationUtils.PhoneNumber(number))
         {
@@ -175,7 +175,7 @@ public partial class SosPage : BasePage
                 Properties.Resources.OK);
         }
         
-        await Task.Delay(150);
+        await Task.Delay(Properties.Const.BtnDelayTime);
         btn.Opacity = 1;
     }
 }

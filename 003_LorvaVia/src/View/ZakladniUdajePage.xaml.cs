@@ -158,7 +158,7 @@ public partial class ZakladniUdajePage : LoadingPage
         legalRepresentativesList.SetBinding(HeightRequestProperty, new Binding("BindingContext.ListHeightRequest", source: this));
         legalRepresentativesList.SetBinding(IsVisibleProperty, new Binding("BindingContext.Model.HasLegalRepresentatives", source: this));
         legalRepresentativesList.SetBinding(ListView.ItemsSourceProperty, new Binding("BindingContext.Model.LegalRepresentatives", source: this));
-        legalRepresentativesList.ItemTemplate = new DataTemplate(new hp { root = this }.LoadDataTemplate);
+        legalRepresentativesList.ItemTemplate = new DataTemplate(new LegalRepresentativeTemplate { root = this }.LoadDataTemplate);
         content.Children.Add(legalRepresentativesList);
 
         var notSpecifiedLabel = CreateSubTextLabel();
@@ -185,7 +185,7 @@ public partial class ZakladniUdajePage : LoadingPage
         Content = new ScrollView { Content = content };
     }
 
-    private sealed partial class hp
+    private sealed partial class LegalRepresentativeTemplate
     {
         internal ZakladniUdajePage root;
 

@@ -2,7 +2,7 @@ namespace LorvaVia.View.CustomElements;
 
 public partial class ListSummary : ContentView
 {
-    public static readonly BindableProperty DateFromProperty = BindableProperty.Create(nameof(Date), typeof(string), typeof(ListSummary), DateTime.Now.ToString(), BindingMode.TwoWay);
+    public static readonly BindableProperty DateProperty = BindableProperty.Create(nameof(Date), typeof(string), typeof(ListSummary), DateTime.Now.ToString(), BindingMode.TwoWay);
     public static readonly BindableProperty NumOfRecordsProperty = BindableProperty.Create(nameof(NumOfRecords), typeof(string), typeof(ListSummary), "0", BindingMode.TwoWay);
     public static readonly BindableProperty TotalAmountProperty = BindableProperty.Create(nameof(TotalAmount), typeof(string), typeof(ListSummary), "0", BindingMode.TwoWay);
 
@@ -12,8 +12,8 @@ public partial class ListSummary : ContentView
 	}
     public string Date
     {
-        get => (String)GetValue(DateFromProperty);
-        set => SetValue(DateFromProperty, value);
+        get => (String)GetValue(DateProperty);
+        set => SetValue(DateProperty, value);
     }
 
     public string NumOfRecords
@@ -24,7 +24,7 @@ public partial class ListSummary : ContentView
 
     public string TotalAmount
     {
-        get => $"{(string)GetValue(TotalAmountProperty)} {"Kč"}";
+        get => $"{(string)GetValue(TotalAmountProperty)} Kč";
         // Only the text before the first space is stored, so a value read back through the getter
         // ("120 Kč") round-trips to "120" and the suffix is not doubled.
         set => SetValue(TotalAmountProperty, value.Split(' ')[0]);

@@ -35,7 +35,7 @@ public partial class FacePage : LoadingPage
         }
 
         var errorMessage = new System.Text.StringBuilder();
-        var availabilityFinger = await Plugin.Fingerprint.CrossFingerprint.Current.GetAvailabilityAsync(authenticationOnly: false);
+        var availabilityFinger = await Plugin.Fingerprint.CrossFingerprint.Current.GetAvailabilityAsync(allowAlternativeAuthentication: false);
         switch (availabilityFinger)
         {
             case FingerprintAvailability.Available:

@@ -33,7 +33,7 @@ public partial class FingerprintPage : LoadingPage
         }
 
         var errorMessage = new System.Text.StringBuilder();
-        var availabilityFinger = await Plugin.Fingerprint.CrossFingerprint.Current.GetAvailabilityAsync(authenticationOnly: false);
+        var availabilityFinger = await Plugin.Fingerprint.CrossFingerprint.Current.GetAvailabilityAsync(allowAlternativeAuthentication: false);
         switch (availabilityFinger)
         {
             case FingerprintAvailability.Available:

@@ -4,8 +4,6 @@ using LorvaVia.Properties;
 
 namespace LorvaVia.ViewResources.Converters;
 
-using System.Globalization;
-using LorvaVia.Properties;
 /// <summary>
 /// Shows the localized "not specified" text in place of null.
 /// </summary>
